@@ -1,0 +1,12 @@
+namespace Network
+{
+    /// <summary>
+    /// Connection state for the KCP transport.
+    /// </summary>
+    public enum KcpNetState
+    {
+        Disconnected,
+        Connecting,
+        Connceted
+    }
+}

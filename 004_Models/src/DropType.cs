@@ -1,0 +1,12 @@
+namespace Models
+{
+    /// <summary>
+    /// Kind of reward an item drop grants.
+    /// </summary>
+    public enum DropType
+    {
+        Coin,
+        Diamond,
+        Material
+    }
+}

@@ -1,0 +1,10 @@
+namespace Models
+{
+    /// <summary>
+    /// Only one player type is defined.
+    /// </summary>
+    public enum PlayerType
+    {
+        Normal
+    }
+}

@@ -1,0 +1,17 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class PropsHitEffectItem : MonoBehaviour
+{
+    [SerializeField]
+    private Image icon = null;
+
+    /// <summary>
+    /// Looks the sprite up by name in the skill icon atlas on every call.
+    /// </summary>
+    public void SetIcon(string iconName)
+    {
+        var sprite = SpriteAtlasHelper.GetSprite("SpriteAtlas/SkillIcon", iconName);
+        icon.sprite = sprite;
+    }
+}

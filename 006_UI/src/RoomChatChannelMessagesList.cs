@@ -1,0 +1,47 @@
+using AppCore;
+using AppCore.Common;
+using Common;
+using Models;
+using UnityEngine;
+
+public class RoomChatChannelMessagesList : ChatMessagesScrollList
+{
+    public void Init()
+    {
+        // Assumes the room channel exists; a null here throws, unlike UnInit, which checks.
+        var chatChannel = ChatController.Instance.GetChatChannel(ChatType.Room) as IChatChannel;
+        chatChannel.OnRecvMessage += this.ShowNewMessage;
+
+        RoomManager.Instance.OnLeaveRoom += this.OnLeaveRoom;
+        RoomManager.Instance.OnNotifyBeforeLeaveRoom += this.OnNotifyBeforeLeaveRoom;
+    }
+
+    public void UnInit()
+    {
+        RoomManager.Instance.OnLeaveRoom -= this.OnLeaveRoom;
+        RoomManager.Instance.OnNotifyBeforeLeaveRoom -= this.OnNotifyBeforeLeaveRoom;
+
+        var chatChannel = ChatController.Instance.GetChatChannel(ChatType.Room) as IChatChannel;
+        if (chatChannel != null)
+        {
+            chatChannel.OnRecvMessage -= this.ShowNewMessage;
+        }
+    }
+
+    private void OnLeaveRoom(RoomManager manager, int code)
+    {
+        if (code == 0)
+        {
+            this.ClearMessages();
+        }
+    }
+
+    private void OnNotifyBeforeLeaveRoom(RoomManager manager, RoomMember member, bool tick)
+    {
+        // Only our own leave clears the list; other members leaving keep the history.
+        if (member.UserId == PlayerManager.MyUserId)
+        {
+            this.ClearMessages();
+        }
+    }
+}
