@@ -122,7 +122,9 @@ namespace Network
 
         public void Close()
         {
-            Socket.Shutdown(SocketShutdown.Both);
+            // Linux refuses shutdown on an unconnected datagram socket (ENOTCONN).
+            if (Socket.Connected)
+                Socket.Shutdown(SocketShutdown.Both);
             Socket.Close();
         }
 

@@ -51,7 +51,11 @@ namespace Network
                     }
                     else
                     {
-                        Disconnect();
+                        // A failed connect leaves the socket Closed, where Disconnect does
+                        // nothing, so it is cleared here to let Connect be called again.
+                        _ws.Dispose();
+                        _ws = null;
+                        OnDisconnected?.Invoke(this);
                     }
                 }, _source.Token);
             }

@@ -1,0 +1,10 @@
+using System;
+
+namespace Common
+{
+    public struct Command
+    {
+        public ushort Id;
+        public ArraySegment<byte> Bytes;
+    }
+}

@@ -1,0 +1,10 @@
+using System;
+using System.Collections;
+
+namespace Common
+{
+    public interface ISyncList : IList
+    {
+        Type GetValueType();
+    }
+}

@@ -1,0 +1,10 @@
+namespace Common
+{
+    public enum LogType
+    {
+        Debug,
+        Info,
+        Warning,
+        Error,
+    }
+}
