@@ -50,9 +50,9 @@ namespace AppCore
             req.BlockId = blockId;
 
             if(!Singleton<NetClientServiceManager>.Instance.Send(ref req))
-                return ErrorCode.NetError;
+                return ErrorCodes.NetworkError;
             else
-                return ErrorCode.None;
+                return ErrorCodes.OK;
         }
         // 取消屏蔽
         public int RemoveBlock(int blockId)
@@ -61,9 +61,9 @@ namespace AppCore
             req.BlockId = blockId;
 
             if(!Singleton<NetClientServiceManager>.Instance.Send(ref req))
-                return ErrorCode.NetError;
+                return ErrorCodes.NetworkError;
             else
-                return ErrorCode.None;
+                return ErrorCodes.OK;
         }
 
         private void HandleNotifyInitBlocksRspMsg(INetClientService service, NetPackage package)
@@ -77,7 +77,7 @@ namespace AppCore
         private void HandleAddBlockRspMsg(INetClientService service, NetPackage package)
         {
             var msg = package.GetMessage<AddBlockRspMsg>();
-            if(msg.ErrorCode == ErrorCode.None && !_blocks.ContainsKey(msg.Block.BlockId))
+            if(msg.ErrorCode == ErrorCodes.OK && !_blocks.ContainsKey(msg.Block.BlockId))
                 _blocks.Add(msg.Block.BlockId, msg.Block);
             OnAddBlock?.Invoke(this, msg.ErrorCode, msg.Block);
         }
@@ -86,7 +86,7 @@ namespace AppCore
             var msg = package.GetMessage<RemoveBlockRspMsg>();
             if(_blocks.TryGetValue(msg.BlockId, out var block))
             {
-                if(msg.ErrorCode == ErrorCode.None)
+                if(msg.ErrorCode == ErrorCodes.OK)
                     _blocks.Remove(msg.BlockId);
                 OnRemoveBlock?.Invoke(this, msg.ErrorCode, block);
             }

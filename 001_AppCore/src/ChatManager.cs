@@ -32,9 +32,9 @@ namespace AppCore
             req.Content = content;
 
             if(!Singleton<NetClientServiceManager>.Instance.Send(ref req))
-                return ErrorCode.NetError;
+                return ErrorCodes.NetworkError;
             else
-                return ErrorCode.None;
+                return ErrorCodes.OK;
         }
         // 发送房间聊天消息
         public int SendToRoom(string content)
@@ -43,9 +43,9 @@ namespace AppCore
             req.Content = content;
 
             if(!Singleton<NetClientServiceManager>.Instance.Send(ref req))
-                return ErrorCode.NetError;
+                return ErrorCodes.NetworkError;
             else
-                return ErrorCode.None;
+                return ErrorCodes.OK;
         }
         // 发送世界聊天消息
         public int SendChatToWorld(string content)
@@ -54,9 +54,9 @@ namespace AppCore
             req.Content = content;
 
             if(!Singleton<NetClientServiceManager>.Instance.Send(ref req))
-                return ErrorCode.NetError;
+                return ErrorCodes.NetworkError;
             else
-                return ErrorCode.None;
+                return ErrorCodes.OK;
         }
 
         private void HandleReceiveChatMessageMsg(INetClientService service, NetPackage package)

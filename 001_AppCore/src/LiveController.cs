@@ -37,7 +37,7 @@ namespace AppCore
                     case RuntimePlatform.IPhonePlayer:
                         return BaseTypes.ClientOperatingSystem.iOS;
                     default:
-                        return BaseTypes.ClientOperatingSystem.Unknown;
+                        return BaseTypes.ClientOperatingSystem.Undefined;
                 }
             }
         }

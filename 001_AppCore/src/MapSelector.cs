@@ -32,7 +32,7 @@ namespace AppCore
                 }
                 switch (propsModeOpen)
                 {
-                    case PropsModeOption.On: // 开启道具模式，只选道具模式地图
+                    case PropsModeOption.Have: // 开启道具模式，只选道具模式地图
                         {
                             if (!map.IsPropsMode)
                             {
@@ -43,7 +43,7 @@ namespace AppCore
                                 return map;
                             }
                         }
-                    case PropsModeOption.Off: // 关闭道具模式，只选普通地图
+                    case PropsModeOption.NotHave: // 关闭道具模式，只选普通地图
                         {
                             if (map.IsPropsMode)
                             {
@@ -56,7 +56,7 @@ namespace AppCore
                         }
                     // Random collects both props and normal maps and picks later; every other
                     // option returns inside the loop or skips the map.
-                    case PropsModeOption.Random: //随机道具模式，道具模式和普通模式都有
+                    case PropsModeOption.Rand: //随机道具模式，道具模式和普通模式都有
                         {
                             maps.Add(map);
                             break;

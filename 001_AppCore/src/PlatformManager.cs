@@ -12,7 +12,7 @@ namespace AppCore
 
         private readonly Dictionary<string, Action<int, string>> _commandHandlers = new Dictionary<string, Action<int, string>>();
 
-        public void Start(string[] assemblyStrings)
+        public void Start(params string[] assemblyStrings)
         {
             // Returning false stops the scan at the first type whose Id matches the configured
             // platform; later matches are ignored. With no match CurrentPlatform stays null.
@@ -63,7 +63,7 @@ namespace AppCore
         {
             if (!_commandHandlers.ContainsKey(command))
             {
-                return (int)ErrorType.PlatformCommandIsNotDefined; // 命令没有定义
+                return (int)ErrorCodes.PlatformCommandIsNotDefined; // 命令没有定义
             }
 
             var message = new PlatformExecuteCommandReqMsg
@@ -74,9 +74,9 @@ namespace AppCore
             };
             if (!NetClientServiceManager.Instance.Send(ref message))
             {
-                return (int)ErrorType.NetworkError1001;
+                return (int)ErrorCodes.NetworkError;
             }
-            return (int)ErrorType.NoError;
+            return (int)ErrorCodes.OK;
         }
 
         private void HandlePlatformExecuteCommandRspMsg(INetClientService service, NetPackage package)

@@ -35,10 +35,10 @@ namespace AppCore
             var req = new BuyGoodsByCoinReqMsg { DefineName = defineName };
             if (!NetClientServiceManager.Instance.Send(ref req))
             {
-                return (int)ErrorCode.ClientServiceNotConnected;
+                return (int)ErrorCodes.NetworkError;
             }
 
-            return (int)ErrorCode.Success;
+            return (int)ErrorCodes.OK;
         }
 
         public int BuyGoodsByDiamond(string defineName)
@@ -46,10 +46,10 @@ namespace AppCore
             var req = new BuyGoodsByDiamondReqMsg { DefineName = defineName };
             if (!NetClientServiceManager.Instance.Send(ref req))
             {
-                return (int)ErrorCode.ClientServiceNotConnected;
+                return (int)ErrorCodes.NetworkError;
             }
 
-            return (int)ErrorCode.Success;
+            return (int)ErrorCodes.OK;
         }
 
         /// <summary>

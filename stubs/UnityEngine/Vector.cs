@@ -53,18 +53,4 @@ namespace UnityEngine
 
         public override string ToString() => $"({x}, {y}, {z})";
     }
-
-    // The project's serialisable points (not Unity's), declared in this namespace by its formatters.
-    public struct Vec2
-    {
-        public float x;
-        public float y;
-    }
-
-    public struct Vec3
-    {
-        public float x;
-        public float y;
-        public float z;
-    }
 }

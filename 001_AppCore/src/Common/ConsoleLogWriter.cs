@@ -7,12 +7,13 @@ namespace AppCore.Common
     public class ConsoleLogWriter : ILogWriter, IDisposable
     {
         /// <summary>
-        /// Only Debug, Error and Warning are routed; any other type is dropped.
+        /// Info and Debug go to Debug.Log, Error and Warning to their own calls.
         /// </summary>
         public void Write(global::Common.LogType type, string log)
         {
             switch (type)
             {
+                case global::Common.LogType.Info:
                 case global::Common.LogType.Debug:
                     Debug.Log(log);
                     break;

@@ -66,7 +66,7 @@ namespace AppCore.Common
                 if (context.Original == null)
                 {
                     if (isResource) {
-                        context.Original = ResourcePool.LoadResource<GameObject>(resName);
+                        context.Original = ResourcePool.LoadResource(resName, typeof(GameObject)) as GameObject;
                         if (context.Original == null)
                         {
                             Debug.LogWarning("Resource load is null: " + resName);
@@ -163,8 +163,9 @@ namespace AppCore.Common
             // instead of loading twice.
             _contexts.Add(resName, context);
 
-            AsyncResourcePool.LoadResource(resName, (GameObject go) =>
+            AsyncResourcePool.LoadResource(resName, typeof(GameObject), (Object obj) =>
             {
+                var go = obj as GameObject;
                 if (go == null)
                 {
                     Debug.LogWarning("Resource load is null: " + resName);

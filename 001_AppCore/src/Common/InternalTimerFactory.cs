@@ -4,7 +4,7 @@ using Common;
 namespace AppCore.Common
 {
     /// <summary>
-    /// Maps a timer type to its implementation; any other value throws NotImplementedException.
+    /// Maps a timer type to its implementation: one-shot kinds to the system timer, frame-driven kinds to the Unity timer.
     /// </summary>
     class InternalTimerFactory : ITimerFactory
     {
@@ -13,8 +13,14 @@ namespace AppCore.Common
             switch(type)
             {
                 case TimerType.System:
+                case TimerType.OneShot:
+                case TimerType.SingleShot:
                     return new SystemTimer(name, asyncTick);
                 case TimerType.Unity:
+                case TimerType.Coroutine:
+                case TimerType.Loop:
+                case TimerType.NormalTimer:
+                case TimerType.AddUpdate:
                     return UnityTimer.Create(name, asyncTick);
                 case TimerType.Logic:
                     // Logic timers ignore asyncTick and come from the shared manager.

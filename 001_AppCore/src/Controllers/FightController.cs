@@ -155,7 +155,7 @@ namespace AppCore.Controllers
         public FightResult Result
         {
             get;
-            private set;
+            internal set;
         }
 
         /// <summary>

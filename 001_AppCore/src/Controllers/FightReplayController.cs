@@ -42,7 +42,7 @@ namespace AppCore.Controllers
             };
             if (!Singleton<NetClientServiceManager>.Instance.Send(ref message))
             {
-                return ErrorCodes.ErrorNetDisconnected;
+                return ErrorCodes.NetworkError;
             }
             return ErrorCodes.OK;
         }

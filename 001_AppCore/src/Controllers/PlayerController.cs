@@ -102,7 +102,7 @@ namespace AppCore.Controllers
             };
             if (!Singleton<NetClientServiceManager>.Instance.Send(ref message))
             {
-                return ErrorCodes.ErrorNetDisconnected;
+                return ErrorCodes.NetworkError;
             }
 
             ServerName = serverName;
@@ -114,7 +114,7 @@ namespace AppCore.Controllers
             LeaveGameReqMsg message = new LeaveGameReqMsg();
             if (!Singleton<NetClientServiceManager>.Instance.Send(ref message))
             {
-                return ErrorCodes.ErrorNetDisconnected;
+                return ErrorCodes.NetworkError;
             }
             return ErrorCodes.OK;
         }
@@ -127,7 +127,7 @@ namespace AppCore.Controllers
             };
             if (!Singleton<NetClientServiceManager>.Instance.Send(ref message))
             {
-                return ErrorCodes.ErrorNetDisconnected;
+                return ErrorCodes.NetworkError;
             }
             return ErrorCodes.OK;
         }
@@ -140,7 +140,7 @@ namespace AppCore.Controllers
             };
             if (!Singleton<NetClientServiceManager>.Instance.Send(ref message))
             {
-                return ErrorCodes.ErrorNetDisconnected;
+                return ErrorCodes.NetworkError;
             }
             return ErrorCodes.OK;
         }
@@ -153,7 +153,7 @@ namespace AppCore.Controllers
             };
             if (!Singleton<NetClientServiceManager>.Instance.Send(ref message))
             {
-                return ErrorCodes.ErrorNetDisconnected;
+                return ErrorCodes.NetworkError;
             }
             return ErrorCodes.OK;
         }
@@ -166,7 +166,7 @@ namespace AppCore.Controllers
             };
             if (!Singleton<NetClientServiceManager>.Instance.Send(ref message))
             {
-                return ErrorCodes.ErrorNetDisconnected;
+                return ErrorCodes.NetworkError;
             }
             return ErrorCodes.OK;
         }
@@ -179,7 +179,7 @@ namespace AppCore.Controllers
             };
             if (!Singleton<NetClientServiceManager>.Instance.Send(ref message))
             {
-                return ErrorCodes.ErrorNetDisconnected;
+                return ErrorCodes.NetworkError;
             }
             return ErrorCodes.OK;
         }
@@ -192,7 +192,7 @@ namespace AppCore.Controllers
             };
             if (!Singleton<NetClientServiceManager>.Instance.Send(ref message))
             {
-                return ErrorCodes.ErrorNetDisconnected;
+                return ErrorCodes.NetworkError;
             }
             return ErrorCodes.OK;
         }
@@ -205,7 +205,7 @@ namespace AppCore.Controllers
             };
             if (!Singleton<NetClientServiceManager>.Instance.Send(ref message))
             {
-                return ErrorCodes.ErrorNetDisconnected;
+                return ErrorCodes.NetworkError;
             }
             return ErrorCodes.OK;
         }
@@ -237,7 +237,7 @@ namespace AppCore.Controllers
                 };
                 if (!Singleton<NetClientServiceManager>.Instance.Send(ref message))
                 {
-                    return ErrorCodes.ErrorNetDisconnected;
+                    return ErrorCodes.NetworkError;
                 }
             }
 
@@ -254,7 +254,7 @@ namespace AppCore.Controllers
             };
             if(!Singleton<NetClientServiceManager>.Instance.Send(ref message))
             {
-                return ErrorCodes.ErrorNetDisconnected;
+                return ErrorCodes.NetworkError;
             }
             return ErrorCodes.OK;
         }
@@ -264,7 +264,7 @@ namespace AppCore.Controllers
             GetRecommendPlayerInfosReqMsg message = new GetRecommendPlayerInfosReqMsg();
             if (!Singleton<NetClientServiceManager>.Instance.Send(ref message))
             {
-                return ErrorCodes.ErrorNetDisconnected;
+                return ErrorCodes.NetworkError;
             }
             return ErrorCodes.OK;
         }
@@ -277,7 +277,7 @@ namespace AppCore.Controllers
             };
             if (!Singleton<NetClientServiceManager>.Instance.Send(ref message))
             {
-                return ErrorCodes.ErrorNetDisconnected;
+                return ErrorCodes.NetworkError;
             }
             return ErrorCodes.OK;
         }
@@ -290,7 +290,7 @@ namespace AppCore.Controllers
             };
             if(!Singleton<NetClientServiceManager>.Instance.Send(ref message))
             {
-                return ErrorCodes.ErrorNetDisconnected;
+                return ErrorCodes.NetworkError;
             }
 
             return ErrorCodes.OK;

@@ -57,7 +57,7 @@ namespace AppCore.PropsSkills
         /// </summary>
         public virtual int DoBeforeFire(ref Models.Msgs.FireSkillReqMsg reqMsg, Models.LineGrid lineGrid)
         {
-            return (int)ErrorCode.Success;
+            return (int)ErrorCodes.OK;
         }
         
         public virtual void DoAfterFire(ref Models.Msgs.NotifyFireSkillMsg reqMsg, Models.LineGrid lineGrid)

@@ -105,7 +105,7 @@ namespace AppCore.PropsSkills
                                     continue;
                                 }
                                 
-                                errCode = (int)ErrorCode.Success;
+                                errCode = (int)ErrorCodes.OK;
                                 reqMsg.StartPoint = startPoint;
                                 reqMsg.EndPoint = endPoint;
                             }

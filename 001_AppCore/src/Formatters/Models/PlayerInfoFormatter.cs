@@ -48,7 +48,7 @@ namespace AppCore.Formatters.Models
             // DaysAgoLogin is a float and is written as a MessagePack float, so the reader uses
             // ReadSingle at index 20.
             writer.Write(value.DaysAgoLogin);
-            resolver.GetFormatterWithVerify<BaseTypes.ClientOperatingSystem>().Serialize(ref writer, value.OperatingSystem, options);
+            resolver.GetFormatterWithVerify<global::BaseTypes.ClientOperatingSystem>().Serialize(ref writer, value.OperatingSystem, options);
         }
 
         public global::Models.PlayerInfo Deserialize(ref MessagePackReader reader, MessagePackSerializerOptions options)
@@ -83,7 +83,7 @@ namespace AppCore.Formatters.Models
             bool inRoom = default;
             bool isFighting = default;
             float daysAgoLogin = default;
-            BaseTypes.ClientOperatingSystem operatingSystem = default;
+            global::BaseTypes.ClientOperatingSystem operatingSystem = default;
 
             for (int ii = 0; ii < size; ii++)
             {
@@ -155,7 +155,7 @@ namespace AppCore.Formatters.Models
                         daysAgoLogin = reader.ReadSingle();
                         continue;
                     case 21:
-                        operatingSystem = resolver.GetFormatterWithVerify<BaseTypes.ClientOperatingSystem>().Deserialize(ref reader, options);
+                        operatingSystem = resolver.GetFormatterWithVerify<global::BaseTypes.ClientOperatingSystem>().Deserialize(ref reader, options);
                         continue;
                     default:
                         // Extra trailing elements from a newer writer are skipped rather than
