@@ -18,7 +18,8 @@ namespace Common
 
         public static void Foreach<TAttr>(string[] assemblyNames, Func<TAttr, Type, bool> visitor) where TAttr : Attribute
         {
-            Foreach(assemblyNames.Select(Assembly.Load), visitor);
+            // A name that does not load (the assembly is not shipped) finds nothing.
+            Foreach(assemblyNames.Select(n => { try { return Assembly.Load(n); } catch (System.IO.FileNotFoundException) { return null; } }).Where(a => a != null), visitor);
         }
 
         private static void Foreach<TAttr>(IEnumerable<Assembly> assemblies, Func<TAttr, Type, bool> visitor) where TAttr : Attribute

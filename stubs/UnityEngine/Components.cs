@@ -65,6 +65,7 @@ namespace UnityEngine
         // No clips here, so nothing ever plays.
         public bool isPlaying => false;
         public bool Play() => false;
+        public void CrossFade(string animation) { }
     }
 
     public class Animator : Behaviour

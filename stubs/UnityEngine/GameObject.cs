@@ -96,6 +96,7 @@ namespace UnityEngine
                     var ft = f.FieldType == typeof(GameObject) ? f.FieldType : Concrete(f.FieldType);
                     if (ft == null || chain.Exists(x => f.FieldType.IsAssignableFrom(x))) continue;
                     var child = new GameObject(f.Name);
+                    if (c.transform is RectTransform) child.AddRaw(typeof(RectTransform));
                     child.transform.SetParent(c.transform, false);
                     f.SetValue(c, ft == typeof(GameObject) ? child : (object)child.AddComponent(ft, chain));
                 }

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine's base Object: destroyed-equals-null, Destroy, Instantiate, FindObjectOfType.
+// Stand-in for the Unity engine's base Object: destroyed-equals-null, Destroy, Instantiate, FindObjectOfType(s).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -50,6 +50,14 @@ namespace UnityEngine
                 if ((object)c != null) return c;
             }
             return null;
+        }
+
+        public static Object[] FindObjectsOfType(Type type)
+        {
+            var found = new List<Object>();
+            foreach (var go in EngineLoop.Objects.ToArray())
+                if (go.activeInHierarchy) foreach (var c in go.GetComponents<Component>()) if (type.IsInstanceOfType(c)) found.Add(c);
+            return found.ToArray();
         }
 
         public static T Instantiate<T>(T original) where T : Object => (T)Clone(original, null, null, default);

@@ -150,10 +150,26 @@ namespace UnityEngine
         {
             if (_types.TryGetValue(name, out var type)) return type;
             var names = name.Contains('.') ? new[] { name } : new[] { name, "UnityEngine." + name, "UnityEngine.UI." + name, "UnityEngine.EventSystems." + name };
-            var assemblies = AppDomain.CurrentDomain.GetAssemblies();
-            type = names.Select(n => assemblies.Select(a => a.GetType(n)).FirstOrDefault(t => t != null)).FirstOrDefault(t => t != null);
-            if (type != null) _types[name] = type;
-            return type;
+            foreach (var assemblies in new[] { AppDomain.CurrentDomain.GetAssemblies(), Referenced() })
+            {
+                type = names.Select(n => assemblies.Select(a => a.GetType(n)).FirstOrDefault(t => t != null)).FirstOrDefault(t => t != null);
+                if (type != null) return _types[name] = type;
+            }
+            return null;
+        }
+
+        // The loaded assemblies with what they reference beyond the framework, loading it (component types may sit in a library not yet loaded).
+        static Assembly[] Referenced()
+        {
+            var list = AppDomain.CurrentDomain.GetAssemblies().ToList();
+            for (int i = 0; i < list.Count; i++)
+                foreach (var n in list[i].GetReferencedAssemblies())
+                    if (!n.Name.StartsWith("System") && !n.Name.StartsWith("Microsoft") && n.Name != "netstandard" && !list.Exists(a => a.GetName().Name == n.Name))
+                    {
+                        try { list.Add(Assembly.Load(n)); }
+                        catch (Exception) { }
+                    }
+            return list.ToArray();
         }
 
         static void Error(string prefab, int line, string message) => Debug.LogError($"{prefab}.prefab line {line + 1}: {message}");

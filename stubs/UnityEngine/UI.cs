@@ -18,14 +18,13 @@ namespace UnityEngine.EventSystems
         public Vector2 delta { get; set; }
     }
 
-    public interface IEventSystemHandler { }
-    public interface IPointerClickHandler : IEventSystemHandler { void OnPointerClick(PointerEventData eventData); }
-    public interface IPointerDownHandler : IEventSystemHandler { void OnPointerDown(PointerEventData eventData); }
-    public interface IPointerUpHandler : IEventSystemHandler { void OnPointerUp(PointerEventData eventData); }
-    public interface IBeginDragHandler : IEventSystemHandler { void OnBeginDrag(PointerEventData eventData); }
-    public interface IDragHandler : IEventSystemHandler { void OnDrag(PointerEventData eventData); }
-    public interface IEndDragHandler : IEventSystemHandler { void OnEndDrag(PointerEventData eventData); }
-    public interface IScrollHandler : IEventSystemHandler { void OnScroll(PointerEventData eventData); }
+    public interface IPointerClickHandler { void OnPointerClick(PointerEventData eventData); }
+    public interface IPointerDownHandler { void OnPointerDown(PointerEventData eventData); }
+    public interface IPointerUpHandler { void OnPointerUp(PointerEventData eventData); }
+    public interface IBeginDragHandler { void OnBeginDrag(PointerEventData eventData); }
+    public interface IDragHandler { void OnDrag(PointerEventData eventData); }
+    public interface IEndDragHandler { void OnEndDrag(PointerEventData eventData); }
+    public interface IScrollHandler { void OnScroll(PointerEventData eventData); }
 }
 
 namespace UnityEngine.UI
@@ -147,9 +146,9 @@ namespace UnityEngine.UI
     {
         float _value, _max = 1;
 
-        public float minValue { get; set; }
-        public float maxValue { get { return _max; } set { _max = value; _value = Mathf.Clamp(_value, minValue, _max); } }
-        public virtual float value { get { return _value; } set { _value = Mathf.Clamp(value, minValue, maxValue); } }
+        // The minimum is 0.
+        public float maxValue { get { return _max; } set { _max = value; _value = Mathf.Clamp(_value, 0, _max); } }
+        public virtual float value { get { return _value; } set { _value = Mathf.Clamp(value, 0, _max); } }
     }
 
     public class Scrollbar : Selectable
