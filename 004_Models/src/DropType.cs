@@ -7,6 +7,7 @@ namespace Models
     {
         Coin,
         Diamond,
-        Material
+        Material,
+        Exp
     }
 }

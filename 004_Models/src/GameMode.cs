@@ -7,6 +7,7 @@ namespace Models
     {
         Fun,
         Competition,
-        Room
+        Room,
+        Hero
     }
 }

@@ -7,6 +7,7 @@ namespace Models
     {
         Unfinished,
         Finished,
-        Taked
+        Taked,
+        TimeOut
     }
 }

@@ -35,7 +35,7 @@ public class ThumbChatMessageItem : BaseChatMessageItem
 
         switch (msg.ChatType)
         {
-            case ChatType.Private:
+            case ChatType.Player:
                 type = Language.ChatTypePrivate;
                 senderBgpSprite = privateChatSender;
                 break;

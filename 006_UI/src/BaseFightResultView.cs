@@ -97,11 +97,11 @@ public abstract class BaseFightResultView: UIBaseView
 
     private void MatchAgain(UIBaseView view)
     {
-        // With no room, a rematch is a new quick solo match in normal mode with props.
+        // With no room, a rematch is a new quick solo match in fun mode with props.
         if(RoomManager.Instance.Room == null)
         {
             // 匿名直接组队
-            var targetMap = MapSelector.Instance.Select(GameMode.Normal, "Solo", PropsModeOption.WithProps);// 战斗/竞技，单人/双人，服务器上的匿名是战斗，1v1
+            var targetMap = MapSelector.Instance.Select(GameMode.Fun, "Solo", PropsModeOption.Have);// 战斗/竞技，单人/双人，服务器上的匿名是战斗，1v1
             var code = FightMatchManager.Instance.StartQuickMatch(targetMap.Name);
             
             HintUtility.ShowHintAtErrorCode(code);

@@ -51,7 +51,7 @@ public class ChatFriendItem : MonoBehaviour
 
         // Assumes the Private channel is registered and is a PrivateChatChannel, or the cast and
         // the GetSession call fail.
-        PrivateChatChannel chatChannel = ( PrivateChatChannel )ChatController.Instance.GetChatChannel(Models.ChatType.Private );
+        PrivateChatChannel chatChannel = ( PrivateChatChannel )ChatController.Instance.GetChatChannel(Models.ChatType.Player );
         FriendSession = chatChannel.GetSession(friend.FriendId);
         FriendSession.OnRecvMessageEvent += Session_OnRecvMessageEvent;
         FriendSession.OnUnreadMsgCountChangedEvent += FriendSession_OnUnreadMsgCountChangedEvent;

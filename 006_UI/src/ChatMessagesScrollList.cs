@@ -37,7 +37,7 @@ public class ChatMessagesScrollList : MonoBehaviour,
 
     public void ShowHistoryMessage(ChatMessage msg)
     {
-        var item = GameObjectPool
+        var item = AppCore.Common.GameObjectPool
             .Allocate(msg.Sender.UserId == PlayerManager.MyUserId ? selfItemResPath : othersItemResPath)
             .GetComponent<BaseChatMessageItem>();
         item.transform.SetParent(listView.content);
@@ -62,7 +62,7 @@ public class ChatMessagesScrollList : MonoBehaviour,
         }
         else
         {
-            item = GameObjectPool
+            item = AppCore.Common.GameObjectPool
                 .Allocate(msg.Sender.UserId == PlayerManager.MyUserId ? selfItemResPath : othersItemResPath)
                 .GetComponent<BaseChatMessageItem>();
             item.transform.SetParent(listView.content);
@@ -84,7 +84,7 @@ public class ChatMessagesScrollList : MonoBehaviour,
         {
             var item = listView.content.GetChild(0);
             item.SetParent(null);
-            GameObjectPool.Free(item.gameObject);
+            AppCore.Common.GameObjectPool.Free(item.gameObject);
         }
     }
 

@@ -21,7 +21,7 @@ public class ChatPhrasesSelector : MonoBehaviour
         this.options = ConfigManager.Instance.Get<string[]>("ChatPhrases.json");
         for (int i = 0; i < options.Length; i++)
         {
-            var itemObj = GameObjectPool.Allocate(ChatPhraseData.ResPath);
+            var itemObj = AppCore.Common.GameObjectPool.Allocate(ChatPhraseData.ResPath);
             itemObj.transform.SetParent(this.scrollList.content);
             itemObj.transform.localScale = Vector3.one;
             itemObj.transform.localPosition = Vector3.zero;
@@ -44,7 +44,7 @@ public class ChatPhrasesSelector : MonoBehaviour
             // this selector again.
             itemData.OnChosen -= this.OnItemClick;
             itemObj.SetParent(null);
-            GameObjectPool.Free(itemObj.gameObject);
+            AppCore.Common.GameObjectPool.Free(itemObj.gameObject);
         }        
     }
 

@@ -263,7 +263,7 @@ public class CompetitionModeSettleView : UIBaseView
     {
         while (divisionIcon.transform.childCount > 0)
         {
-            GameObjectPool.Free(divisionIcon.transform.GetChild(0).gameObject);
+            AppCore.Common.GameObjectPool.Free(divisionIcon.transform.GetChild(0).gameObject);
         }
         // The settle sound plays only as this view finishes closing.
         UISound.GetInstance().PlayOneShot(settleSound);
@@ -290,7 +290,7 @@ public class CompetitionModeSettleView : UIBaseView
         {
             divisionIcon.enabled = false;
             falldownDivisionIcon.enabled = false;
-            var go = GameObjectPool.Allocate(currentDivision.UpEffect);
+            var go = AppCore.Common.GameObjectPool.Allocate(currentDivision.UpEffect);
             go.transform.SetParent(divisionIcon.transform);
             go.transform.localPosition = Vector3.zero;
             go.transform.localScale = Vector3.one;
@@ -302,7 +302,7 @@ public class CompetitionModeSettleView : UIBaseView
         }
         else if (currentDivision.Division < oldDivision.Division)
         {
-            var go = GameObjectPool.Allocate(currentDivision.DownEffect);
+            var go = AppCore.Common.GameObjectPool.Allocate(currentDivision.DownEffect);
             go.transform.SetParent(divisionIcon.transform);
             go.transform.localPosition = Vector3.zero;
             go.transform.localScale = Vector3.one;

@@ -1,4 +1,6 @@
+using System.Collections.Generic;
 using System.Runtime.InteropServices;
+using UnityEngine;
 
 /// <summary>
 /// Sizes are hard-wired to return 0 here. DEVMODE mirrors the Win32 structure of the same name.
@@ -11,6 +13,28 @@ public class DisplaySettings
     public static int GetCurrentScreenSize(int Index)
     {
         return 0;
+    }
+
+    [DllImport("user32.dll", CharSet = CharSet.Auto)]
+    private static extern bool EnumDisplaySettings(string deviceName, int modeNum, ref DEVMODE devMode);
+
+    /// <summary>
+    /// Every display mode of the primary screen as width x height, each size once.
+    /// </summary>
+    public static List<Vector2> GetAllResolution()
+    {
+        var result = new List<Vector2>();
+        var mode = new DEVMODE();
+        mode.dmSize = (short)Marshal.SizeOf(typeof(DEVMODE));
+        for (int i = 0; EnumDisplaySettings(null, i, ref mode); i++)
+        {
+            var size = new Vector2(mode.dmPelsWidth, mode.dmPelsHeight);
+            if (!result.Contains(size))
+            {
+                result.Add(size);
+            }
+        }
+        return result;
     }
 
     /// <summary>

@@ -24,7 +24,7 @@ public class EmojiPopupFrame : MonoBehaviour
         for (int i = 0; i < this.emojiSprites.Length; i++)
         {
             var sprite = this.emojiSprites[i];
-            var itemObj = GameObjectPool.Allocate(EmojiItem.RES_PATH);
+            var itemObj = AppCore.Common.GameObjectPool.Allocate(EmojiItem.RES_PATH);
             itemObj.transform.SetParent(this.scrollRect.content);
             itemObj.transform.localScale = Vector3.one;
             itemObj.transform.localPosition = Vector3.zero;
@@ -44,7 +44,7 @@ public class EmojiPopupFrame : MonoBehaviour
             // Detaches the handler so pooled items do not keep calling this frame.
             item.OnClickEvent -= this.OnItemClick;
             itemTran.SetParent(null);
-            GameObjectPool.Free(itemTran.gameObject);
+            AppCore.Common.GameObjectPool.Free(itemTran.gameObject);
         }        
     }
 

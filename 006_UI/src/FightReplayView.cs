@@ -108,7 +108,7 @@ public class FightReplayView : UIBaseView
         {
             // Replaying after the end needs empty boards, because ConnectInitialize adds to the
             // dictionaries and a second Add with the same key throws.
-            if(player.Status == ReplayPlayerStatus.End)
+            if(player.Status == ReplayPlayerStatus.Stoped)
             {
                 CleanBoard();
             }
@@ -129,14 +129,14 @@ public class FightReplayView : UIBaseView
     {
         switch (record.RecordType)
         {
-            case ReplayRecordType.InitLineGrid:
+            case ReplayRecordType.InitLineGridLayout:
                 {
                     // Kept as the template grid; each union later gets its own deep copy so the
                     // replay never changes this one.
                     initedLineGrid = record.LineGrid;
                     break;
                 }
-            case ReplayRecordType.ConnectInitialize:
+            case ReplayRecordType.PlayerEnterGame:
                 {
                     var mode = record.Mode;
                     var index = 0;
@@ -174,7 +174,7 @@ public class FightReplayView : UIBaseView
                     }
                     break;
                 }
-            case ReplayRecordType.ConnectLine:
+            case ReplayRecordType.ConnectLineCell:
                 {
                     var update = record.ConnectLineCellRecord;
                     FightContext fc;
@@ -236,7 +236,7 @@ public class FightReplayView : UIBaseView
                         {
                             desc = string.Format(Language.FireSkillOnOthers, attker.Nickname, target.Nickname, update.SkillName);
                         }
-                        var go = GameObjectPool.Allocate(skillFireRecordItemRes);
+                        var go = AppCore.Common.GameObjectPool.Allocate(skillFireRecordItemRes);
                         go.transform.SetParent(skillFireRecordList.content);
                         go.transform.localScale = Vector3.one;
                         go.transform.localPosition = Vector3.zero;
@@ -251,7 +251,7 @@ public class FightReplayView : UIBaseView
                     }
                     break;
                 }
-            case ReplayRecordType.FireZhaDanSkill:
+            case ReplayRecordType.FireSkillZhaDan:
                 {
                     var update = record.FireSkillZhaDanRecord;
                     var targetUserid = update.TargetUserId;
@@ -282,7 +282,7 @@ public class FightReplayView : UIBaseView
                     }
                     break;
                 }
-            case ReplayRecordType.FireChongLieSkill:
+            case ReplayRecordType.FireSkillChongLie:
                 {
                     var update = record.FireChongLieSkillRecord;
                     LineGrid lg;
@@ -296,7 +296,7 @@ public class FightReplayView : UIBaseView
                     }
                     break;
                 }
-            case ReplayRecordType.End:
+            case ReplayRecordType.BattleOver:
                 {
                     HintUtility.ShowHint(Language.BattleReplayCompelete);
                     // Setting the toggle without a notification marks the end without calling
@@ -324,7 +324,7 @@ public class FightReplayView : UIBaseView
         {
             var child = this.skillFireRecordList.content.GetChild(0);
             child.transform.SetParent(null);
-            GameObjectPool.Free(child.gameObject);
+            AppCore.Common.GameObjectPool.Free(child.gameObject);
         }
     }
 

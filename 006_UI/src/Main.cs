@@ -159,7 +159,7 @@ public class Main : MonoBehaviour
         PlayerController.Instance.OnReceiveWorldNotification -= OnReceiveWorldNotification;
         
         ChatController.Instance.UnInit();
-        CustomConfig.Instance.Init();
+        CustomConfig.Instance.UnInit();
         
         Application.wantsToQuit -= OnWantToQuit;
     }
@@ -285,10 +285,10 @@ public class Main : MonoBehaviour
                     NetClientServiceManager.Instance.Disconnect();
                 });
                 break;
-            case AntiAddictionWarningReason.Ahead30Minute:
+            case AntiAddictionWarningReason.AheadTime:
                 ShowAntiAddictionHintView(Language.AntiAddictionAheadTime, true);
                 break;
-            case AntiAddictionWarningReason.TimeExpired:
+            case AntiAddictionWarningReason.Expired:
                 // When time has expired, closing the hint also drops the connection. An
                 // ahead-of-time warning only informs.
                 ShowAntiAddictionHintView(Language.AntiAddictionExpired, true, () =>

@@ -29,9 +29,9 @@ public class PlayerScoreDivisionInfo : MonoBehaviour
         nickname.text = context.Nickname;
         headIcon.Refresh(context.HeadIcon);
 
-        // Rank mode derives both texts from DivisionExp; every other mode uses Score for both the
+        // Competition mode derives both texts from DivisionExp; every other mode uses Score for both the
         // title lookup and the number shown.
-        if (gameMode == GameMode.Rank)
+        if (gameMode == GameMode.Competition)
         {
             var divisionItem = DivisionManager.Instance.GetItem(context.DivisionExp);
             division.text = divisionItem.Name;

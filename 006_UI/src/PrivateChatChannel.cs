@@ -24,7 +24,7 @@ public class PrivateChatChannel : IChatChannel
 
     private FriendSession FocusSession { get; set; }
 
-    public ChatType ReceiverType => ChatType.Private;
+    public ChatType ReceiverType => ChatType.Player;
 
     /// <summary>
     /// Summed on every read across all sessions.
@@ -100,7 +100,7 @@ public class PrivateChatChannel : IChatChannel
                 var myInfo = PlayerManager.Instance.MyPlayer;
                 this.FocusSession.OnRecvMessage(new ChatMessage
                 {
-                    ChatType = ChatType.Private,
+                    ChatType = ChatType.Player,
                     Content = msgContent,
                     Sender = new ChatContact
                     {
@@ -210,7 +210,7 @@ public class PrivateChatChannel : IChatChannel
         {
             int userId = pair.Key;
             var friend = pair.Value;
-            if (friend.State == FriendState.Accepted)
+            if (friend.State == FriendState.Normal)
             {
                 // Sessions exist only for accepted, online friends; going offline removes the
                 // session.
@@ -224,7 +224,7 @@ public class PrivateChatChannel : IChatChannel
 
     private void OnNotifyFriendInfoChanged(FriendManager arg1, Friend friend)
     {
-        if (friend.State == FriendState.Accepted)
+        if (friend.State == FriendState.Normal)
         {
             if (friend.Info.IsOnline)
             {

@@ -203,14 +203,14 @@ public class SoloModeFightResultView : BaseFightResultView {
         // The cast in each case assumes the message type matches the map's game mode. An unmatched
         // mode fills no rows.
         switch (fightController.Map.GameMode) {
-            case GameMode.FunMode:
+            case GameMode.Fun:
                 SetFunModeSettleData(fightController, (NotifyFunModeSettleMsg)data);
                 break;
-            case GameMode.CompetitionMode:
+            case GameMode.Competition:
                 IsCompetitionMode = true;
                 SetCompetitionModeSettleData(fightController, (NotifyCompetitionModeSettleMsg)data);
                 break;
-            case GameMode.RoomMode:
+            case GameMode.Room:
                 SetRoomModeSettleData(fightController, (NotifyRoomModeSettleMsg)data);
                 break;
         }

@@ -124,16 +124,14 @@ public class Spoor : MonoBehaviour
             GameObject GO = null;
             if (m_bInWater)
             {
-                if (!string.IsNullOrEmpty(m_SpoorResource))
+                if (!string.IsNullOrEmpty(m_WaterSpoorResource))
                 {
-                    // In water this checks the land resource name but allocates the water one. An
-                    // empty m_SpoorResource therefore suppresses water footprints too.
-                    GO = GameObjectPool.Allocate(m_WaterSpoorResource, null, true);
+                    GO = AppCore.Common.GameObjectPool.Allocate(m_WaterSpoorResource, null, true);
                 }
             }
             else if (!string.IsNullOrEmpty(m_SpoorResource))
             {
-                GO = GameObjectPool.Allocate(m_SpoorResource, null, true);
+                GO = AppCore.Common.GameObjectPool.Allocate(m_SpoorResource, null, true);
             }
 
             if (GO != null)

@@ -145,13 +145,13 @@ public class TeamModeFightResultView : BaseFightResultView {
 
         // Each cast assumes the message type matches the map's game mode.
         switch (fightController.Map.GameMode) {
-            case GameMode.FunMode:
+            case GameMode.Fun:
                 SetFunModeSettleData(fightController, (NotifyFunModeSettleMsg)data);
                 break;
-            case GameMode.CompetitionMode:
+            case GameMode.Competition:
                 SetCompetitionModeSettleData(fightController, (NotifyCompetitionModeSettleMsg)data);
                 break;
-            case GameMode.RoomMode:
+            case GameMode.Room:
                 SetRoomModeSettleData(fightController, (NotifyRoomModeSettleMsg)data);
                 break;
         }

@@ -61,11 +61,11 @@ public class UIBugReportView : UIBaseView
         base.DoInit();
         network.onValueChanged.AddListener((bool isOn) =>
         {
-            SetReason(isOn, ComplainReason.NetWork);
+            SetReason(isOn, ComplainReason.NetworkReconnect);
         });
         match.onValueChanged.AddListener((bool isOn) =>
         {
-            SetReason(isOn, ComplainReason.Match);
+            SetReason(isOn, ComplainReason.FightMatch);
         });
         map.onValueChanged.AddListener((bool isOn) =>
         {

@@ -67,7 +67,7 @@ public class UIChatView : UIBaseView
 
         privateChat.ChatTextInput.OnInputText += OnClickSendMsg;
 
-        var prvChannel = Singleton<ChatController>.Instance.GetChatChannel(ChatType.Private) as PrivateChatChannel;
+        var prvChannel = Singleton<ChatController>.Instance.GetChatChannel(ChatType.Player) as PrivateChatChannel;
         prvChannel.OnUnreadMsgCountChanged += OnUnreadMsgCountChanged;
         // Called once at init so the hint matches unread messages that came in before the view
         // opened.
@@ -78,7 +78,7 @@ public class UIChatView : UIBaseView
     {
         // The channel may already be gone during teardown, so it is null-checked here and not in
         // DoInit.
-        var prvChannel = Singleton<ChatController>.Instance.GetChatChannel(ChatType.Private) as PrivateChatChannel;
+        var prvChannel = Singleton<ChatController>.Instance.GetChatChannel(ChatType.Player) as PrivateChatChannel;
         if (prvChannel != null)
         {
             prvChannel.OnUnreadMsgCountChanged -= OnUnreadMsgCountChanged;
@@ -143,7 +143,7 @@ public class UIChatView : UIBaseView
         if (isOn)
         {
             chatTextInput.gameObject.SetActive(true);
-            Singleton<AppCore.ChatController>.Instance.ActiveChannel(ChatType.World);
+            Singleton<ChatController>.Instance.ActiveChannel(ChatType.World);
         }
     }
     public void OnClickActiveRoomChannel(bool isOn)
@@ -151,7 +151,7 @@ public class UIChatView : UIBaseView
         if (isOn)
         {
             chatTextInput.gameObject.SetActive(true);
-            Singleton<AppCore.ChatController>.Instance.ActiveChannel(ChatType.Room);
+            Singleton<ChatController>.Instance.ActiveChannel(ChatType.Room);
         }
     }
     public void OnClickActivePrivateChannel(bool isOn)
@@ -159,7 +159,7 @@ public class UIChatView : UIBaseView
         if (isOn)
         {
             chatTextInput.gameObject.SetActive(false);
-            Singleton<AppCore.ChatController>.Instance.ActiveChannel(ChatType.Private);
+            Singleton<ChatController>.Instance.ActiveChannel(ChatType.Player);
         }
     }
 
@@ -256,7 +256,7 @@ public class UIPrivateChat : MonoBehaviour
         chatTextInput.Init();
         chatTextInput.gameObject.SetActive(false);
 
-        var prvChannel = Singleton<ChatController>.Instance.GetChatChannel(ChatType.Private) as PrivateChatChannel;
+        var prvChannel = Singleton<ChatController>.Instance.GetChatChannel(ChatType.Player) as PrivateChatChannel;
         prvChannel.OnAddSession += Channel_OnAddSession;
         prvChannel.OnRemoveSession += Channel_OnRemoveSession;
         prvChannel.OnFocusSessionChanged += Channel_OnFocusSessionChanged;
@@ -289,7 +289,7 @@ public class UIPrivateChat : MonoBehaviour
 
         messagesList.ScrolledToTop -= MessagesList_ScrolledToTop;
 
-        var prvChannel = Singleton<ChatController>.Instance.GetChatChannel(ChatType.Private) as PrivateChatChannel;
+        var prvChannel = Singleton<ChatController>.Instance.GetChatChannel(ChatType.Player) as PrivateChatChannel;
         if (prvChannel != null)
         {
             prvChannel.OnFocusSessionChanged -= Channel_OnFocusSessionChanged;
@@ -316,7 +316,7 @@ public class UIPrivateChat : MonoBehaviour
     /// <param name="userId"></param>
     public void ChatWithFriend(int userId)
     {
-        var prvChannel = Singleton<ChatController>.Instance.GetChatChannel(ChatType.Private) as PrivateChatChannel;
+        var prvChannel = Singleton<ChatController>.Instance.GetChatChannel(ChatType.Player) as PrivateChatChannel;
         // A session is made even for a user not in the friend map, but only friends get an item
         // and focus.
         var session = prvChannel.GetOrAddSession(userId);
@@ -357,7 +357,7 @@ public class UIPrivateChat : MonoBehaviour
         }
         // Shows the private panel only while the private channel is the active one.
         if (Singleton<ChatController>.Instance.ActivedChannel != null &&
-            Singleton<ChatController>.Instance.ActivedChannel.ReceiverType == ChatType.Private)
+            Singleton<ChatController>.Instance.ActivedChannel.ReceiverType == ChatType.Player)
         {
             gameObject.SetActive(true);
         }
@@ -468,7 +468,7 @@ public class UIPrivateChat : MonoBehaviour
     void OnDisable()
     {
         // Hiding the panel drops session focus, which triggers the focus-change handler with null.
-        var prvChannel = Singleton<ChatController>.Instance.GetChatChannel(ChatType.Private) as PrivateChatChannel;
+        var prvChannel = Singleton<ChatController>.Instance.GetChatChannel(ChatType.Player) as PrivateChatChannel;
         if (prvChannel != null)
         {
             prvChannel.CancelFocusAnySession();

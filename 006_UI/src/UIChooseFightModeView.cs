@@ -50,7 +50,7 @@ public class UIChooseFightModeView : UIBaseView
     /// </summary>
     public void OnClickRank()
     {
-        CreateRoom("Solo", "Match", GameMode.Solo, PropsModeOption.NormalMode);
+        CreateRoom("Solo", "Match", GameMode.Competition, PropsModeOption.NotHave);
     }
 
     /// <summary>
@@ -58,7 +58,7 @@ public class UIChooseFightModeView : UIBaseView
     /// </summary>
     public void OnClickFun()
     {
-        CreateRoom("Solo", "Match", GameMode.Relax, PropsModeOption.NormalMode);
+        CreateRoom("Solo", "Match", GameMode.Fun, PropsModeOption.NotHave);
     }
 
     /// <summary>
@@ -66,7 +66,7 @@ public class UIChooseFightModeView : UIBaseView
     /// </summary>
     public void OnClickRoom()
     {
-        CreateRoom("Solo", "Solo", GameMode.Room, PropsModeOption.NormalMode);
+        CreateRoom("Solo", "Solo", GameMode.Room, PropsModeOption.NotHave);
     }
 
     /// <summary>
@@ -101,11 +101,11 @@ public class UIChooseFightModeView : UIBaseView
     }
 
     /// <summary>
-    /// Quick match uses a Relax map chosen with QuickMode props.
+    /// Quick match uses a Fun map, with or without props.
     /// </summary>
     public void OnClickQuick()
     {
-        Map Candidate = Singleton<MapSelector>.Instance.Select(GameMode.Relax, "Solo", PropsModeOption.QuickMode);
+        Map Candidate = Singleton<MapSelector>.Instance.Select(GameMode.Fun, "Solo", PropsModeOption.Rand);
         int Code = Singleton<FightMatchManager>.Instance.StartQuickMatch(Candidate.Name);
         HintUtility.ShowHintAtErrorCode(Code);
 

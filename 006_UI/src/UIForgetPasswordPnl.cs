@@ -1,3 +1,4 @@
+using AppCore;
 using AppCore.Controllers;
 using Common;
 using Models;

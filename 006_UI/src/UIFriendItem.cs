@@ -1,4 +1,5 @@
 using AppCore;
+using BaseTypes;
 using Common;
 using DG.Tweening;
 using Models;
@@ -64,7 +65,7 @@ public class UIFriendItem : MonoBehaviour
     #region 公共方法
     public void SetData(Friend friend, FriendState showState)
     {
-        PrivateChatChannel channel = (PrivateChatChannel)Singleton<ChatController>.Instance.GetChatChannel(ChatType.PRIVATE);
+        PrivateChatChannel channel = (PrivateChatChannel)Singleton<ChatController>.Instance.GetChatChannel(ChatType.Player);
         var session = channel.GetSession(friend.FriendId);
         if (session != null)
         {
@@ -84,7 +85,7 @@ public class UIFriendItem : MonoBehaviour
 
     public void Clean()
     {
-        PrivateChatChannel channel = (PrivateChatChannel)Singleton<ChatController>.Instance.GetChatChannel(ChatType.PRIVATE);
+        PrivateChatChannel channel = (PrivateChatChannel)Singleton<ChatController>.Instance.GetChatChannel(ChatType.Player);
         channel.OnAddSession -= Channel_OnAddSession;
 
         var session = channel.GetSession(Friend.FriendId);
@@ -105,13 +106,13 @@ public class UIFriendItem : MonoBehaviour
     public bool UpdateInfo()
     {
         bool isShow = Friend.State == _showFriendState;
-        Misc.SetActive(m_btnInvite.gameObject, Friend.State == FriendState.Friend && !Friend.Info.IsFighting && Friend.Info.IsOnline && !Friend.Info.InRoom && Singleton<RoomManager>.Instance.Room != null);
+        Misc.SetActive(m_btnInvite.gameObject, Friend.State == FriendState.Normal && !Friend.Info.IsFighting && Friend.Info.IsOnline && !Friend.Info.InRoom && Singleton<RoomManager>.Instance.Room != null);
 
         gameObject.SetActive(isShow);
-        Misc.SetActive(m_btnAccept.gameObject, Friend.State == FriendState.Request);
-        Misc.SetActive(m_btnReject.gameObject, Friend.State == FriendState.Request);
-        Misc.SetActive(_status.gameObject, Friend.State == FriendState.Friend);
-        Misc.SetActive(_Time.gameObject, Friend.State == FriendState.Friend && !Friend.Info.IsOnline);
+        Misc.SetActive(m_btnAccept.gameObject, Friend.State == FriendState.ExpectAdd);
+        Misc.SetActive(m_btnReject.gameObject, Friend.State == FriendState.ExpectAdd);
+        Misc.SetActive(_status.gameObject, Friend.State == FriendState.Normal);
+        Misc.SetActive(_Time.gameObject, Friend.State == FriendState.Normal && !Friend.Info.IsOnline);
         _headIcon.Refresh(Friend.Info.HeadIcon);
         _nickname.text = Friend.Info.NickName;
 

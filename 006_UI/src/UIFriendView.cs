@@ -146,20 +146,20 @@ public class UIFriendView : UIBaseView
         recvAddFriendReqCountWatcher.OnRecvAddFriendReqCountChanged += OnAddMeAsFriendRequestsCountChanged;
 
 
-        var channel = Singleton<ChatController>.Instance.GetChatChannel(ChatType.Private) as PrivateChatChannel;
+        var channel = Singleton<ChatController>.Instance.GetChatChannel(ChatType.Player) as PrivateChatChannel;
         channel.OnUnreadMsgCountChanged += PrivateChanneOnUnreadMsgCountChanged;
         // Same order for the chat badge: subscribe, then apply the current unread count once.
         PrivateChanneOnUnreadMsgCountChanged(channel.UnreadMsgCount);
     }
 
-    private FriendState _showFriendState = FriendState.Friend;
+    private FriendState _showFriendState = FriendState.Normal;
 
 
     void OnAddRoom(RoomManager arg1, int arg2)
     {
         // Room changes can alter what a friend row shows, so rows are refreshed. The friend state
         // is passed explicitly, so this also switches rows back to the friend tab.
-        RefreshItems(FriendState.Friend);
+        RefreshItems(FriendState.Normal);
     }
 
     void OnNotifyInitFriends(FriendManager friendManager)
@@ -169,7 +169,7 @@ public class UIFriendView : UIBaseView
 
     protected override void DoCloseComplete()
     {
-        var channel = Singleton<ChatController>.Instance.GetChatChannel(ChatType.Private) as PrivateChatChannel;
+        var channel = Singleton<ChatController>.Instance.GetChatChannel(ChatType.Player) as PrivateChatChannel;
         if (channel != null)
             channel.OnUnreadMsgCountChanged -= PrivateChanneOnUnreadMsgCountChanged;
 
@@ -213,7 +213,7 @@ public class UIFriendView : UIBaseView
 
     void OnNotifyAfterRemoveRoom(RoomManager RM)
     {
-        RefreshItems(FriendState.Friend);
+        RefreshItems(FriendState.Normal);
     }
 
     void OnRemoveBlock(BlockManager arg1, int Code, Block arg3)
@@ -396,8 +396,8 @@ public class UIFriendView : UIBaseView
         // click.
         switch (_showFriendState)
         {
-            case FriendState.Friend:
-            case FriendState.AddMeAsFriendRequest:
+            case FriendState.Normal:
+            case FriendState.ExpectAdd:
                 var view = UIViewManager.ShowView("UIPlayerInfoView") as UIPlayerInfoView;
                 view.Refresh(friendId);
                 break;
@@ -413,7 +413,7 @@ public class UIFriendView : UIBaseView
         if (!refresh)
             return;
 
-        _showFriendState = FriendState.Friend;
+        _showFriendState = FriendState.Normal;
         var has = RefreshItems(_showFriendState);
         Misc.SetActive(m_NoDataHint.gameObject, !has);
         // The empty-hint text depends on the tab, so it is set here and not in the prefab.
@@ -456,7 +456,7 @@ public class UIFriendView : UIBaseView
         if (!refresh)
             return;
 
-        _showFriendState = FriendState.AddMeAsFriendRequest;
+        _showFriendState = FriendState.ExpectAdd;
         var has = RefreshItems(_showFriendState);
         Misc.SetActive(m_NoDataHint.gameObject, !has);
         if (!has)

@@ -42,8 +42,8 @@ public class UILobbyView : UIBaseView
         _headIcon.OnClickEvent += OnPlayerHeadIconClickEvent;
 
         // 个人聊天提示小红点关联
-        var privateChatChannel = (PrivateChatChannel)Common.Singleton<ChatController>.Instance.GetChatChannel(ChatType.ctPlayer);
-        // The cast assumes the ctPlayer channel is a PrivateChatChannel; any other channel type
+        var privateChatChannel = (PrivateChatChannel)Common.Singleton<ChatController>.Instance.GetChatChannel(ChatType.Player);
+        // The cast assumes the Player channel is a PrivateChatChannel; any other channel type
         // throws here.
         privateChatChannel.OnUnreadMsgCountChanged += OnUnreadMsgCountChanged;
         OnUnreadMsgCountChanged(privateChatChannel.UnreadMsgCount);
@@ -69,7 +69,7 @@ public class UILobbyView : UIBaseView
         unreadMailCountWatcher.UnInit();
         recvAddFriendReqCountWatcher.OnRecvAddFriendReqCountChanged -= OnNotifyRecvFriendAddReqCountChanged;
         recvAddFriendReqCountWatcher.UnInit();
-        var privateChatChannel = (PrivateChatChannel)Common.Singleton<ChatController>.Instance.GetChatChannel(ChatType.ctPlayer);
+        var privateChatChannel = (PrivateChatChannel)Common.Singleton<ChatController>.Instance.GetChatChannel(ChatType.Player);
         // The channel may already be gone at teardown, so the unsubscribe is guarded by a null
         // check.
         if (privateChatChannel != null)

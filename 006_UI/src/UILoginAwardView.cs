@@ -31,14 +31,14 @@ public class UILoginAwardView : UIBaseView {
         {
             switch (_loginMission.State)
             {
-                case MissionState.Complete:
+                case MissionState.Finished:
                 {
                     m_label.text = Language.TakeAward;
                     m_buttom.interactable = true;
                 }
                     break;
                 case MissionState.TimeOut:
-                case MissionState.Received:
+                case MissionState.Taked:
                 {
                     m_label.text =Language.AwardBeTaked;
                 }

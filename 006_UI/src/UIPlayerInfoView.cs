@@ -117,15 +117,15 @@ public class UIPlayerInfoView : UIBaseView
     }
 
     /// <summary>
-    /// One button does three things depending on state: no entry sends a request, Received accepts,
-    /// and Added asks, then removes. Other states do nothing.
+    /// One button does three things depending on state: no entry sends a request, ExpectAdd accepts,
+    /// and Normal asks, then removes. Other states do nothing.
     /// </summary>
     public void OnClickAddFriend()
     {
         if (FriendManager.Instance.Friends.ContainsKey(m_UserId))
         {
             Friend friend = FriendManager.Instance.Friends[m_UserId];
-            if (friend.State == FriendState.Received)
+            if (friend.State == FriendState.ExpectAdd)
             {
                 // 接受
                 var code = FriendManager.Instance.AcceptAddFriend(m_UserId);
@@ -135,7 +135,7 @@ public class UIPlayerInfoView : UIBaseView
                 }
                 HintUtility.ShowHintAtErrorCode(code);
             }
-            if (friend.State == FriendState.Added)
+            if (friend.State == FriendState.Normal)
             {
                 ConfirmDialogView.Confirm(string.Format(Language.DeleteFriendHint, friend.Info.NickName), delegate (bool ok)
                 {
@@ -241,11 +241,11 @@ public class UIPlayerInfoView : UIBaseView
         {
             Friend F = FriendManager.Instance.Friends[Info.UserId];
             Text T = m_btnAddFriend.GetComponentInChildren<Text>();
-            if (F.State == FriendState.Received)
+            if (F.State == FriendState.ExpectAdd)
             {
                 T.text = Language.AcceptFriend;
             }
-            else if (F.State == FriendState.Added)
+            else if (F.State == FriendState.Normal)
             {
                 T.text = Language.DeleteFriend;
                 Misc.SetActive(m_btnChat.gameObject, true);

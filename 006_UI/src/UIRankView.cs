@@ -34,7 +34,7 @@ public class UIRankView : UIBaseView
         // query below, so a single Display may send more than one request.
         m_togDefaultType.isOn = true;
         m_togDefaultRank.isOn = true;
-        OnClickQueryScore(ScoreRankType.CurrentWeek);
+        OnClickQueryScore(ScoreRankType.ThisWeek);
         // The avatar toggle stays hidden until a row is selected.
         Misc.SetActive(m_togAvatar.gameObject, false);
     }
@@ -110,7 +110,7 @@ public class UIRankView : UIBaseView
     public void OnScoreWeekChange(bool Value)
     {
         if (!Value) return;
-        OnClickQueryScore(ScoreRankType.CurrentWeek);
+        OnClickQueryScore(ScoreRankType.ThisWeek);
     }
     private void OnClickQueryScore(ScoreRankType T)
     {
@@ -123,13 +123,13 @@ public class UIRankView : UIBaseView
     public void OnScorePreWeekChange(bool Value)
     {
         if (!Value) return;
-        OnClickQueryScore(ScoreRankType.PreWeek);
+        OnClickQueryScore(ScoreRankType.LastWeek);
     }
 
     public void OnScoreTopChange(bool Value)
     {
         if (!Value) return;
-        OnClickQueryScore(ScoreRankType.TopScore);
+        OnClickQueryScore(ScoreRankType.Top);
     }
     /// <summary>
     /// With no row selected (user id 0) the local player's own profile opens.
@@ -146,7 +146,7 @@ public class UIRankView : UIBaseView
     public void OnDivLastChange(bool Value)
     {
         if (!Value) return;
-        OnClickQueryDiv(DivisionRankType.Last);
+        OnClickQueryDiv(DivisionRankType.LastSeason);
     }
 
     public void OnDivTopChange(bool Value)
@@ -158,7 +158,7 @@ public class UIRankView : UIBaseView
     public void OnDivCurChange(bool Value)
     {
         if (!Value) return;
-        OnClickQueryDiv(DivisionRankType.Current);
+        OnClickQueryDiv(DivisionRankType.ThisSeason);
     }
     private void OnClickQueryDiv(DivisionRankType T)
     {
@@ -199,12 +199,12 @@ public class UIRankView : UIBaseView
     public void OnClickScoreChange(bool Value)
     {
         if (Value)
-            OnClickQueryScore(ScoreRankType.CurrentWeek);
+            OnClickQueryScore(ScoreRankType.ThisWeek);
     }
     public void OnClickDivisionChange(bool Value)
     {
         if (Value)
-            OnClickQueryDiv(DivisionRankType.Current);
+            OnClickQueryDiv(DivisionRankType.ThisSeason);
     }
 
     public void OnClickRankScoreHint()

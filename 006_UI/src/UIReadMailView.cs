@@ -54,7 +54,7 @@ public class UIReadMailView : UIBaseView
         _takeBtn.gameObject.SetActive(needTakeAttachments);
         if (needTakeAttachments)
         {
-            _takeBtn.interactable = _mail.State != MailState.TakeAttachments;
+            _takeBtn.interactable = _mail.State != MailState.HasTaken;
         }
     }
 

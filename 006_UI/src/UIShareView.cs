@@ -12,7 +12,7 @@ public class UIShareView : UIBaseView
     {
         // The link is built and copied on every open so the clipboard holds it without a further
         // tap.
-        m_labURL.text = Common.Singleton<ShareManager>.Instance.MakeShareUrl(ShareType.ShareTypeNone);
+        m_labURL.text = Common.Singleton<ShareManager>.Instance.MakeShareUrl(ShareType.Normal);
         GUIUtility.systemCopyBuffer = m_labURL.text;
         HintUtility.ShowHint(Language.ShareUrlCopySuccesss);
         base.DoOpenStart();

@@ -210,6 +210,7 @@ namespace GameServer
                     Coin = StartCoin,
                     Diamond = StartDiamond,
                     FreeModifyTimesOfNickName = 1,
+                    Settings = "{}",
                 };
                 s.Account.Player = player;
                 World.Players.Add(player.UserId, player);

@@ -98,11 +98,11 @@ namespace SkillEffects
         {
             switch (skill.Define.SkillType)
             {
-                case Models.PropsSkillType.ChongLie:
+                case Models.PropsSkillType.ChongLieSkill:
                     return new ChongLieSkill(skill);
-                case Models.PropsSkillType.ZhaDan:
+                case Models.PropsSkillType.ZhaDanSkill:
                     return new ZhaDanSkill(skill);
-                case Models.PropsSkillType.ZhiNanZhen:
+                case Models.PropsSkillType.ZhiNanZhenSkill:
                     return new ZhiNanZhenSkill(skill);
                 default:
                     return new SkillNotNeedEffect(skill);

@@ -1,0 +1,6 @@
+/// <summary>
+/// 测试消息接口
+/// </summary>
+public interface INetworkMsg
+{
+}
