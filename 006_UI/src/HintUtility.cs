@@ -34,8 +34,10 @@ public static class HintUtility
 
     public static void ShowHintAtLanguage(string LanguageKey)
     {
+        ShowHint(LanguageKey);
     }
     public static void ShowHintAtLanguage(string LanguageKey, params object[] args)
     {
+        ShowHint(string.Format(LanguageKey, args));
     }
 }

@@ -105,6 +105,8 @@ public class UIBaseView : UIBase
         if (!_isInited)
         {
             DoInit();
+            // Not every override calls base.DoInit (UILobbyView, UISetHeadIconView).
+            _isInited = true;
         }
         DoOpenStart();
         onStart?.Invoke();
