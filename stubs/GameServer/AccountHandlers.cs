@@ -31,7 +31,14 @@ namespace GameServer
             agent.On<PingReqMsg>((s, m) => s.Send(new PingRspMsg { Timestamp = m.Timestamp }), false);
             agent.On<AuthenticateRealNameReqMsg>(AuthenticateRealName);
             agent.On<UpdateTokenReqMsg>((s, m) => s.Send(new UpdateTokenRspMsg { ErrorCode = EC.Success, Token = s.Token = NewToken() }));
-            agent.On<EnterGameReqMsg>((s, m) => s.Send(new EnterGameRspMsg { ErrorCode = EC.Success, Player = s.Player }));
+            agent.On<EnterGameReqMsg>((s, m) =>
+            {
+                s.Send(new EnterGameRspMsg { ErrorCode = EC.Success, Player = s.Player });
+                if (s.Player != null)
+                {
+                    World.OnEnterGame?.Invoke(s);
+                }
+            });
             agent.On<CreateRoleReqMsg>(CreateRole);
             agent.On<LeaveGameReqMsg>((s, m) => s.Send(new LeaveGameRspMsg { ErrorCode = EC.Success }));
             // 本服没有平台命令：原样回带命令名，报参数错误。
@@ -217,6 +224,10 @@ namespace GameServer
                 Logger.Instance.LogInfo("role {0} ({1}) for {2}", player.UserId, name, s.Account.Name);
             }
             s.Send(new CreateRoleRspMsg { ErrorCode = error, Player = error == EC.Success ? s.Player : null });
+            if (error == EC.Success)
+            {
+                World.OnRoleCreated?.Invoke(s);
+            }
         }
 
         /// <summary>Play time left today for a real-named minor; others are not limited.</summary>

@@ -1,6 +1,7 @@
 // Stand-in for the game server: its in-memory world (no persistence).
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using Models;
 
 namespace GameServer
@@ -24,7 +25,7 @@ namespace GameServer
         public DateTime ExpiredTime;
     }
 
-    public class World
+    public partial class World
     {
         public readonly Dictionary<string, Account> Accounts = new Dictionary<string, Account>();
         /// <summary>Issued SMS codes by phone account ("86_mobile").</summary>
@@ -38,7 +39,16 @@ namespace GameServer
         private int _lastUserId = 100000;
         private long _lastSyncId;
 
+        /// <summary>After EnterGameRspMsg for a session with a role, and after CreateRoleRspMsg for a new role.</summary>
+        public Action<Session> OnEnterGame;
+        public Action<Session> OnRoleCreated;
+        /// <summary>Starts a fight on a map for the given user ids of each union (index = union).</summary>
+        public Action<string, List<List<int>>> StartFight;
+
         public int NewUserId() => ++_lastUserId;
+
+        /// <summary>The logged-in session of a player, or null.</summary>
+        public Session SessionOf(int userId) => Online.Values.FirstOrDefault(s => s.Player != null && s.Player.UserId == userId);
         public long NewSyncId() => ++_lastSyncId;
     }
 }

@@ -14,7 +14,7 @@ namespace UnityPlayer
 {
     public static class Player
     {
-        public const string Help = "commands: call <Type> <Method> [args..] | set <Type> <field> <text|true|false> | views | wait <seconds> | quit";
+        public const string Help = "commands: call <Type>[#n] <Method> [args..] | set <Type>[#n] <field> <text|true|false> | views | wait <seconds> | quit";
 
         // What the player does before the first frame: start-up hooks, scenes, then the start-up scene.
         public static void Boot()
@@ -70,7 +70,8 @@ namespace UnityPlayer
                         else return "not an input field or toggle: " + words[2];
                         return "ok";
                     case "views":
-                        return string.Join(Environment.NewLine, Object.FindObjectsOfType(typeof(MonoBehaviour)).Where(IsView).Select(Describe));
+                        var views = Object.FindObjectsOfType(typeof(MonoBehaviour)).Where(IsView).ToList();
+                        return string.Join(Environment.NewLine, views.Select(v => Describe(v, Name(views, v))));
                     case "quit":
                         Application.Quit();
                         return "bye";
@@ -83,10 +84,19 @@ namespace UnityPlayer
             return Help;
         }
 
+        // "Type" is the first active one of that type, "Type#n" the n-th (from 1) of several, as `views` names them.
         static Component Find(string typeName)
         {
-            var found = Object.FindObjectsOfType(typeof(Component)).FirstOrDefault(c => c.GetType().Name == typeName);
+            var parts = typeName.Split('#');
+            int index = parts.Length > 1 ? int.Parse(parts[1]) - 1 : 0;
+            var found = Object.FindObjectsOfType(typeof(Component)).Where(c => c.GetType().Name == parts[0]).Skip(index).FirstOrDefault();
             return (Component)found ?? throw new ArgumentException("no active " + typeName);
+        }
+
+        static string Name(List<Object> views, Object view)
+        {
+            var same = views.Where(v => v.GetType() == view.GetType()).ToList();
+            return same.Count > 1 ? view.GetType().Name + "#" + (same.IndexOf(view) + 1) : view.GetType().Name;
         }
 
         static object Convert(string word, Type type)
@@ -119,10 +129,10 @@ namespace UnityPlayer
             return null;
         }
 
-        static string Describe(Object o)
+        static string Describe(Object o, string name)
         {
             var view = (Component)o;
-            var lines = new List<string> { "[" + view.GetType().Name + "]" };
+            var lines = new List<string> { "[" + name + "]" };
             foreach (var w in Widgets(view))
             {
                 if (w.Value is Text text && !string.IsNullOrEmpty(text.text)) lines.Add($"  {w.Key}: {text.text}");
