@@ -42,6 +42,8 @@ namespace GameServer
         /// <summary>After EnterGameRspMsg for a session with a role, and after CreateRoleRspMsg for a new role.</summary>
         public Action<Session> OnEnterGame;
         public Action<Session> OnRoleCreated;
+        /// <summary>After a player's public info (nickname, head icon, sex, age, signature...) changed.</summary>
+        public Action<Player> OnPlayerInfoChanged;
         /// <summary>Starts a fight on a map for the given user ids of each union (index = union).</summary>
         public Action<string, List<List<int>>> StartFight;
 
