@@ -195,6 +195,17 @@ namespace Models
         public const int CannotAddSelfAsBlock = 17003;
 #endregion
 
+#region 邮件
+        /// <summary>
+        /// 邮件不存在
+        /// </summary>
+        public const int MailNotExists = 18000;
+        /// <summary>
+        /// 邮件附件已经领取
+        /// </summary>
+        public const int MailAttachmentsTaken = 18001;
+#endregion
+
         static Dictionary<int, string> _errorCodes;
         public static string ToString(int errorCode, params object[] args)
         {

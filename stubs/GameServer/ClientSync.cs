@@ -42,6 +42,11 @@ namespace GameServer
             s?.Send(new ClientSyncIntKeyDictionaryRemoveMsg { SyncId = owner.SyncId, PropertyName = property, Key = key, ItemSyncId = item.SyncId });
         }
 
+        public static void LongKeyAdd(Session s, IClientSyncObject owner, string property, long key, IClientSyncObject item)
+        {
+            s?.Send(new ClientSyncLongKeyDictionaryAddMsg { SyncId = owner.SyncId, PropertyName = property, Key = key, ObjectBytes = Bytes(item) });
+        }
+
         /// <summary>The item as ClientSyncObjectSerializer writes it: MessagePack of its own type.</summary>
         private static byte[] Bytes(IClientSyncObject item) => MessagePackSerializer.Serialize(item.GetType(), item);
     }

@@ -68,6 +68,9 @@ namespace GameServer
             server._live = new LiveHttp(server, server._web, dir);
             server.Agent = new Agent(server._web);
             new AccountHandlers(server);
+            new MailHandlers(server);
+            new RankHandlers(server, config);
+            new ShopHandlers(server, config);
             server._web.Start(new[] { $"{Host}:{server.Port}" }, null);
             return server;
         }

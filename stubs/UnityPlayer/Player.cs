@@ -59,8 +59,10 @@ namespace UnityPlayer
                 {
                     case "call":
                         var target = Find(words[1]);
-                        var method = target.GetType().GetMethods().First(m => m.Name == words[2] && m.GetParameters().Length == words.Length - 3);
-                        var values = method.GetParameters().Select((p, i) => Convert(words[i + 3], p.ParameterType)).ToArray();
+                        // Optional parameters left out take their defaults (e.g. `call UIViewManager ShowView UIMailView`).
+                        var method = target.GetType().GetMethods().OrderBy(m => m.GetParameters().Length)
+                            .First(m => m.Name == words[2] && m.GetParameters().Length >= words.Length - 3 && m.GetParameters().Count(p => !p.IsOptional) <= words.Length - 3);
+                        var values = method.GetParameters().Select((p, i) => i + 3 < words.Length ? Convert(words[i + 3], p.ParameterType) : p.DefaultValue).ToArray();
                         return "-> " + method.Invoke(target, values);
                     case "set":
                         var widget = Widgets(Find(words[1])).First(w => w.Key == words[2]).Value;
@@ -112,11 +114,11 @@ namespace UnityPlayer
             return false;
         }
 
-        // The text widgets a view shows, by the name of the field (or child) that holds them.
+        // The text widgets and red dots (images named *Hint) a view shows, by the name of the field (or child) that holds them.
         static IEnumerable<KeyValuePair<string, Component>> Widgets(Component view)
         {
             foreach (var c in view.GetComponentsInChildren<Component>())
-                if ((c is Text || c is InputField || c is Toggle) && Owner(c.transform) == view)
+                if ((c is Text || c is InputField || c is Toggle || c is Image && c.gameObject.name.EndsWith("Hint")) && Owner(c.transform) == view)
                     yield return new KeyValuePair<string, Component>(c.gameObject.name, c);
         }
 
@@ -138,6 +140,7 @@ namespace UnityPlayer
                 if (w.Value is Text text && !string.IsNullOrEmpty(text.text)) lines.Add($"  {w.Key}: {text.text}");
                 else if (w.Value is InputField input) lines.Add($"  {w.Key} (input): {input.text}");
                 else if (w.Value is Toggle toggle) lines.Add($"  {w.Key} (toggle): {toggle.isOn}");
+                else if (w.Value is Image dot) lines.Add($"  {w.Key} (red dot): {(dot.enabled ? "on" : "off")}");
             }
             return string.Join(Environment.NewLine, lines);
         }
