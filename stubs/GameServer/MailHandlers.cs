@@ -6,25 +6,9 @@ using Models.Msgs;
 
 namespace GameServer
 {
-    public class MailHandlers
+    public partial class World
     {
-        private const int WelcomeCoin = 200;
-        private const int WelcomeDiamond = 20;
         private const int MailValidityDays = 30;
-
-        private readonly Server _server;
-        private World World => _server.World;
-
-        public MailHandlers(Server server)
-        {
-            _server = server;
-            var agent = server.Agent;
-            World.OnRoleCreated += s => SendMail(s, "欢迎来到游戏", "感谢你的加入，附件是给你的见面礼，祝你玩得开心！", WelcomeCoin, WelcomeDiamond);
-            World.OnEnterGame += ResendMails;
-            agent.On<ReadMailReqMsg>((s, m) => s.Send(new ReadMailRspMsg { ErrorCode = s.Player == null ? EC.RoleNotExists : ReadMail(s, m.MailId), MailId = m.MailId }));
-            agent.On<TakeMailAttachmentsReqMsg>((s, m) => s.Send(new TakeMailAttachmentsRspMsg { ErrorCode = s.Player == null ? EC.RoleNotExists : TakeMailAttachments(s, m.MailId), MailId = m.MailId }));
-            agent.On<RemoveMailReqMsg>((s, m) => s.Send(new RemoveMailRspMsg { ErrorCode = s.Player == null ? EC.RoleNotExists : RemoveMail(s, m.MailId), MailId = m.MailId }));
-        }
 
         /// <summary>Puts a new unread mail in the player's mailbox and hands it to the client (IntKey dictionary add on Mails).</summary>
         public Mail SendMail(Session s, string title, string content, int coin, int diamond)
@@ -33,7 +17,7 @@ namespace GameServer
             var now = DateTime.Now;
             var mail = new Mail
             {
-                SyncId = World.NewSyncId(),
+                SyncId = NewSyncId(),
                 UserId = player.UserId,
                 MailId = ++player.LastMailId,
                 Title = title,
@@ -47,6 +31,26 @@ namespace GameServer
             player.Mails.Add(mail.MailId, mail);
             ClientSync.IntKeyAdd(s, player, nameof(Player.Mails), mail.MailId, mail);
             return mail;
+        }
+    }
+
+    public class MailHandlers
+    {
+        private const int WelcomeCoin = 200;
+        private const int WelcomeDiamond = 20;
+
+        private readonly Server _server;
+        private World World => _server.World;
+
+        public MailHandlers(Server server)
+        {
+            _server = server;
+            var agent = server.Agent;
+            World.OnRoleCreated += s => World.SendMail(s, "欢迎来到游戏", "感谢你的加入，附件是给你的见面礼，祝你玩得开心！", WelcomeCoin, WelcomeDiamond);
+            World.OnEnterGame += ResendMails;
+            agent.On<ReadMailReqMsg>((s, m) => s.Send(new ReadMailRspMsg { ErrorCode = s.Player == null ? EC.RoleNotExists : ReadMail(s, m.MailId), MailId = m.MailId }));
+            agent.On<TakeMailAttachmentsReqMsg>((s, m) => s.Send(new TakeMailAttachmentsRspMsg { ErrorCode = s.Player == null ? EC.RoleNotExists : TakeMailAttachments(s, m.MailId), MailId = m.MailId }));
+            agent.On<RemoveMailReqMsg>((s, m) => s.Send(new RemoveMailRspMsg { ErrorCode = s.Player == null ? EC.RoleNotExists : RemoveMail(s, m.MailId), MailId = m.MailId }));
         }
 
         /// <summary>
