@@ -12,6 +12,9 @@ public class ChatTextInput : MonoBehaviour
     [SerializeField]
     private EmojiPopupFrame emojiPopupFrame;
 
+    [SerializeField]
+    private ChatPhrasesSelector chatPhrasesSelector;
+
     /// <summary>
     /// A listener returns true when the text was accepted; only then is the input cleared. With no
     /// listener the text stays.
@@ -23,11 +26,15 @@ public class ChatTextInput : MonoBehaviour
         this.emojiPopupFrame.OnClickEvent += EmojiPopupFrame_OnClickEvent;
         this.emojiPopupFrame.gameObject.SetActive(false);
         this.emojiPopupFrame.SetItems();
+        this.chatPhrasesSelector.OnChatPhrasesChosen += ChatPhrasesSelector_OnChatPhrasesChosen;
+        this.chatPhrasesSelector.Init();
     }
 
     public void UnInit()
     {
         this.emojiPopupFrame.OnClickEvent -= EmojiPopupFrame_OnClickEvent;
+        this.chatPhrasesSelector.OnChatPhrasesChosen -= ChatPhrasesSelector_OnChatPhrasesChosen;
+        this.chatPhrasesSelector.UnInit();
     }
 
     public void OnClickEmojiButton()
@@ -59,6 +66,12 @@ public class ChatTextInput : MonoBehaviour
         {
             OnClickSendButton();
         }
+    }
+
+    private void ChatPhrasesSelector_OnChatPhrasesChosen(string phrase)
+    {
+        // 常用语接在正在输入的文字后面。
+        this._input.text += phrase;
     }
 
     private void EmojiPopupFrame_OnClickEvent(EmojiItem item)

@@ -65,9 +65,15 @@ namespace GameServer
             {
                 server.World.HeadIcons = JObject.Parse(File.ReadAllText(Path.Combine(config, "HeadIcons.json"))).Properties().Select(p => p.Name).ToArray();
             }
+            if (File.Exists(Path.Combine(config, "Misc.json")))
+            {
+                server.World.Misc = JsonConvert.DeserializeObject<Models.Misc>(File.ReadAllText(Path.Combine(config, "Misc.json")));
+            }
             server._live = new LiveHttp(server, server._web, dir);
             server.Agent = new Agent(server._web);
             new AccountHandlers(server);
+            new FriendHandlers(server);
+            new ChatHandlers(server);
             server._web.Start(new[] { $"{Host}:{server.Port}" }, null);
             return server;
         }

@@ -36,6 +36,8 @@ namespace GameServer
         public readonly Random Random = new Random();
         public string[] IllegalKeywords = new string[0];
         public string[] HeadIcons = new string[0];
+        /// <summary>Limits and costs from Misc.json.</summary>
+        public Misc Misc = new Misc();
         private int _lastUserId = 100000;
         private long _lastSyncId;
 

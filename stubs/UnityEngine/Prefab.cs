@@ -107,9 +107,9 @@ namespace UnityEngine
         static object Convert(string value, Type type, Dictionary<string, GameObject> objects)
         {
             var element = type.IsArray ? type.GetElementType() : type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>) ? type.GetGenericArguments()[0] : null;
-            if (element != null && IsReference(element))
+            if (element != null && typeof(Object).IsAssignableFrom(element))
             {
-                var items = value.Split(',').Select(s => s.Trim()).Where(s => s.Length > 0).Select(s => Reference(s, element, objects)).ToArray();
+                var items = value.Split(',').Select(s => s.Trim()).Where(s => s.Length > 0).Select(s => Convert(s, element, objects)).ToArray();
                 var array = Array.CreateInstance(element, items.Length);
                 Array.Copy(items, array, items.Length);
                 return type.IsArray ? array : Activator.CreateInstance(type, array);

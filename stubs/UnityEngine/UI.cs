@@ -81,7 +81,8 @@ namespace UnityEngine.UI
         public Graphic graphic;
         public ToggleEvent onValueChanged = new ToggleEvent();
         [SerializeField] bool m_IsOn;
-        [SerializeField] ToggleGroup m_Group;
+        // No group unless one is set (not filled in like other serialized fields): a lone toggle can go off.
+        ToggleGroup m_Group;
 
         public bool isOn { get { return m_IsOn; } set { Set(value, true); } }
         public void SetIsOnWithoutNotify(bool value) => Set(value, false);
@@ -177,6 +178,8 @@ namespace UnityEngine.UI
             var view = transform as RectTransform;
             float overflow = (m_Content != null ? m_Content.sizeDelta.y : 0) - (view != null ? view.sizeDelta.y : 0);
             if (overflow > 0) verticalNormalizedPosition -= dy / overflow;
+            // 内容不超出视口时，Unity 按内容是否被拉过头或尾报 1 或 0。
+            else if (dy != 0) verticalNormalizedPosition = dy < 0 ? 1 : 0;
         }
     }
 

@@ -6,6 +6,7 @@ using System.Linq;
 using System.Reflection;
 using System.Threading;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Object = UnityEngine.Object;
@@ -14,7 +15,7 @@ namespace UnityPlayer
 {
     public static class Player
     {
-        public const string Help = "commands: call <Type>[#n] <Method> [args..] | set <Type>[#n] <field> <text|true|false> | views | wait <seconds> | quit";
+        public const string Help = "commands: call <Type>[#n] <Method> [args..] | set <Type>[#n] <field> <text|true|false> | click <Type>[#n] | drag <Type>[#n] <dy> | views | wait <seconds> | quit";
 
         // What the player does before the first frame: start-up hooks, scenes, then the start-up scene.
         public static void Boot()
@@ -48,6 +49,8 @@ namespace UnityPlayer
                 EngineLoop.Post(Application.Quit);
             }) { IsBackground = true }.Start();
             EngineLoop.Run();
+            // 退出时 Unity 销毁所有对象（OnDisable、OnDestroy）。
+            EngineLoop.Reset();
         }
 
         // Runs one command on the engine's thread and returns what it has to say.
@@ -59,8 +62,8 @@ namespace UnityPlayer
                 {
                     case "call":
                         var target = Find(words[1]);
-                        var method = target.GetType().GetMethods().First(m => m.Name == words[2] && m.GetParameters().Length == words.Length - 3);
-                        var values = method.GetParameters().Select((p, i) => Convert(words[i + 3], p.ParameterType)).ToArray();
+                        var method = target.GetType().GetMethods().First(m => m.Name == words[2] && m.GetParameters().Length >= words.Length - 3 && m.GetParameters().Count(p => !p.IsOptional) <= words.Length - 3);
+                        var values = method.GetParameters().Select((p, i) => i + 3 < words.Length ? Convert(words[i + 3], p.ParameterType) : p.DefaultValue).ToArray();
                         return "-> " + method.Invoke(target, values);
                     case "set":
                         var widget = Widgets(Find(words[1])).First(w => w.Key == words[2]).Value;
@@ -68,6 +71,17 @@ namespace UnityPlayer
                         if (widget is InputField input) input.text = value;
                         else if (widget is Toggle toggle) toggle.isOn = bool.Parse(value);
                         else return "not an input field or toggle: " + words[2];
+                        return "ok";
+                    case "click":
+                        foreach (var h in Find(words[1]).GetComponents<IPointerClickHandler>()) h.OnPointerClick(new PointerEventData());
+                        return "ok";
+                    case "drag":
+                        // 拖动列表：开始、移动 dy（正数向上）、结束。
+                        var go = Find(words[1]).gameObject;
+                        var data = new PointerEventData { delta = new Vector2(0, float.Parse(words[2])) };
+                        foreach (var h in go.GetComponents<IBeginDragHandler>()) h.OnBeginDrag(data);
+                        foreach (var h in go.GetComponents<IDragHandler>()) h.OnDrag(data);
+                        foreach (var h in go.GetComponents<IEndDragHandler>()) h.OnEndDrag(data);
                         return "ok";
                     case "views":
                         var views = Object.FindObjectsOfType(typeof(MonoBehaviour)).Where(IsView).ToList();
@@ -116,7 +130,7 @@ namespace UnityPlayer
         static IEnumerable<KeyValuePair<string, Component>> Widgets(Component view)
         {
             foreach (var c in view.GetComponentsInChildren<Component>())
-                if ((c is Text || c is InputField || c is Toggle) && Owner(c.transform) == view)
+                if ((c is Text || c is InputField || c is Toggle || c is Image && c.gameObject.name.EndsWith("Hint")) && Owner(c.transform) == view)
                     yield return new KeyValuePair<string, Component>(c.gameObject.name, c);
         }
 
@@ -138,6 +152,7 @@ namespace UnityPlayer
                 if (w.Value is Text text && !string.IsNullOrEmpty(text.text)) lines.Add($"  {w.Key}: {text.text}");
                 else if (w.Value is InputField input) lines.Add($"  {w.Key} (input): {input.text}");
                 else if (w.Value is Toggle toggle) lines.Add($"  {w.Key} (toggle): {toggle.isOn}");
+                else if (w.Value is Image dot) lines.Add($"  {w.Key} (dot): {(dot.enabled ? "on" : "off")}");
             }
             return string.Join(Environment.NewLine, lines);
         }
