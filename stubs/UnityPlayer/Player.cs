@@ -6,6 +6,7 @@ using System.Linq;
 using System.Reflection;
 using System.Threading;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Object = UnityEngine.Object;
@@ -14,7 +15,7 @@ namespace UnityPlayer
 {
     public static class Player
     {
-        public const string Help = "commands: call <Type>[#n] <Method> [args..] | set <Type>[#n] <field> <text|true|false> | views | wait <seconds> | quit";
+        public const string Help = "commands: call <Type>[#n] <Method> [args..] | set <Type>[#n] <field> <text|true|false> | click <Type>[#n] | drag <Type>[#n] <dy> | views | wait <seconds> | quit";
 
         // What the player does before the first frame: start-up hooks, scenes, then the start-up scene.
         public static void Boot()
@@ -48,6 +49,8 @@ namespace UnityPlayer
                 EngineLoop.Post(Application.Quit);
             }) { IsBackground = true }.Start();
             EngineLoop.Run();
+            // 退出时 Unity 销毁所有对象（OnDisable、OnDestroy）。
+            EngineLoop.Reset();
         }
 
         // Runs one command on the engine's thread and returns what it has to say.
@@ -70,6 +73,17 @@ namespace UnityPlayer
                         if (widget is InputField input) input.text = value;
                         else if (widget is Toggle toggle) toggle.isOn = bool.Parse(value);
                         else return "not an input field or toggle: " + words[2];
+                        return "ok";
+                    case "click":
+                        foreach (var h in Find(words[1]).GetComponents<IPointerClickHandler>()) h.OnPointerClick(new PointerEventData());
+                        return "ok";
+                    case "drag":
+                        // 拖动列表：开始、移动 dy（正数向上）、结束。
+                        var go = Find(words[1]).gameObject;
+                        var data = new PointerEventData { delta = new Vector2(0, float.Parse(words[2])) };
+                        foreach (var h in go.GetComponents<IBeginDragHandler>()) h.OnBeginDrag(data);
+                        foreach (var h in go.GetComponents<IDragHandler>()) h.OnDrag(data);
+                        foreach (var h in go.GetComponents<IEndDragHandler>()) h.OnEndDrag(data);
                         return "ok";
                     case "views":
                         var views = Object.FindObjectsOfType(typeof(MonoBehaviour)).Where(IsView).ToList();
