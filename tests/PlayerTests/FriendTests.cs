@@ -90,12 +90,12 @@ namespace Tests
 
     public partial class PlayerFlowTests
     {
-        static int Me => PlayerManager.MyUserId;
+        static int MyUserId => PlayerManager.MyUserId;
 
         RawPlayer Befriend(string name)
         {
             var other = new RawPlayer(_app.Server, name);
-            other.Send(new AddFriendReqMsg { FriendId = Me });
+            other.Send(new AddFriendReqMsg { FriendId = MyUserId });
             Assert.True(PlayerApp.Step(() => FriendManager.Instance.Friends.ContainsKey(other.UserId)));
             FriendManager.Instance.AcceptAddFriend(other.UserId);
             other.Wait<NotifyAddFriendAcceptedByMsg>();
@@ -119,9 +119,9 @@ namespace Tests
             PlayerApp.Run("call UIFriendSearchResultItem OnClickAdd", "->");
             PlayerApp.Run("views", "好友请求已发送");
             var asked = other.Wait<NotifyFriendAddedByMsg>().Friend;
-            Assert.Equal((Me, FriendState.ExpectAdd), (asked.FriendId, asked.State));
+            Assert.Equal((MyUserId, FriendState.ExpectAdd), (asked.FriendId, asked.State));
 
-            other.Send(new AcceptAddFriendReqMsg { FriendId = Me });
+            other.Send(new AcceptAddFriendReqMsg { FriendId = MyUserId });
             Assert.Equal(EC.Success, other.Wait<AcceptAddFriendRspMsg>().ErrorCode);
             PlayerApp.Run("call UIFriendView OnClickRefreshFriendList true", "->");
             PlayerApp.Run("views", "_status: 在线", () => FriendManager.Instance.Friends[other.UserId].State == FriendState.Normal);
@@ -133,13 +133,13 @@ namespace Tests
         {
             _app.Lobby();
             using var other = new RawPlayer(_app.Server, "friendB");
-            other.Send(new AddFriendReqMsg { FriendId = Me });
+            other.Send(new AddFriendReqMsg { FriendId = MyUserId });
             PlayerApp.Run("views", "friendBtnHint (red dot): on");
             PlayerApp.Run("call UILobbyView OnClickFriend", "->");
             PlayerApp.Run("call UIFriendView OnClickRefreshRequestBeFriendList true", "->");
             PlayerApp.Run("views", "_nickname: friendB");
             PlayerApp.Run("call UIFriendItem OnClickReject", "->");
-            Assert.Equal(Me, other.Wait<NotifyAddFriendRejectedByMsg>().FriendId);
+            Assert.Equal(MyUserId, other.Wait<NotifyAddFriendRejectedByMsg>().FriendId);
             PlayerApp.Run("views", "friendBtnHint (red dot): off");
             PlayerApp.Run("call UIFriendView OnClickClose", "->");
         }
@@ -156,7 +156,7 @@ namespace Tests
 
             using var again = new RawPlayer(_app.Server, "friendC");
             var mine = again.Wait<NotifyInitFriendsMsg>().Friends.Single();
-            Assert.Equal((Me, FriendState.Normal, true), (mine.FriendId, mine.State, mine.Info.IsOnline));
+            Assert.Equal((MyUserId, FriendState.Normal, true), (mine.FriendId, mine.State, mine.Info.IsOnline));
             PlayerApp.Run("views", "_status: 在线");
             var player = _app.Server.World.Players[again.UserId];
             player.NickName = "friendC2";
@@ -215,7 +215,7 @@ namespace Tests
             PlayerApp.Run("views", "_input (input): 别开外挂谢谢！[/微笑]");
             PlayerApp.Run("call ChatTextInput OnClickSendButton", "->");
             var message = other.Wait<ReceiveChatMessageMsg>().Message;
-            Assert.Equal((ChatType.World, Me, "别开**谢谢！<t=1,emoji_01>"), (message.ChatType, message.Sender.UserId, message.Content));
+            Assert.Equal((ChatType.World, MyUserId, "别开**谢谢！<t=1,emoji_01>"), (message.ChatType, message.Sender.UserId, message.Content));
             PlayerApp.Run("views", "messsage: 别开**谢谢！<t=1,emoji_01>");
 
             PlayerApp.Run("set UIChatView _input 再说一句", "ok");
@@ -233,7 +233,7 @@ namespace Tests
         {
             _app.Lobby();
             using var other = Befriend("chatF");
-            other.Send(new SendChatToPlayerMsg { ReceiverId = Me, Content = "在吗" });
+            other.Send(new SendChatToPlayerMsg { ReceiverId = MyUserId, Content = "在吗" });
             PlayerApp.Run("views", "privateChatHint (red dot): on");
             PlayerApp.Run("call UILobbyView OnClickChat", "->");
             PlayerApp.Run("call UIChatView OnClickActivePrivateChannel true", "->");
@@ -242,7 +242,7 @@ namespace Tests
             PlayerApp.Run("set UIChatView _input 在的", "ok");
             PlayerApp.Run("call ChatTextInput OnClickSendButton", "->");
             var message = other.Wait<ReceiveChatMessageMsg>().Message;
-            Assert.Equal((ChatType.Player, Me, "在的"), (message.ChatType, message.Sender.UserId, message.Content));
+            Assert.Equal((ChatType.Player, MyUserId, "在的"), (message.ChatType, message.Sender.UserId, message.Content));
             PlayerApp.Run("call UIChatView Close", "->");
 
             // The friend going offline closes the session, which writes it; a new session (as after a restart) reads it back.
