@@ -3,7 +3,7 @@ using System.Runtime.InteropServices;
 using UnityEngine;
 
 /// <summary>
-/// Sizes are hard-wired to return 0 here. DEVMODE mirrors the Win32 structure of the same name.
+/// Sizes come from the engine's Screen. DEVMODE mirrors the Win32 structure of the same name.
 /// </summary>
 public class DisplaySettings
 {
@@ -12,23 +12,18 @@ public class DisplaySettings
 
     public static int GetCurrentScreenSize(int Index)
     {
-        return 0;
+        return Index == SM_CXSCREEN ? Screen.currentResolution.width : Screen.currentResolution.height;
     }
 
-    [DllImport("user32.dll", CharSet = CharSet.Auto)]
-    private static extern bool EnumDisplaySettings(string deviceName, int modeNum, ref DEVMODE devMode);
-
     /// <summary>
-    /// Every display mode of the primary screen as width x height, each size once.
+    /// Every display mode of the screen as width x height, each size once.
     /// </summary>
     public static List<Vector2> GetAllResolution()
     {
         var result = new List<Vector2>();
-        var mode = new DEVMODE();
-        mode.dmSize = (short)Marshal.SizeOf(typeof(DEVMODE));
-        for (int i = 0; EnumDisplaySettings(null, i, ref mode); i++)
+        foreach (var mode in Screen.resolutions)
         {
-            var size = new Vector2(mode.dmPelsWidth, mode.dmPelsHeight);
+            var size = new Vector2(mode.width, mode.height);
             if (!result.Contains(size))
             {
                 result.Add(size);

@@ -230,7 +230,22 @@ public class GVoice : MonoBehaviour
 
     public void Init(int UserId)
     {
-
+        // 引擎只建一次（静态）；每次进入大厅以当前玩家重新设置，回调挂到当前实例上，OnDestroy 取下。
+        if (null == m_voiceengine)
+        {
+            m_voiceengine = GCloudVoice.GetEngine();
+            if (IsTestArea())
+            {
+                m_voiceengine.SetServerInfo(GetRightServer());
+            }
+        }
+        m_voiceengine.SetAppInfo(Application.identifier, string.Empty, UserId.ToString());
+        m_voiceengine.Init();
+        OnDestroy();
+        m_voiceengine.OnQuitRoomComplete += new IGCloudVoiceNotify.QuitRoomCompleteHandler(this.QuitRoomCompleteHandler);
+        m_voiceengine.OnJoinRoomComplete += new IGCloudVoiceNotify.JoinRoomCompleteHandler(this.JoinRoomCompleteHandler);
+        m_voiceengine.OnStatusUpdate += new IGCloudVoiceNotify.StatusUpdateHandler(this.StatusUpdateHandler);
+        m_voiceengine.OnMemberVoice += new IGCloudVoiceNotify.MemberVoiceHandler(this.MemberVoiceHandler);
     }
 
     public void EnterRoom(string RoomName)

@@ -34,6 +34,7 @@ public class UIRoomView : UIBaseView
         manager.OnLeaveRoom += OnLeaveRoom;
         FightManager.Instance.OnNotifyStartFight += OnNotifyStartFight;
         Refresh();
+        GVoice.GetInstance().EnterRoom(manager.Room?.VoiceName);
     }
 
     protected override void DoCloseStart()
@@ -131,6 +132,7 @@ public class UIRoomView : UIBaseView
 
     private void OnRoomRemoved(RoomManager manager)
     {
+        GVoice.GetInstance().QuitRoom();
         Close();
     }
 

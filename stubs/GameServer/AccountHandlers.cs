@@ -11,7 +11,6 @@ namespace GameServer
     public class AccountHandlers
     {
         private const int SmsCodeValiditySeconds = 300;
-        private const int MinorDailySeconds = 90 * 60;
         private const int StartCoin = 1000;
         private const int StartDiamond = 100;
         private const int MaxNickNameLength = 16;
@@ -88,8 +87,15 @@ namespace GameServer
             return error;
         }
 
+        /// <summary>A third-party login (a validation key from the platform, no password) takes the account by its id, made on first use; the platform's sign-in service is not asked.</summary>
         private void Login(Session s, LoginReqMsg m)
         {
+            bool thirdParty = !string.IsNullOrEmpty(m.Validation) && string.IsNullOrEmpty(m.Password) && !string.IsNullOrEmpty(m.Account);
+            if (thirdParty && !World.Accounts.ContainsKey(m.Account))
+            {
+                World.Accounts.Add(m.Account, new Account { Name = m.Account, Password = m.Password });
+                Logger.Instance.LogInfo("third-party account {0} (platform {1})", m.Account, m.PlatformId);
+            }
             if (!World.Accounts.TryGetValue(m.Account ?? "", out var account) || account.Password != m.Password)
             {
                 s.Send(new LoginRspMsg { ErrorCode = EC.AccountOrPasswordError });
@@ -152,7 +158,7 @@ namespace GameServer
             s.Send(new ModifyPasswordRspMsg { ErrorCode = error, Password = error == EC.Success ? m.NewPassword : null });
         }
 
-        /// <summary>18-digit ID card, digits 7-14 the birth date; an empty name and card come from a platform that vouches (adult).</summary>
+        /// <summary>18-digit ID card, digits 7-14 the birth date; an empty name, or the account's own name, comes from a platform that vouches for its user (adult).</summary>
         private void AuthenticateRealName(Session s, AuthenticateRealNameReqMsg m)
         {
             var account = s.Account;
@@ -163,7 +169,7 @@ namespace GameServer
             {
                 error = EC.CannotRepeatAuthenticateRealName;
             }
-            else if (!string.IsNullOrEmpty(m.Name) || !string.IsNullOrEmpty(m.IdCard))
+            else if ((!string.IsNullOrEmpty(m.Name) || !string.IsNullOrEmpty(m.IdCard)) && m.Name != account.Name)
             {
                 if (string.IsNullOrWhiteSpace(m.Name) || m.IdCard == null || m.IdCard.Length != 18 || !m.IdCard.Take(17).All(char.IsAsciiDigit)
                     || !(char.IsAsciiDigit(m.IdCard[17]) || m.IdCard[17] == 'X' || m.IdCard[17] == 'x')
@@ -243,7 +249,7 @@ namespace GameServer
                 account.PlayDay = DateTime.Today;
                 account.PlayedSeconds = 0;
             }
-            return Math.Max(0, MinorDailySeconds - (long)(account.PlayedSeconds + (DateTime.Now - s.LoginTime).TotalSeconds));
+            return Math.Max(0, (long)(_server.Settings.MinorDailyMinutes * 60) - (long)(account.PlayedSeconds + (DateTime.Now - s.LoginTime).TotalSeconds));
         }
 
         private static int CheckAccountName(string name)

@@ -1,5 +1,6 @@
-// Stand-in for the game server: console entry (--port N, --resources DIR, --version V, --anti-addiction, --real-name, --no-guest-regist).
+// Stand-in for the game server: console entry (--port N, --resources DIR, --version V, --anti-addiction, --real-name, --no-guest-regist, --minor-minutes M).
 using System;
+using System.Globalization;
 using System.Threading.Tasks;
 using Common;
 
@@ -20,8 +21,9 @@ namespace GameServer
                     case "--anti-addiction": settings.EnabledAntiAddiction = true; break;
                     case "--real-name": settings.EnabledAuthenticateRealName = true; break;
                     case "--no-guest-regist": settings.EnabledGuestRegist = false; break;
+                    case "--minor-minutes": settings.MinorDailyMinutes = double.Parse(args[++i], CultureInfo.InvariantCulture); break;
                     default:
-                        Console.Error.WriteLine("usage: GameServer [--port N] [--resources DIR] [--version V] [--anti-addiction] [--real-name] [--no-guest-regist]");
+                        Console.Error.WriteLine("usage: GameServer [--port N] [--resources DIR] [--version V] [--anti-addiction] [--real-name] [--no-guest-regist] [--minor-minutes M]");
                         return 2;
                 }
             }

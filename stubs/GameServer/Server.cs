@@ -25,6 +25,8 @@ namespace GameServer
         public bool EnabledAntiAddiction { get; set; }
         public bool EnabledAuthenticateRealName { get; set; }
         public bool EnabledGuestRegist { get; set; } = true;
+        /// <summary>Daily play time of a real-named minor under anti-addiction.</summary>
+        public double MinorDailyMinutes { get; set; } = 90;
     }
 
     public class Server

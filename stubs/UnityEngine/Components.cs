@@ -98,10 +98,11 @@ namespace UnityEngine
 
     public class AudioBehaviour : Behaviour { }
 
-    // Holds its settings; playing is silent.
+    // Holds its settings; playing is silent. A clip plays from Play until Stop (blank clips have no length).
     public sealed class AudioSource : AudioBehaviour
     {
         public AudioClip clip { get; set; }
+        public bool isPlaying { get; private set; }
         public bool loop { get; set; }
         public bool playOnAwake { get; set; } = true;
         public float volume { get; set; } = 1;
@@ -110,8 +111,8 @@ namespace UnityEngine
         public float maxDistance { get; set; } = 500;
         public AudioRolloffMode rolloffMode { get; set; }
 
-        public void Play() { }
-        public void Stop() { }
+        public void Play() => isPlaying = clip != null;
+        public void Stop() => isPlaying = false;
         public void PlayOneShot(AudioClip clip, float volumeScale = 1) { }
     }
 }

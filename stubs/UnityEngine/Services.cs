@@ -1,7 +1,8 @@
-// Stand-in for the Unity engine's static services: PlayerPrefs, Debug, SystemInfo, GUIUtility, QualitySettings, Input, Random.
+// Stand-in for the Unity engine's static services: PlayerPrefs, Debug, SystemInfo, GUIUtility, QualitySettings, Screen, Input, Random.
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Security.Cryptography;
 using System.Text;
 using Newtonsoft.Json;
@@ -84,6 +85,20 @@ namespace UnityEngine
 
         public static int GetQualityLevel() => _level;
         public static void SetQualityLevel(int index, bool applyExpensiveChanges = true) => _level = Math.Clamp(index, 0, 5);
+    }
+
+    public struct Resolution
+    {
+        public int width { get; set; }
+        public int height { get; set; }
+    }
+
+    // No display is attached: the screen is a 1920x1080 desktop offering the usual modes; a host may set another.
+    public static class Screen
+    {
+        public static Resolution currentResolution { get; set; } = new Resolution { width = 1920, height = 1080 };
+        public static Resolution[] resolutions { get; set; } = new[] { (800, 600), (1024, 768), (1280, 720), (1280, 1024), (1366, 768), (1600, 900), (1920, 1080) }
+            .Select(r => new Resolution { width = r.Item1, height = r.Item2 }).ToArray();
     }
 
     public enum KeyCode
