@@ -71,7 +71,7 @@ namespace Tests
     }
 
     [Collection("App")]
-    public class AppCoreTests : IClassFixture<AppFixture>
+    public partial class AppCoreTests : IClassFixture<AppFixture>
     {
         /// <summary>A phone platform: no guest register, logs in with account and password.</summary>
         private sealed class PhonePlatform : IPlatform
