@@ -230,7 +230,7 @@ public class GVoice : MonoBehaviour
 
     public void Init(int UserId)
     {
-        // 引擎只建一次（静态）；每次进入大厅以当前玩家重新设置，回调挂到当前实例上，OnDestroy 取下。
+        // 引擎只建一次（静态）；每次进入大厅以当前玩家重新设置。回调先取下（同 OnDestroy）再挂到当前实例上，不会重复。
         if (null == m_voiceengine)
         {
             m_voiceengine = GCloudVoice.GetEngine();

@@ -55,9 +55,9 @@ namespace Tests
             var account = server.World.Accounts[AuthController.Instance.Account];
             var config = LiveController.Instance.ClientConfig;
             bool notice = UIViewManager.ViewIsShow("UINoticeBoardView");
-            // What the server's --anti-addiction and a minor's real name give, with a day of 3 s.
+            // What the server's --anti-addiction and a minor's real name give, with a day of 6 s.
             server.Settings.EnabledAntiAddiction = config.EnabledAntiAddiction = true;
-            server.Settings.MinorDailyMinutes = 0.05;
+            server.Settings.MinorDailyMinutes = 0.1;
             account.IsRealName = true;
             account.Age = 12;
             try
