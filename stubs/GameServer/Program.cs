@@ -1,7 +1,8 @@
-// Stand-in for the game server: console entry (--port N, --resources DIR, --version V, --anti-addiction, --real-name, --no-guest-regist).
+// Stand-in for the game server: console entry (--port N, --resources DIR, --version V, --anti-addiction, --real-name, --no-guest-regist) and the operator's commands on standard input (notice <text>).
 using System;
 using System.Threading.Tasks;
 using Common;
+using Models;
 
 namespace GameServer
 {
@@ -33,6 +34,7 @@ namespace GameServer
             Logger.Instance.LogInfo("agent: {0}", server.AgentUrl);
 
             // Ctrl+C 或标准输入结束时退出；处理器都在本线程的 MessageLooper 上运行。
+            // 标准输入的每一行是运营命令：notice <text> 向所有在线玩家推送世界公告。
             Action quit = () => Singleton<MessageLooper>.Instance.Post(() =>
             {
                 server.Stop();
@@ -45,8 +47,19 @@ namespace GameServer
             };
             Task.Run(() =>
             {
-                while (Console.In.ReadLine() != null)
+                string line;
+                while ((line = Console.In.ReadLine()) != null)
                 {
+                    line = line.Trim();
+                    if (line.StartsWith("notice ") && line.Length > 7)
+                    {
+                        string text = line.Substring(7).Trim();
+                        Singleton<MessageLooper>.Instance.Post(() => Logger.Instance.LogInfo("notice to {0} online: {1}", server.World.Notice(WorldNotificationType.System, text), text));
+                    }
+                    else if (line.Length > 0)
+                    {
+                        Console.Error.WriteLine("commands: notice <text>");
+                    }
                 }
                 quit();
             });

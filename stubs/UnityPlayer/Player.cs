@@ -14,7 +14,7 @@ namespace UnityPlayer
 {
     public static class Player
     {
-        public const string Help = "commands: call <Type>[#n] <Method> [args..] | set <Type>[#n] <field> <text|true|false> | views | wait <seconds> | quit";
+        public const string Help = "commands: call <Type>[#n] <Method> [args..] (a view, component, manager or static class) | set <Type>[#n] <field> <text|true|false> | views | wait <seconds> | quit";
 
         // What the player does before the first frame: start-up hooks, scenes, then the start-up scene.
         public static void Boot()
@@ -58,10 +58,13 @@ namespace UnityPlayer
                 switch (words[0])
                 {
                     case "call":
-                        var target = Find(words[1]);
-                        var method = target.GetType().GetMethods().First(m => m.Name == words[2] && m.GetParameters().Length == words.Length - 3);
-                        var values = method.GetParameters().Select((p, i) => Convert(words[i + 3], p.ParameterType)).ToArray();
-                        return "-> " + method.Invoke(target, values);
+                        var (type, target) = Target(words[1]);
+                        var method = type.GetMethods().OrderBy(m => m.GetParameters().Length)
+                            .First(m => m.Name == words[2] && m.GetParameters().Length >= words.Length - 3 && m.GetParameters().Skip(words.Length - 3).All(p => p.IsOptional));
+                        var values = method.GetParameters().Select((p, i) => i + 3 < words.Length ? Convert(words[i + 3], p.ParameterType) : p.DefaultValue).ToArray();
+                        var result = method.Invoke(target, values);
+                        // A model or a list of them is shown with its fields.
+                        return "-> " + (result == null || result is string || result is Object || result.GetType().IsPrimitive || result.GetType().IsEnum ? result : Newtonsoft.Json.JsonConvert.SerializeObject(result));
                     case "set":
                         var widget = Widgets(Find(words[1])).First(w => w.Key == words[2]).Value;
                         var value = string.Join(" ", words.Skip(3));
@@ -91,6 +94,19 @@ namespace UnityPlayer
             int index = parts.Length > 1 ? int.Parse(parts[1]) - 1 : 0;
             var found = Object.FindObjectsOfType(typeof(Component)).Where(c => c.GetType().Name == parts[0]).Skip(index).FirstOrDefault();
             return (Component)found ?? throw new ArgumentException("no active " + typeName);
+        }
+
+        // A view or component; else a manager (`Singleton<T>.Instance`) or a static class (e.g. the engine's GUIUtility), as code calls them.
+        static (Type, object) Target(string typeName)
+        {
+            var type = new[] { typeof(AppCore.App), typeof(LiveStartup), typeof(GUIUtility) }.SelectMany(t => t.Assembly.GetTypes()).FirstOrDefault(t => t.Name == typeName
+                && (t.IsAbstract && t.IsSealed || t.BaseType != null && t.BaseType.IsGenericType && t.BaseType.GetGenericTypeDefinition() == typeof(Common.Singleton<>)));
+            if (type == null)
+            {
+                var component = Find(typeName);
+                return (component.GetType(), component);
+            }
+            return (type, type.IsAbstract ? null : type.GetProperty("Instance", BindingFlags.Public | BindingFlags.Static | BindingFlags.FlattenHierarchy).GetValue(null));
         }
 
         static string Name(List<Object> views, Object view)
