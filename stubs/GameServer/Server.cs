@@ -79,6 +79,7 @@ namespace GameServer
             new ShopHandlers(server, config);
             new FriendHandlers(server);
             new ChatHandlers(server);
+            new PlayerHandlers(server, config);
             server._web.Start(new[] { $"{Host}:{server.Port}" }, null);
             return server;
         }
