@@ -31,8 +31,6 @@ namespace GameServer
 
     public partial class World
     {
-        /// <summary>Misc.json: costs, limits and cooldowns.</summary>
-        public Misc Misc = new Misc();
         /// <summary>Mission.json: the missions a role is given at enter game, by name.</summary>
         public Dictionary<string, MissionAward> Missions = new Dictionary<string, MissionAward>();
         public readonly List<Complaint> Complaints = new List<Complaint>();
@@ -61,15 +59,10 @@ namespace GameServer
         private readonly IllegalWordsSearch _words = new IllegalWordsSearch();
         private World World => _server.World;
 
-        /// <param name="configDir">006_UI/Resources/Config: Misc.json and Mission.json.</param>
+        /// <param name="configDir">006_UI/Resources/Config: Mission.json.</param>
         public PlayerHandlers(Server server, string configDir)
         {
             _server = server;
-            string misc = Path.Combine(configDir, ConfigConsts.Misc);
-            if (File.Exists(misc))
-            {
-                World.Misc = JsonConvert.DeserializeObject<Misc>(File.ReadAllText(misc));
-            }
             string missions = Path.Combine(configDir, ConfigConsts.Mission);
             if (File.Exists(missions))
             {

@@ -25,22 +25,12 @@ namespace GameServer
         private const int MaxRankCount = 100;
 
         private readonly Server _server;
-        private readonly int _scoreOfScoreRanks;
-        private readonly int _divisionExpOfDivisionRanks;
         private readonly List<Timer> _timers = new List<Timer>();
         private World World => _server.World;
 
-        public RankHandlers(Server server, string configDir)
+        public RankHandlers(Server server)
         {
             _server = server;
-            // 上榜门槛（Misc.json）
-            string misc = Path.Combine(configDir, "Misc.json");
-            if (File.Exists(misc))
-            {
-                var json = JObject.Parse(File.ReadAllText(misc));
-                _scoreOfScoreRanks = (int?)json["ScoreOfScoreRanks"] ?? 0;
-                _divisionExpOfDivisionRanks = (int?)json["DivisionExpOfDivisionRanks"] ?? 0;
-            }
             server.Agent.On<GetScoreRanksReqMsg>(GetScoreRanks);
             server.Agent.On<GetDivisionRanksReqMsg>(GetDivisionRanks);
             // 周一零点结束一周，每月一日零点结束一个赛季。
@@ -113,7 +103,7 @@ namespace GameServer
         /// <summary>Players at or above the threshold, highest first, equal values by user id; places from 1.</summary>
         private List<ScoreRank> ScoreRanks(Func<Player, int> score)
         {
-            return World.Players.Values.Where(p => score(p) >= _scoreOfScoreRanks).OrderByDescending(score).ThenBy(p => p.UserId).Select((p, i) =>
+            return World.Players.Values.Where(p => score(p) >= World.Misc.ScoreOfScoreRanks).OrderByDescending(score).ThenBy(p => p.UserId).Select((p, i) =>
             {
                 var rank = new ScoreRank { Place = i + 1, Score = score(p), WinRate = Rate(p.FunWinTimes, p.FunTimes) };
                 rank.CopyFrom(p);
@@ -123,7 +113,7 @@ namespace GameServer
 
         private List<DivisionRank> DivisionRanks(Func<Player, int> exp)
         {
-            return World.Players.Values.Where(p => exp(p) >= _divisionExpOfDivisionRanks).OrderByDescending(exp).ThenBy(p => p.UserId).Select((p, i) =>
+            return World.Players.Values.Where(p => exp(p) >= World.Misc.DivisionExpOfDivisionRanks).OrderByDescending(exp).ThenBy(p => p.UserId).Select((p, i) =>
             {
                 var rank = new DivisionRank { Place = i + 1, DivisionExp = exp(p), WinRate = Rate(p.CompetitionWinTimes, p.CompetitionTimes) };
                 rank.CopyFrom(p);

@@ -75,7 +75,7 @@ namespace GameServer
             server.Agent = new Agent(server._web);
             new AccountHandlers(server);
             new MailHandlers(server);
-            new RankHandlers(server, config);
+            new RankHandlers(server);
             new ShopHandlers(server, config);
             new FriendHandlers(server);
             new ChatHandlers(server);

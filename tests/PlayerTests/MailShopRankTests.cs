@@ -51,12 +51,6 @@ namespace Tests
         static List<string> Names(GameObject list) => Enumerable.Range(0, list.transform.childCount)
             .Select(i => list.transform.GetChild(i).GetComponentsInChildren<Text>().First(t => t.name == "m_labNickName").text).ToList();
 
-        static void Close(string view)
-        {
-            PlayerApp.Run($"call {view} Close", "->");
-            Assert.True(PlayerApp.Step(() => !UIViewManager.ViewIsShow(view)));
-        }
-
         [Fact]
         public void Mail_WelcomeMailLightsTheRedDot_ReadTakeAndDeleteThroughTheMailViews()
         {
