@@ -1,4 +1,4 @@
-// Stand-in for the game server: console entry (--port N, --resources DIR, --version V, --anti-addiction, --real-name, --no-guest-regist).
+// Stand-in for the game server: console entry (--port N, --resources DIR, --version V, --anti-addiction, --real-name, --no-guest-regist, --match-fill S).
 using System;
 using System.Threading.Tasks;
 using Common;
@@ -20,8 +20,9 @@ namespace GameServer
                     case "--anti-addiction": settings.EnabledAntiAddiction = true; break;
                     case "--real-name": settings.EnabledAuthenticateRealName = true; break;
                     case "--no-guest-regist": settings.EnabledGuestRegist = false; break;
+                    case "--match-fill": settings.MatchFillSeconds = double.Parse(args[++i]); break;
                     default:
-                        Console.Error.WriteLine("usage: GameServer [--port N] [--resources DIR] [--version V] [--anti-addiction] [--real-name] [--no-guest-regist]");
+                        Console.Error.WriteLine("usage: GameServer [--port N] [--resources DIR] [--version V] [--anti-addiction] [--real-name] [--no-guest-regist] [--match-fill SECONDS]");
                         return 2;
                 }
             }

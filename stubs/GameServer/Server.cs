@@ -25,6 +25,8 @@ namespace GameServer
         public bool EnabledAntiAddiction { get; set; }
         public bool EnabledAuthenticateRealName { get; set; }
         public bool EnabledGuestRegist { get; set; } = true;
+        /// <summary>Seconds a quick-match round waits for players before stand-in opponents fill it.</summary>
+        public double MatchFillSeconds { get; set; } = 3;
     }
 
     public class Server
@@ -39,6 +41,8 @@ namespace GameServer
         /// <summary>The live-config URL, as LiveConfig.json's ServerUrl formats it, on the actual port.</summary>
         public string LiveConfigUrl => HttpUrl + _live.ConfigPathAndQuery;
         public World World { get; private set; }
+        /// <summary>006_UI/Resources/Config, the client's data tables.</summary>
+        public string ConfigDir { get; private set; }
         public Agent Agent { get; private set; }
 
         private WebServer _web;
@@ -56,7 +60,7 @@ namespace GameServer
             var server = new Server { Settings = settings, World = new World(), _web = new WebServer() };
             server.Port = settings.Port > 0 ? settings.Port : FreePort();
             string dir = settings.ResourcesDir ?? FindResources();
-            string config = Path.Combine(dir, "Config");
+            string config = server.ConfigDir = Path.Combine(dir, "Config");
             if (File.Exists(Path.Combine(config, "IllegalKeywords.json")))
             {
                 server.World.IllegalKeywords = JsonConvert.DeserializeObject<string[]>(File.ReadAllText(Path.Combine(config, "IllegalKeywords.json")));
@@ -68,6 +72,8 @@ namespace GameServer
             server._live = new LiveHttp(server, server._web, dir);
             server.Agent = new Agent(server._web);
             new AccountHandlers(server);
+            new MatchHandlers(server);
+            new FightHandlers(server);
             server._web.Start(new[] { $"{Host}:{server.Port}" }, null);
             return server;
         }

@@ -93,6 +93,12 @@ namespace UnityEngine
                 foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
                     if (!IsSerialized(f) || f.GetValue(c) != null) continue;
+                    // Serialized events are never null in Unity: the serializer makes an empty one.
+                    if (typeof(Events.UnityEventBase).IsAssignableFrom(f.FieldType) && !f.FieldType.IsAbstract)
+                    {
+                        f.SetValue(c, Activator.CreateInstance(f.FieldType));
+                        continue;
+                    }
                     var ft = f.FieldType == typeof(GameObject) ? f.FieldType : Concrete(f.FieldType);
                     if (ft == null || chain.Exists(x => f.FieldType.IsAssignableFrom(x))) continue;
                     var child = new GameObject(f.Name);

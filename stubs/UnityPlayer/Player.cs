@@ -14,7 +14,7 @@ namespace UnityPlayer
 {
     public static class Player
     {
-        public const string Help = "commands: call <Type>[#n] <Method> [args..] | set <Type>[#n] <field> <text|true|false> | views | wait <seconds> | quit";
+        public const string Help = "commands: call <Type>[#n] <Method> [args..] | set <Type>[#n] <field> <text|true|false> | views | board | click <row> <col> | wait <seconds> | quit";
 
         // What the player does before the first frame: start-up hooks, scenes, then the start-up scene.
         public static void Boot()
@@ -72,6 +72,11 @@ namespace UnityPlayer
                     case "views":
                         var views = Object.FindObjectsOfType(typeof(MonoBehaviour)).Where(IsView).ToList();
                         return string.Join(Environment.NewLine, views.Select(v => Describe(v, Name(views, v))));
+                    case "board":
+                        return string.Join(Environment.NewLine, Object.FindObjectsOfType(typeof(CellCheckerboard)).Cast<CellCheckerboard>().Select(Board));
+                    case "click":
+                        ((CellCheckerboard)Find("MyCellCheckerboard")).CellCtrller.SelectCell(int.Parse(words[1]), int.Parse(words[2]));
+                        return "clicked " + words[1] + "," + words[2];
                     case "quit":
                         Application.Quit();
                         return "bye";
@@ -127,6 +132,22 @@ namespace UnityPlayer
                 foreach (var c in t.GetComponents<MonoBehaviour>())
                     if (IsView(c)) return c;
             return null;
+        }
+
+        // A board as its player sees it: one line a row, each cell's tile ("." when empty, "*" when selected).
+        static string Board(CellCheckerboard board)
+        {
+            var lines = new List<string> { $"[{board.GetType().Name} {board.FightContext?.Nickname}]" };
+            var items = board.CellCtrller.GetComponentsInChildren<CellItem>();
+            foreach (var row in items.GroupBy(i => i.CellPoint.Row).OrderBy(g => g.Key))
+                lines.Add($"  {row.Key}: " + string.Join(" ", row.OrderBy(i => i.CellPoint.Col).Select(i =>
+                {
+                    var text = i.GetComponentsInChildren<Text>().FirstOrDefault(t => t.gameObject.name == "Name")?.text;
+                    var name = string.IsNullOrEmpty(text) ? "." : text;
+                    var selected = i.GetComponentsInChildren<Transform>(true).Any(t => t.gameObject.name == "Selected" && t.gameObject.activeSelf);
+                    return (name + (selected ? "*" : "")).PadRight(7);
+                })).TrimEnd());
+            return string.Join(Environment.NewLine, lines);
         }
 
         static string Describe(Object o, string name)

@@ -1,0 +1,423 @@
+// Stand-in for the game server: fights on a map's board (linking tiles with the client's own LinkChecker, stalemate, timer, quit, rejoin, settlement).
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using Common;
+using MessagePack;
+using Models;
+using Models.Msgs;
+
+namespace GameServer
+{
+    /// <summary>One fight: the members' contexts, one grid per union, the state and its deadline.</summary>
+    public class Fight
+    {
+        public long Id;
+        public Map Map;
+        public int StateId;
+        public DateTime Deadline;
+        public readonly List<FightContext> Contexts = new List<FightContext>();
+        public readonly SortedList<int, LineGrid> Grids = new SortedList<int, LineGrid>();
+        /// <summary>Members who quit before the end.</summary>
+        public readonly HashSet<int> Quitters = new HashSet<int>();
+
+        public bool Running => StateId == FightStateId.ReadyBattleState || StateId == FightStateId.BattlingState;
+
+        public FightContext ContextOf(int userId) => Contexts.FirstOrDefault(c => c.UserId == userId);
+
+        /// <summary>Members still in the fight who are real players.</summary>
+        public IEnumerable<int> Humans => Contexts.Select(c => c.UserId).Where(id => !UserIdHelper.IsRobot(id) && !Quitters.Contains(id));
+
+        public FightSyncData SyncData() => new FightSyncData
+        {
+            Contexts = Contexts,
+            StateId = StateId,
+            RemainingTime = Math.Max(0, (long)(Deadline - DateTime.Now).TotalMilliseconds),
+            LineGrids = Grids,
+        };
+
+        /// <summary>
+        /// Ranks the members: the winner union first, then unions by the tiles they left; those who quit last; within a union
+        /// the one who cleared more first. Returns the user ids in ranking order (ranking 1 first).
+        /// </summary>
+        public List<int> Ranking(int winnerUnion)
+        {
+            return Contexts
+                .OrderBy(c => c.Union == winnerUnion ? 0 : 1)
+                .ThenBy(c => Grids[c.Union].ValidCellsCount)
+                .ThenBy(c => Quitters.Contains(c.UserId) ? 1 : 0)
+                .ThenByDescending(c => c.ErasedCellsCount)
+                .Select(c => c.UserId).ToList();
+        }
+
+        /// <summary>The union with the fewest tiles left (the lowest union on a tie).</summary>
+        public int LeadingUnion() => Grids.OrderBy(g => g.Value.ValidCellsCount).ThenBy(g => g.Key).First().Key;
+
+        /// <summary>
+        /// Lays a board out from a map's shape (true = a tile): the map's cards in pairs, each card at most maxPairs pairs
+        /// before the next card is used, shuffled until a pair can be linked.
+        /// </summary>
+        public static LineGrid Layout(bool[][] shape, string[] cards, int maxPairs, Random random)
+        {
+            var grid = new LineGrid { RowCount = shape.Length, ColCount = shape[0].Length };
+            grid.Cells = new LineCell[grid.RowCount, grid.ColCount];
+            int tiles = 0;
+            for (int row = 0; row < grid.RowCount; row++)
+            {
+                for (int col = 0; col < grid.ColCount; col++)
+                {
+                    grid.Cells[row, col] = new LineCell { IsValid = shape[row][col] };
+                    tiles += shape[row][col] ? 1 : 0;
+                }
+            }
+            var names = new List<string>();
+            for (int pair = 0; names.Count + 2 <= tiles; pair++)
+            {
+                string name = cards[pair / Math.Max(1, maxPairs) % cards.Length];
+                names.Add(name);
+                names.Add(name);
+            }
+            // 奇数格时最后一格留空。
+            foreach (var cell in grid.Cells)
+            {
+                if (cell.IsValid && names.Count > 0)
+                {
+                    cell.DefineName = names[names.Count - 1];
+                    names.RemoveAt(names.Count - 1);
+                }
+                else
+                {
+                    cell.Clear();
+                }
+            }
+            grid.ValidCellsCount = grid.GetRemainCellCount();
+            Reshuffle(grid, random);
+            return grid;
+        }
+
+        /// <summary>Puts the remaining tiles in random order over the same cells, until a pair can be linked (a few tries).</summary>
+        public static void Reshuffle(LineGrid grid, Random random)
+        {
+            var cells = grid.Cells.Cast<LineCell>().Where(c => c.IsValid).ToList();
+            var names = cells.Select(c => c.DefineName).ToList();
+            for (int tries = 0; tries < 100; tries++)
+            {
+                for (int i = names.Count - 1; i > 0; i--)
+                {
+                    int j = random.Next(i + 1);
+                    (names[i], names[j]) = (names[j], names[i]);
+                }
+                for (int i = 0; i < cells.Count; i++)
+                {
+                    cells[i].DefineName = names[i];
+                }
+                if (cells.Count == 0 || !LineGrid.IsStalemate(grid))
+                {
+                    return;
+                }
+            }
+        }
+    }
+
+    public partial class World
+    {
+        /// <summary>Every fight by id, ended ones too.</summary>
+        public readonly Dictionary<long, Fight> Fights = new Dictionary<long, Fight>();
+        private long _lastFightId;
+
+        public long NewFightId() => ++_lastFightId;
+
+        /// <summary>The running fight a player is in and has not quit, or null.</summary>
+        public Fight FightOf(int userId) => Fights.Values.FirstOrDefault(f => f.Running && f.ContextOf(userId) != null && !f.Quitters.Contains(userId));
+    }
+
+    public class FightHandlers
+    {
+        private readonly Server _server;
+        private readonly System.Threading.Timer _timer;
+        private World World => _server.World;
+
+        public FightHandlers(Server server)
+        {
+            _server = server;
+            World.StartFight = StartFight;
+            var agent = server.Agent;
+            agent.On<ConnectLineCellReqMsg>(ConnectLineCell);
+            agent.On<ReportStalemateReqMsg>(ReportStalemate);
+            agent.On<QuitFightReqMsg>(Quit);
+            agent.On<ReturnFightReqMsg>(ReturnFight);
+            // 客户端载入完战斗后报告；战斗数据已随开战推送，无需再答。
+            agent.On<ReportReadyMsg>((s, m) => Logger.Instance.LogInfo("fight: {0} ready", s.Player.UserId));
+            // 定时推进：准备 → 战斗 → 超时结算。
+            _timer = new System.Threading.Timer(_ => Singleton<MessageLooper>.Instance.Post(Tick), null, 100, 100);
+        }
+
+        /// <summary>
+        /// The client's own tables (maps, room schemes, names, score and division tables): in-process the client has started them already; run alone, the
+        /// server starts them on 006_UI/Resources/Config.
+        /// </summary>
+        public static void StartTables(Server server)
+        {
+            if (Singleton<MapManager>.Instance.Maps.Count == 0)
+            {
+                Singleton<ConfigManager>.Instance.Start(new ConfigFolder(server.ConfigDir));
+                Singleton<MapManager>.Instance.Start();
+                Singleton<RoomSchemeManager>.Instance.Start();
+                Singleton<NameLibrary>.Instance.Start();
+                Singleton<ScoreManager>.Instance.Start();
+                Singleton<DivisionManager>.Instance.Start();
+            }
+        }
+
+        private void StartFight(string mapName, List<List<int>> userIdsPerUnion)
+        {
+            StartTables(_server);
+            var map = Singleton<MapManager>.Instance.GetMapByName(mapName);
+            var fight = new Fight { Id = World.NewFightId(), Map = map, StateId = FightStateId.ReadyBattleState, Deadline = DateTime.Now.AddSeconds(map.ReadySeconds) };
+            var shape = Singleton<ConfigManager>.Instance.Get<bool[][]>(map.LineGridFile[World.Random.Next(map.LineGridFile.Length)]);
+            // 各方同一布局。
+            var layout = Fight.Layout(shape, map.LineCards, map.DuplicatedCardMaxPair, World.Random);
+            for (int union = 0; union < userIdsPerUnion.Count; union++)
+            {
+                fight.Grids.Add(union, layout.DeepClone());
+                foreach (int userId in userIdsPerUnion[union])
+                {
+                    var context = new FightContext { SyncId = World.NewSyncId(), UserId = userId, Union = union, PropsSkillsStatus = new List<PropsSkillStatus>() };
+                    if (World.Players.TryGetValue(userId, out var player))
+                    {
+                        (context.Nickname, context.HeadIcon, context.Sex, context.Score, context.DivisionExp) = (player.NickName, player.HeadIcon, player.Sex, player.Score, player.DivisionExp);
+                    }
+                    else if (World.Robots.TryGetValue(userId, out var robot))
+                    {
+                        (context.Nickname, context.HeadIcon, context.Sex, context.Score, context.DivisionExp) = (robot.NickName, robot.HeadIcon, robot.Sex, robot.Score, robot.DivisionExp);
+                    }
+                    fight.Contexts.Add(context);
+                }
+            }
+            World.Fights.Add(fight.Id, fight);
+            foreach (int userId in fight.Humans)
+            {
+                Enter(World.SessionOf(userId), fight);
+            }
+        }
+
+        /// <summary>What a member's client needs to show the fight: the start, then the whole state.</summary>
+        private static void Enter(Session s, Fight fight)
+        {
+            s?.Send(new NotifyStartFightMsg { MapName = fight.Map.Name });
+            s?.Send(new RestoreSyncDataMsg { Data = fight.SyncData() });
+        }
+
+        private void ConnectLineCell(Session s, ConnectLineCellReqMsg m)
+        {
+            int userId = s.Player.UserId;
+            var fight = World.FightOf(userId);
+            var path = new List<LinePoint>();
+            int error = fight == null ? EC.NotFighting
+                : fight.StateId != FightStateId.BattlingState ? EC.CurStateRejectConnectCell
+                : !LinkChecker.Check(fight.Grids[fight.ContextOf(userId).Union], m.StartPoint, m.EndPoint, path, 3) ? EC.InvalidCellTarget
+                : EC.Success;
+            s.Send(new ConnectLineCellRspMsg { ErrorCode = error });
+            if (error != EC.Success)
+            {
+                return;
+            }
+            var context = fight.ContextOf(userId);
+            var grid = fight.Grids[context.Union];
+            grid.GetCell(m.StartPoint).Clear();
+            grid.GetCell(m.EndPoint).Clear();
+            grid.ValidCellsCount -= 2;
+            context.ErasedCellsCount += 2;
+            // 连击：在连击倒计时内再次连接则累加。
+            context.ComboxCount = DateTime.Now <= context.ComboxDeadline ? context.ComboxCount + 1 : 1;
+            context.ComboxDeadline = DateTime.Now.AddSeconds(fight.Map.ComboCountDownSecond);
+            context.MaxComboxCount = Math.Max(context.MaxComboxCount, context.ComboxCount);
+            var sessions = Sessions(fight).ToList();
+            ClientSync.Update(sessions, context, nameof(FightContext.ComboxCount), context.ComboxCount);
+            ClientSync.Update(sessions, context, nameof(FightContext.MaxComboxCount), context.MaxComboxCount);
+            foreach (var session in sessions)
+            {
+                session.Send(new NotifyConnectLineCellMsg { OperatorId = userId, Union = context.Union, Path = path });
+            }
+            if (grid.ValidCellsCount == 0)
+            {
+                End(fight, context.Union);
+            }
+        }
+
+        private void ReportStalemate(Session s, ReportStalemateReqMsg m)
+        {
+            var fight = World.FightOf(s.Player.UserId);
+            if (fight == null || fight.ContextOf(s.Player.UserId).Union != m.Union)
+            {
+                return;
+            }
+            var grid = fight.Grids[m.Union];
+            if (grid.ValidCellsCount > 0 && LineGrid.IsStalemate(grid))
+            {
+                Fight.Reshuffle(grid, World.Random);
+                foreach (var session in Sessions(fight))
+                {
+                    session.Send(new NotifyFireChongLieSkillMsg { Union = m.Union, NewGrid = grid });
+                }
+            }
+        }
+
+        private void Quit(Session s, QuitFightReqMsg m)
+        {
+            int userId = s.Player.UserId;
+            var fight = World.FightOf(userId);
+            s.Send(new QuitFightRspMsg { ErrorCode = fight == null ? EC.NotFighting : EC.Success, MapName = fight?.Map.Name });
+            if (fight == null)
+            {
+                return;
+            }
+            fight.Quitters.Add(userId);
+            s.Send(new NotifyQuitFightMsg { MapName = fight.Map.Name });
+            foreach (var session in Sessions(fight))
+            {
+                session.Send(new NotifyLeaveFightMsg { UserId = userId });
+            }
+            // 真人都退出了：战斗就此结束，不再结算。
+            if (!fight.Humans.Any())
+            {
+                fight.StateId = FightStateId.BattleSettleState;
+            }
+        }
+
+        private void ReturnFight(Session s, ReturnFightReqMsg m)
+        {
+            var fight = World.FightOf(s.Player.UserId);
+            s.Send(new ReturnFightRspMsg { ErrorCode = fight == null ? EC.NotFighting : EC.Success });
+            if (fight != null)
+            {
+                Enter(s, fight);
+            }
+        }
+
+        private void Tick()
+        {
+            foreach (var fight in World.Fights.Values.Where(f => f.Running && DateTime.Now >= f.Deadline).ToList())
+            {
+                if (fight.StateId == FightStateId.ReadyBattleState)
+                {
+                    fight.StateId = FightStateId.BattlingState;
+                    fight.Deadline = DateTime.Now.AddSeconds(fight.Map.SecondsLimit);
+                    Broadcast(fight, new NotifyStateChangedMsg { StateId = fight.StateId, RemainingTime = fight.Map.SecondsLimit * 1000L });
+                }
+                else
+                {
+                    End(fight, fight.LeadingUnion());
+                }
+            }
+        }
+
+        /// <summary>
+        /// Ends a fight: the state, then for each member still there the score, division and coin changes (ClientSync), the
+        /// settle message of the map's mode, and NotifyQuitFightMsg.
+        /// </summary>
+        private void End(Fight fight, int winnerUnion)
+        {
+            fight.StateId = FightStateId.BattleendState;
+            Broadcast(fight, new NotifyStateChangedMsg { StateId = fight.StateId });
+            var rows = Settle(fight, winnerUnion);
+            fight.StateId = FightStateId.BattleSettleState;
+            foreach (int userId in fight.Humans)
+            {
+                var s = World.SessionOf(userId);
+                var player = World.Players[userId];
+                foreach (var property in new[] { nameof(Player.Score), nameof(Player.MaxScore), nameof(Player.DivisionExp), nameof(Player.MaxDivisionExp), nameof(Player.Coin) })
+                {
+                    ClientSync.Update(s, player, property, typeof(Player).GetProperty(property).GetValue(player));
+                }
+                switch (fight.Map.GameMode)
+                {
+                    case GameMode.Fun:
+                        s?.Send(new NotifyFunModeSettleMsg { WinnerUnion = winnerUnion, FightId = fight.Id, Results = rows });
+                        break;
+                    case GameMode.Competition:
+                        s?.Send(new NotifyCompetitionModeSettleMsg { WinnerUnion = winnerUnion, FightId = fight.Id, Results = Same<CompetitionModeSettleInfo>(rows) });
+                        break;
+                    case GameMode.Room:
+                        s?.Send(new NotifyRoomModeSettleMsg { WinnerUnion = winnerUnion, FightId = fight.Id, Results = Same<RoomModeSettleInfo>(rows) });
+                        break;
+                    default:
+                        s?.Send(new NotifyFastSpeedModeSettleMsg { WinnerUnion = winnerUnion, FightId = fight.Id, Results = Same<FastSpeedModeSettleInfo>(rows) });
+                        break;
+                }
+                s?.Send(new NotifyQuitFightMsg { MapName = fight.Map.Name });
+            }
+        }
+
+        /// <summary>
+        /// The settle rows in ranking order (from 1). The winners gain the map's WinnerExp, the others its LoserExp, those who
+        /// quit nothing, as score (competition: division exp) and coin; slot 8 is the player's total after the gain.
+        /// </summary>
+        public List<FunModeSettleInfo> Settle(Fight fight, int winnerUnion)
+        {
+            var rows = new List<FunModeSettleInfo>();
+            var ranking = fight.Ranking(winnerUnion);
+            foreach (int userId in ranking)
+            {
+                var context = fight.ContextOf(userId);
+                var grid = fight.Grids[context.Union];
+                int gain = fight.Quitters.Contains(userId) ? 0 : context.Union == winnerUnion ? fight.Map.WinnerExp : fight.Map.LoserExp;
+                int total = gain;
+                if (World.Players.TryGetValue(userId, out var player))
+                {
+                    player.Coin += gain;
+                    if (fight.Map.GameMode == GameMode.Competition)
+                    {
+                        total = player.DivisionExp += gain;
+                        player.MaxDivisionExp = Math.Max(player.MaxDivisionExp, player.DivisionExp);
+                    }
+                    else
+                    {
+                        total = player.Score += gain;
+                        player.MaxScore = Math.Max(player.MaxScore, player.Score);
+                    }
+                }
+                rows.Add(new FunModeSettleInfo
+                {
+                    UserId = userId,
+                    Union = context.Union,
+                    UnionErasedCellsCount = grid.ErasedCellsCount,
+                    PersonalErasedCellsCount = context.ErasedCellsCount,
+                    ValidCellsMaxCount = grid.ValidCellsMaxCount,
+                    MaxComboxCount = context.MaxComboxCount,
+                    Score = gain,
+                    Ranking = rows.Count + 1,
+                    TotalScore = total,
+                });
+            }
+            return rows;
+        }
+
+        /// <summary>The four modes' settle rows share one layout (keys 0-8), so a row list reads as another mode's.</summary>
+        private static List<T> Same<T>(List<FunModeSettleInfo> rows) => MessagePackSerializer.Deserialize<List<T>>(MessagePackSerializer.Serialize(rows));
+
+        private IEnumerable<Session> Sessions(Fight fight) => fight.Humans.Select(World.SessionOf).Where(s => s != null);
+
+        private void Broadcast<T>(Fight fight, T msg) where T : struct
+        {
+            foreach (var s in Sessions(fight))
+            {
+                s.Send(msg);
+            }
+        }
+
+        /// <summary>The config files of a folder, as the client's loader gives them.</summary>
+        private class ConfigFolder : IConfigLoader
+        {
+            private readonly string _dir;
+
+            public ConfigFolder(string dir)
+            {
+                _dir = dir;
+            }
+
+            public string Load(string file) => File.Exists(Path.Combine(_dir, file)) ? File.ReadAllText(Path.Combine(_dir, file)) : null;
+        }
+    }
+}
