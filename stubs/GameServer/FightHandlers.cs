@@ -38,21 +38,48 @@ namespace GameServer
         };
 
         /// <summary>
-        /// Ranks the members: the winner union first, then unions by the tiles they left; those who quit last; within a union
+        /// Ranks the members: those who quit last; the winner union first, then unions by the tiles they left; within a union
         /// the one who cleared more first. Returns the user ids in ranking order (ranking 1 first).
         /// </summary>
         public List<int> Ranking(int winnerUnion)
         {
             return Contexts
-                .OrderBy(c => c.Union == winnerUnion ? 0 : 1)
+                .OrderBy(c => Quitters.Contains(c.UserId) ? 1 : 0)
+                .ThenBy(c => c.Union == winnerUnion ? 0 : 1)
                 .ThenBy(c => Grids[c.Union].ValidCellsCount)
-                .ThenBy(c => Quitters.Contains(c.UserId) ? 1 : 0)
                 .ThenByDescending(c => c.ErasedCellsCount)
                 .Select(c => c.UserId).ToList();
         }
 
-        /// <summary>The union with the fewest tiles left (the lowest union on a tie).</summary>
-        public int LeadingUnion() => Grids.OrderBy(g => g.Value.ValidCellsCount).ThenBy(g => g.Key).First().Key;
+        /// <summary>
+        /// A member links two tiles of the union's grid: refused unless fighting and LinkChecker finds a path (filled in);
+        /// else both cells clear, and the member's cleared count and combo (kept within the map's ComboCountDownSecond) go up.
+        /// </summary>
+        public int Link(int userId, LinePoint start, LinePoint end, List<LinePoint> path)
+        {
+            var context = ContextOf(userId);
+            if (StateId != FightStateId.BattlingState)
+            {
+                return EC.CurStateRejectConnectCell;
+            }
+            var grid = Grids[context.Union];
+            if (!LinkChecker.Check(grid, start, end, path, 3))
+            {
+                return EC.InvalidCellTarget;
+            }
+            grid.GetCell(start).Clear();
+            grid.GetCell(end).Clear();
+            grid.ValidCellsCount -= 2;
+            context.ErasedCellsCount += 2;
+            context.ComboxCount = DateTime.Now <= context.ComboxDeadline ? context.ComboxCount + 1 : 1;
+            context.ComboxDeadline = DateTime.Now.AddSeconds(Map.ComboCountDownSecond);
+            context.MaxComboxCount = Math.Max(context.MaxComboxCount, context.ComboxCount);
+            return EC.Success;
+        }
+
+        /// <summary>The union with the fewest tiles left (the lowest union on a tie), among those with a member still there.</summary>
+        public int LeadingUnion() => Grids.OrderBy(g => Contexts.Any(c => c.Union == g.Key && !Quitters.Contains(c.UserId)) ? 0 : 1)
+            .ThenBy(g => g.Value.ValidCellsCount).ThenBy(g => g.Key).First().Key;
 
         /// <summary>
         /// Lays a board out from a map's shape (true = a tile): the map's cards in pairs, each card at most maxPairs pairs
@@ -214,25 +241,13 @@ namespace GameServer
             int userId = s.Player.UserId;
             var fight = World.FightOf(userId);
             var path = new List<LinePoint>();
-            int error = fight == null ? EC.NotFighting
-                : fight.StateId != FightStateId.BattlingState ? EC.CurStateRejectConnectCell
-                : !LinkChecker.Check(fight.Grids[fight.ContextOf(userId).Union], m.StartPoint, m.EndPoint, path, 3) ? EC.InvalidCellTarget
-                : EC.Success;
+            int error = fight == null ? EC.NotFighting : fight.Link(userId, m.StartPoint, m.EndPoint, path);
             s.Send(new ConnectLineCellRspMsg { ErrorCode = error });
             if (error != EC.Success)
             {
                 return;
             }
             var context = fight.ContextOf(userId);
-            var grid = fight.Grids[context.Union];
-            grid.GetCell(m.StartPoint).Clear();
-            grid.GetCell(m.EndPoint).Clear();
-            grid.ValidCellsCount -= 2;
-            context.ErasedCellsCount += 2;
-            // 连击：在连击倒计时内再次连接则累加。
-            context.ComboxCount = DateTime.Now <= context.ComboxDeadline ? context.ComboxCount + 1 : 1;
-            context.ComboxDeadline = DateTime.Now.AddSeconds(fight.Map.ComboCountDownSecond);
-            context.MaxComboxCount = Math.Max(context.MaxComboxCount, context.ComboxCount);
             var sessions = Sessions(fight).ToList();
             ClientSync.Update(sessions, context, nameof(FightContext.ComboxCount), context.ComboxCount);
             ClientSync.Update(sessions, context, nameof(FightContext.MaxComboxCount), context.MaxComboxCount);
@@ -240,7 +255,7 @@ namespace GameServer
             {
                 session.Send(new NotifyConnectLineCellMsg { OperatorId = userId, Union = context.Union, Path = path });
             }
-            if (grid.ValidCellsCount == 0)
+            if (fight.Grids[context.Union].ValidCellsCount == 0)
             {
                 End(fight, context.Union);
             }
@@ -321,7 +336,7 @@ namespace GameServer
         {
             fight.StateId = FightStateId.BattleendState;
             Broadcast(fight, new NotifyStateChangedMsg { StateId = fight.StateId });
-            var rows = Settle(fight, winnerUnion);
+            var rows = Settle(fight, winnerUnion, World.Players);
             fight.StateId = FightStateId.BattleSettleState;
             foreach (int userId in fight.Humans)
             {
@@ -354,7 +369,7 @@ namespace GameServer
         /// The settle rows in ranking order (from 1). The winners gain the map's WinnerExp, the others its LoserExp, those who
         /// quit nothing, as score (competition: division exp) and coin; slot 8 is the player's total after the gain.
         /// </summary>
-        public List<FunModeSettleInfo> Settle(Fight fight, int winnerUnion)
+        public static List<FunModeSettleInfo> Settle(Fight fight, int winnerUnion, IDictionary<int, Player> players)
         {
             var rows = new List<FunModeSettleInfo>();
             var ranking = fight.Ranking(winnerUnion);
@@ -364,7 +379,7 @@ namespace GameServer
                 var grid = fight.Grids[context.Union];
                 int gain = fight.Quitters.Contains(userId) ? 0 : context.Union == winnerUnion ? fight.Map.WinnerExp : fight.Map.LoserExp;
                 int total = gain;
-                if (World.Players.TryGetValue(userId, out var player))
+                if (players.TryGetValue(userId, out var player))
                 {
                     player.Coin += gain;
                     if (fight.Map.GameMode == GameMode.Competition)

@@ -1,0 +1,156 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using AppCore;
+using GameServer;
+using Models;
+using Xunit;
+
+namespace Tests
+{
+    // Quick match and the fight, typed as a user does, against the server stand-in.
+    public partial class PlayerFlowTests
+    {
+        static AppCore.Controllers.IFightController Controller => FightManager.Instance.Controller;
+
+        // From the lobby: quick match, stand-ins fill the round at once, the board opens; the ready countdown is cut short.
+        Fight QuickMatchToTheBoard()
+        {
+            _app.Lobby();
+            _app.Server.Settings.MatchFillSeconds = 0;
+            PlayerApp.Run("call UILobbyView OnClickFight", "->");
+            PlayerApp.Run("call UIChooseFightModeView OnClickQuick", "->");
+            var board = PlayerApp.Run("board", "[OthersCellCheckerboard", () => Controller?.MyLineGrid != null);
+            Assert.Contains("[MyCellCheckerboard " + PlayerManager.Instance.MyPlayer.NickName + "]", board);
+            var fight = _app.Server.World.FightOf(PlayerManager.MyUserId);
+            Assert.True(UserIdHelper.IsRobot(fight.Contexts.Single(c => c.UserId != PlayerManager.MyUserId).UserId));
+            fight.Deadline = DateTime.Now;
+            Assert.True(PlayerApp.Step(() => Controller.StateId == FightStateId.BattlingState));
+            return fight;
+        }
+
+        // Clicks a linkable pair of the own board (found with the client's LinkChecker) and waits for it to clear.
+        static void LinkAPair()
+        {
+            var grid = Controller.MyLineGrid;
+            var cells = Enumerable.Range(0, grid.RowCount).SelectMany(r => Enumerable.Range(0, grid.ColCount).Select(c => new LinePoint(r, c))).Where(p => grid.GetCell(p).IsValid).ToList();
+            var pair = cells.SelectMany(a => cells.Select(b => (a, b))).First(x => LinkChecker.Check(grid, x.a, x.b, new List<LinePoint>(), 3));
+            int left = grid.ValidCellsCount;
+            PlayerApp.Run($"click {pair.a.Row} {pair.a.Col}", "clicked");
+            PlayerApp.Run($"click {pair.b.Row} {pair.b.Col}", "clicked");
+            Assert.True(PlayerApp.Step(() => Controller == null || Controller.MyLineGrid.ValidCellsCount == left - 2));
+        }
+
+        static void BackToLobby()
+        {
+            UIViewManager.HidView("UIChooseFightModeView");
+            PlayerApp.Run("views", "[UILobbyView]", () => !UIViewManager.ViewIsShow("UIChooseFightModeView"));
+        }
+
+        [Fact]
+        public void QuickMatch_AgainstAStandIn_ClearsTheBoardPairByPair_AndShowsTheRankedResult()
+        {
+            var fight = QuickMatchToTheBoard();
+            var me = _app.Server.World.Players[PlayerManager.MyUserId];
+            me.Score = Math.Max(me.Score, 90);
+            Assert.Contains("RemainTime: 2:", PlayerApp.Run("views", "RemainTime:"));
+
+            while (Controller != null && Controller.MyLineGrid.ValidCellsCount > 0)
+            {
+                LinkAPair();
+            }
+
+            var result = PlayerApp.Run("views", "[SoloModeFightResultView]", () => Controller == null);
+            Assert.Matches("nickname: " + me.NickName + "\\s+clear: 16/16[\\s\\S]*score: \\+20[\\s\\S]*clear: 0/16\\s+combo: 0/\\d+\\s+score: \\+5", result);
+            Assert.Equal(fight.Contexts[1].Nickname, result.Split('\n').Where(l => l.Contains("nickname:")).Last().Split(": ")[1].Trim());
+            // 最高积分达到 ScoreOfMatchFight：竞技地图解锁记入设置（解锁界面只出现这一次）。
+            Assert.True(PlayerManager.Instance.MyPlayer.MaxScore >= 110);
+            Assert.True(PlayerApp.Step(() => Common.Singleton<PlayerSettings>.Instance.Settings.CompotitionMapUnlocked));
+            UIViewManager.HidView("UIUnlockAchievementView");
+            PlayerApp.Run("call SoloModeFightResultView OnClickBackToLobby", "->");
+            PlayerApp.Step(() => !UIViewManager.ViewIsShow("SoloModeFightResultView"));
+            BackToLobby();
+        }
+
+        [Fact]
+        public void QuickMatch_Cancelled_ClosesTheMatchingView()
+        {
+            _app.Lobby();
+            _app.Server.Settings.MatchFillSeconds = 60;
+            PlayerApp.Run("call UILobbyView OnClickFight", "->");
+            PlayerApp.Run("call UIChooseFightModeView OnClickQuick", "->");
+            Assert.Contains("m_labCount: 1/2", PlayerApp.Run("views", "[UIMatchingView]"));
+            PlayerApp.Run("call UIMatchingView OnClickCancel", "->");
+            PlayerApp.Run("views", "[UIChooseFightModeView]", () => !UIViewManager.ViewIsShow("UIMatchingView"));
+            Assert.Empty(_app.Server.World.MatchRounds);
+            BackToLobby();
+        }
+
+        [Fact]
+        public void Fight_ServerRefusesAnInvalidPair_AndReshufflesAStalemateKeepingTheTiles()
+        {
+            var fight = QuickMatchToTheBoard();
+            var grid = Controller.MyLineGrid;
+            var cells = grid.Cells.Cast<LineCell>().Where(c => c.IsValid).ToList();
+            var a = new LinePoint(1, 1);
+            var b = Enumerable.Range(1, 4).SelectMany(r => Enumerable.Range(1, 4).Select(c => new LinePoint(r, c))).First(p => grid.GetCell(p).DefineName != grid.GetCell(a).DefineName);
+            int code = -1;
+            Action<AppCore.Controllers.IFightController, int> onLink = (c, e) => code = e;
+            Controller.OnConnectLineCell += onLink;
+            Assert.Equal(0, Controller.ConnectLineCell(a, b));
+            Assert.True(PlayerApp.Step(() => code == EC.InvalidCellTarget));
+            Controller.OnConnectLineCell -= onLink;
+            Assert.Equal(16, fight.Grids[0].ValidCellsCount);
+
+            // 双方棋盘都摆成：中间 2x2 交叉（僵局）加一对可连的；连掉那一对后客户端报告僵局，服务器重排。
+            var rows = new[] { "......", ".BB...", "..AC..", "..CA..", "......", "......" };
+            foreach (var g in new[] { grid, fight.Grids[0] })
+            {
+                for (int r = 0; r < 6; r++)
+                    for (int c = 0; c < 6; c++)
+                        (g.Cells[r, c].IsValid, g.Cells[r, c].DefineName) = (rows[r][c] != '.', rows[r][c] != '.' ? rows[r][c].ToString() : "");
+                g.ValidCellsCount = 6;
+            }
+            PlayerApp.Run("click 1 1", "clicked");
+            PlayerApp.Run("click 1 2", "clicked");
+            Assert.True(PlayerApp.Step(() => grid.ValidCellsCount == 4 && !LineGrid.IsStalemate(Controller.MyLineGrid)));
+            var board = PlayerApp.Run("board", "[MyCellCheckerboard");
+            Assert.Equal(new[] { "A", "A", "C", "C" }, Controller.MyLineGrid.Cells.Cast<LineCell>().Where(c => c.IsValid).Select(c => c.DefineName).OrderBy(n => n));
+            Assert.Matches("2: \\.\\s+\\.\\s+[AC]\\s+[AC]", board);
+
+            PlayerApp.Run("call LineFightView OnClickQuit", "->");
+            PlayerApp.Step(() => Controller == null);
+            BackToLobby();
+        }
+
+        [Fact]
+        public void Fight_QuitMidway_EndsItForThePlayer_BackInTheLobby()
+        {
+            var fight = QuickMatchToTheBoard();
+            LinkAPair();
+            PlayerApp.Run("call LineFightView OnClickQuit", "->");
+            PlayerApp.Run("views", "[UIChooseFightModeView]", () => Controller == null && !UIViewManager.ViewIsShow("LineFightView"));
+            Assert.Contains(PlayerManager.MyUserId, fight.Quitters);
+            Assert.Null(_app.Server.World.FightOf(PlayerManager.MyUserId));
+            Assert.Equal(FightStateId.BattleSettleState, fight.StateId);
+            BackToLobby();
+        }
+
+        [Fact]
+        public void Fight_DroppedConnection_ReconnectsAndReturnsToTheSameBoard()
+        {
+            var fight = QuickMatchToTheBoard();
+            LinkAPair();
+            var before = PlayerApp.Run("board", "[MyCellCheckerboard");
+            _app.Server.World.SessionOf(PlayerManager.MyUserId).Connection.Disconnect();
+            PlayerApp.Run("call ConfirmDialogView OnClickComfirm", "->");
+            var after = PlayerApp.Run("board", "[MyCellCheckerboard", () => Controller?.MyLineGrid != null && UIViewManager.ViewIsShow("LineFightView"));
+            Assert.Equal(before, after);
+            Assert.Equal(14, Controller.MyLineGrid.ValidCellsCount);
+
+            PlayerApp.Run("call LineFightView OnClickQuit", "->");
+            PlayerApp.Step(() => Controller == null && !UIViewManager.ViewIsShow("LineFightView"));
+            Assert.False(fight.Running);
+        }
+    }
+}
