@@ -73,6 +73,19 @@ namespace Tests
         }
 
         [Fact]
+        public void Fight_TimeRunsOut_TheUnionWithFewerTilesLeftWins()
+        {
+            var fight = QuickMatchToTheBoard();
+            LinkAPair();
+            fight.Deadline = DateTime.Now;
+            var result = PlayerApp.Run("views", "[SoloModeFightResultView]", () => Controller == null);
+            Assert.Matches("clear: 2/16[\\s\\S]*score: \\+20[\\s\\S]*clear: 0/16", result);
+            PlayerApp.Run("call SoloModeFightResultView OnClickBackToLobby", "->");
+            PlayerApp.Step(() => !UIViewManager.ViewIsShow("SoloModeFightResultView"));
+            BackToLobby();
+        }
+
+        [Fact]
         public void QuickMatch_Cancelled_ClosesTheMatchingView()
         {
             _app.Lobby();
