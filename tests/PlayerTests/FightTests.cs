@@ -92,7 +92,7 @@ namespace Tests
             _app.Server.Settings.MatchFillSeconds = 60;
             PlayerApp.Run("call UILobbyView OnClickFight", "->");
             PlayerApp.Run("call UIChooseFightModeView OnClickQuick", "->");
-            Assert.Contains("m_labCount: 1/2", PlayerApp.Run("views", "[UIMatchingView]"));
+            Assert.Matches("m_labNickName: .+[\\s\\S]*m_labCount: 1/2\\s+m_labModeName: 休闲模式", PlayerApp.Run("views", "[UIMatchingView]"));
             PlayerApp.Run("call UIMatchingView OnClickCancel", "->");
             PlayerApp.Run("views", "[UIChooseFightModeView]", () => !UIViewManager.ViewIsShow("UIMatchingView"));
             Assert.Empty(_app.Server.World.MatchRounds);
