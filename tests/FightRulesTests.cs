@@ -100,5 +100,31 @@ namespace Tests
             fight.Quitters.Add(-3);
             Assert.Equal(3, fight.LeadingUnion());
         }
+
+        [Fact]
+        public void Fire_RefusesByTheSkillsDefine_AndABombNeedsALinkablePairOnTheTarget()
+        {
+            var fight = Fight(FightStateId.BattlingState, Grid("AB", "BA"), Grid("A.", ".A"));
+            fight.Contexts[0].PropsSkillsStatus = new List<PropsSkillStatus> { new PropsSkillStatus { DefineName = "ZhaDan", SkillEntityId = 1 }, new PropsSkillStatus { DefineName = "ChongLie", SkillEntityId = 2 } };
+            var defines = new Dictionary<string, PropsSkillDefine>
+            {
+                ["ZhaDan"] = new PropsSkillDefine { Name = "ZhaDan", EntityType = "ZhaDanSkill", Target = PropsSkillCategory.All, CDTime = 0, MaxFireCount = 1 },
+                ["ChongLie"] = new PropsSkillDefine { Name = "ChongLie", EntityType = "ChongLieSkill", Target = PropsSkillCategory.Self, CDTime = 60000, MaxFireCount = 3 },
+            };
+            var random = new Random(3);
+            // 自己棋盘上的 A 被 B 挡住：没有可连的一对。
+            Assert.Equal(EC.NotFoundCanLinkedCell, fight.Fire(-1, -1, 1, new LinePoint(0, 0), new LinePoint(1, 1), defines, random));
+            Assert.Equal(EC.InvalidSkillTarget, fight.Fire(-1, -2, 2, default, default, defines, random));
+            Assert.Equal(EC.InvalidSkill, fight.Fire(-1, -1, 9, default, default, defines, random));
+
+            Assert.Equal(EC.Success, fight.Fire(-1, -2, 1, new LinePoint(0, 0), new LinePoint(1, 1), defines, random));
+            Assert.Equal(0, fight.Grids[1].ValidCellsCount);
+            Assert.Equal(EC.PropsSkillCanFireCountIsZero, fight.Fire(-1, -2, 1, new LinePoint(0, 0), new LinePoint(1, 1), defines, random));
+
+            Assert.Equal(EC.Success, fight.Fire(-1, -1, 2, default, default, defines, random));
+            Assert.Equal(new[] { "A", "A", "B", "B" }, Tiles(fight.Grids[0]));
+            Assert.Equal((1, 60000), (fight.Contexts[0].PropsSkillsStatus[1].FiredCount, fight.Contexts[0].PropsSkillsStatus[1].RemainMilliseconds));
+            Assert.Equal(EC.PropsSkillInCdTime, fight.Fire(-1, -1, 2, default, default, defines, random));
+        }
     }
 }

@@ -99,6 +99,8 @@ public class PropsItem : MonoBehaviour
             //cd已完成，显示图标
             if (status.RemainMilliseconds <= 0)
             {
+                // 对象池复用的按钮不带上一局的冷却
+                NextCanFireTime = DateTime.MinValue;
                 isBtnEnabled = true;
                 skillCd.enabled = false;
                 mask.enabled = false;

@@ -11,7 +11,7 @@ using Models.Msgs;
 namespace GameServer
 {
     /// <summary>One fight: the members' contexts, one grid per union, the state and its deadline.</summary>
-    public class Fight
+    public partial class Fight
     {
         public long Id;
         public Map Map;
@@ -29,13 +29,20 @@ namespace GameServer
         /// <summary>Members still in the fight who are real players.</summary>
         public IEnumerable<int> Humans => Contexts.Select(c => c.UserId).Where(id => !UserIdHelper.IsRobot(id) && !Quitters.Contains(id));
 
-        public FightSyncData SyncData() => new FightSyncData
+        public FightSyncData SyncData()
         {
-            Contexts = Contexts,
-            StateId = StateId,
-            RemainingTime = Math.Max(0, (long)(Deadline - DateTime.Now).TotalMilliseconds),
-            LineGrids = Grids,
-        };
+            foreach (var status in Contexts.SelectMany(c => c.PropsSkillsStatus))
+            {
+                status.RemainMilliseconds = Math.Max(0, (int)(status.NextCanFireTime - DateTime.Now).TotalMilliseconds);
+            }
+            return new FightSyncData
+            {
+                Contexts = Contexts,
+                StateId = StateId,
+                RemainingTime = Math.Max(0, (long)(Deadline - DateTime.Now).TotalMilliseconds),
+                LineGrids = Grids,
+            };
+        }
 
         /// <summary>
         /// Ranks the members: those who quit last; the winner union first, then unions by the tiles they left; within a union
@@ -74,6 +81,66 @@ namespace GameServer
             context.ComboxCount = DateTime.Now <= context.ComboxDeadline ? context.ComboxCount + 1 : 1;
             context.ComboxDeadline = DateTime.Now.AddSeconds(Map.ComboCountDownSecond);
             context.MaxComboxCount = Math.Max(context.MaxComboxCount, context.ComboxCount);
+            return EC.Success;
+        }
+
+        /// <summary>
+        /// A member fires a props skill at a target. Refused by the skill's define: fire count used up (15000), in cooldown
+        /// (15001), a target its Target does not allow (15002); for ZhaDan and ZhiNanZhen unless LinkChecker links the pair on
+        /// the target's grid (15005); for ChongLie unless tiles are left (15006). Else the status counts the fire and enters
+        /// the cooldown; ZhaDan clears the pair, ChongLie reshuffles the target's tiles (ZhiNanZhen only shows the pair).
+        /// </summary>
+        public int Fire(int attackerId, int targetId, ushort skillEntityId, LinePoint start, LinePoint end, IDictionary<string, PropsSkillDefine> defines, Random random)
+        {
+            var attacker = ContextOf(attackerId);
+            var target = ContextOf(targetId);
+            var status = attacker.PropsSkillsStatus.FirstOrDefault(s => s.SkillEntityId == skillEntityId);
+            if (StateId != FightStateId.BattlingState)
+            {
+                return EC.CurStateRejectConnectCell;
+            }
+            if (status == null || !defines.TryGetValue(status.DefineName, out var define))
+            {
+                return EC.InvalidSkill;
+            }
+            if (define.MaxFireCount > 0 && status.FiredCount >= define.MaxFireCount)
+            {
+                return EC.PropsSkillCanFireCountIsZero;
+            }
+            if (DateTime.Now < status.NextCanFireTime)
+            {
+                return EC.PropsSkillInCdTime;
+            }
+            var kind = target == null ? 0 : targetId == attackerId ? PropsSkillCategory.Self : target.Union == attacker.Union ? PropsSkillCategory.SameUnion : PropsSkillCategory.NotSameUnion;
+            if ((define.Target & kind) == 0)
+            {
+                return EC.InvalidSkillTarget;
+            }
+            var grid = Grids[target.Union];
+            bool pairSkill = define.SkillType == PropsSkillType.ZhaDanSkill || define.SkillType == PropsSkillType.ZhiNanZhenSkill;
+            if (pairSkill && !LinkChecker.Check(grid, start, end, new List<LinePoint>(), 3))
+            {
+                return EC.NotFoundCanLinkedCell;
+            }
+            if (define.SkillType == PropsSkillType.ChongLieSkill && grid.ValidCellsCount == 0)
+            {
+                return EC.NotFoundCellsCanResetPos;
+            }
+            status.FiredCount++;
+            status.NextCanFireTime = DateTime.Now.AddMilliseconds(define.CDTime);
+            status.RemainMilliseconds = define.CDTime;
+            if (define.SkillType == PropsSkillType.ZhaDanSkill)
+            {
+                grid.GetCell(start).Clear();
+                grid.GetCell(end).Clear();
+                grid.ValidCellsCount -= 2;
+                // 炸自己联盟的棋盘算自己消除的。
+                attacker.ErasedCellsCount += target.Union == attacker.Union ? 2 : 0;
+            }
+            else if (define.SkillType == PropsSkillType.ChongLieSkill)
+            {
+                Reshuffle(grid, random);
+            }
             return EC.Success;
         }
 
@@ -172,6 +239,7 @@ namespace GameServer
             var agent = server.Agent;
             agent.On<ConnectLineCellReqMsg>(ConnectLineCell);
             agent.On<ReportStalemateReqMsg>(ReportStalemate);
+            agent.On<FireSkillReqMsg>(FireSkill);
             agent.On<QuitFightReqMsg>(Quit);
             agent.On<ReturnFightReqMsg>(ReturnFight);
             // 客户端载入完战斗后报告；战斗数据已随开战推送，无需再答。
@@ -211,6 +279,10 @@ namespace GameServer
                 foreach (int userId in userIdsPerUnion[union])
                 {
                     var context = new FightContext { SyncId = World.NewSyncId(), UserId = userId, Union = union, PropsSkillsStatus = new List<PropsSkillStatus>() };
+                    for (int i = 0; map.IsPropsMode && i < map.PropsSkills.Length; i++)
+                    {
+                        context.PropsSkillsStatus.Add(new PropsSkillStatus { SyncId = World.NewSyncId(), UserId = userId, DefineName = map.PropsSkills[i], SkillEntityId = (ushort)(i + 1) });
+                    }
                     if (World.Players.TryGetValue(userId, out var player))
                     {
                         (context.Nickname, context.HeadIcon, context.Sex, context.Score, context.DivisionExp) = (player.NickName, player.HeadIcon, player.Sex, player.Score, player.DivisionExp);
@@ -222,6 +294,8 @@ namespace GameServer
                     fight.Contexts.Add(context);
                 }
             }
+            fight.Record(new ReplayRecord { RecordType = ReplayRecordType.InitLineGridLayout, LineGrid = layout.DeepClone() });
+            fight.Record(new ReplayRecord { RecordType = ReplayRecordType.PlayerEnterGame, FightContexts = fight.Contexts });
             World.Fights.Add(fight.Id, fight);
             foreach (int userId in fight.Humans)
             {
@@ -255,10 +329,52 @@ namespace GameServer
             {
                 session.Send(new NotifyConnectLineCellMsg { OperatorId = userId, Union = context.Union, Path = path });
             }
+            fight.Record(new ReplayRecord { RecordType = ReplayRecordType.ConnectLineCell, ConnectLineCellRecord = new ConnectCellRecord { OperatorId = userId, Union = context.Union, Path = path, Combo = context.ComboxCount, MaxCombo = context.MaxComboxCount } });
             if (fight.Grids[context.Union].ValidCellsCount == 0)
             {
                 End(fight, context.Union);
             }
+        }
+
+        private void FireSkill(Session s, FireSkillReqMsg m)
+        {
+            int userId = s.Player.UserId;
+            var fight = World.FightOf(userId);
+            var defines = Singleton<ConfigManager>.Instance.Get<List<PropsSkillDefine>>("PropsSkillDefines.json").ToDictionary(d => d.Name);
+            int error = fight == null ? EC.NotFighting : fight.Fire(userId, m.TargetUserId, m.SkillEntityId, m.StartPoint, m.EndPoint, defines, World.Random);
+            s.Send(new FireSkillRspMsg { ErrorCode = error, SkillEntityId = m.SkillEntityId });
+            if (error != EC.Success)
+            {
+                return;
+            }
+            var status = fight.ContextOf(userId).PropsSkillsStatus.First(x => x.SkillEntityId == m.SkillEntityId);
+            var define = defines[status.DefineName];
+            var target = fight.ContextOf(m.TargetUserId);
+            var grid = fight.Grids[target.Union];
+            var sessions = Sessions(fight).ToList();
+            ClientSync.Update(sessions, status, nameof(PropsSkillStatus.FiredCount), status.FiredCount);
+            ClientSync.Update(sessions, status, nameof(PropsSkillStatus.RemainMilliseconds), status.RemainMilliseconds);
+            Broadcast(fight, new NotifyFireSkillMsg { AttackerId = userId, TargetId = m.TargetUserId, SkillEntityId = m.SkillEntityId, StartPoint = m.StartPoint, EndPoint = m.EndPoint });
+            fight.Record(new ReplayRecord { RecordType = ReplayRecordType.FireSkill, FireSkillRecord = new FireSkillRecord { Attacker = userId, Target = m.TargetUserId, SkillName = define.DisplayName } });
+            if (define.SkillType == PropsSkillType.ZhaDanSkill)
+            {
+                fight.Record(new ReplayRecord { RecordType = ReplayRecordType.FireSkillZhaDan, FireSkillZhaDanRecord = new ZhaDanSkillRecord { TargetUserId = target.UserId, Union = target.Union, StartPoint = m.StartPoint, EndPoint = m.EndPoint, Combo = target.ComboxCount, MaxCombo = target.MaxComboxCount } });
+                if (grid.ValidCellsCount == 0)
+                {
+                    End(fight, target.Union);
+                }
+            }
+            else if (define.SkillType == PropsSkillType.ChongLieSkill)
+            {
+                Reshuffled(fight, target.Union, m.SkillEntityId);
+            }
+        }
+
+        /// <summary>A union's tiles were reshuffled: everyone gets the new grid (the push the client takes to replace a grid).</summary>
+        private void Reshuffled(Fight fight, int union, ulong skillId)
+        {
+            Broadcast(fight, new NotifyFireChongLieSkillMsg { SkillId = skillId, Union = union, NewGrid = fight.Grids[union] });
+            fight.Record(new ReplayRecord { RecordType = ReplayRecordType.FireSkillChongLie, FireChongLieSkillRecord = new ChongLieSkillRecord { Union = union, NewLineGrid = fight.Grids[union].DeepClone() } });
         }
 
         private void ReportStalemate(Session s, ReportStalemateReqMsg m)
@@ -272,10 +388,7 @@ namespace GameServer
             if (grid.ValidCellsCount > 0 && LineGrid.IsStalemate(grid))
             {
                 Fight.Reshuffle(grid, World.Random);
-                foreach (var session in Sessions(fight))
-                {
-                    session.Send(new NotifyFireChongLieSkillMsg { Union = m.Union, NewGrid = grid });
-                }
+                Reshuffled(fight, m.Union, 0);
             }
         }
 
@@ -337,6 +450,7 @@ namespace GameServer
             fight.StateId = FightStateId.BattleendState;
             Broadcast(fight, new NotifyStateChangedMsg { StateId = fight.StateId });
             var rows = Settle(fight, winnerUnion, World.Players);
+            fight.Record(new ReplayRecord { RecordType = ReplayRecordType.BattleOver });
             fight.StateId = FightStateId.BattleSettleState;
             foreach (int userId in fight.Humans)
             {

@@ -74,6 +74,7 @@ namespace GameServer
             new AccountHandlers(server);
             new MatchHandlers(server);
             new FightHandlers(server);
+            new ReplayHandlers(server);
             server._web.Start(new[] { $"{Host}:{server.Port}" }, null);
             return server;
         }

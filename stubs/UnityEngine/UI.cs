@@ -81,7 +81,8 @@ namespace UnityEngine.UI
         public Graphic graphic;
         public ToggleEvent onValueChanged = new ToggleEvent();
         [SerializeField] bool m_IsOn;
-        [SerializeField] ToggleGroup m_Group;
+        // In no group unless one is given (a prefab may still name one), so a lone toggle can go off.
+        ToggleGroup m_Group;
 
         public bool isOn { get { return m_IsOn; } set { Set(value, true); } }
         public void SetIsOnWithoutNotify(bool value) => Set(value, false);

@@ -73,7 +73,7 @@ namespace UnityPlayer
                         var views = Object.FindObjectsOfType(typeof(MonoBehaviour)).Where(IsView).ToList();
                         return string.Join(Environment.NewLine, views.Select(v => Describe(v, Name(views, v))));
                     case "board":
-                        return string.Join(Environment.NewLine, Object.FindObjectsOfType(typeof(CellCheckerboard)).Cast<CellCheckerboard>().Select(Board));
+                        return string.Join(Environment.NewLine, Object.FindObjectsOfType(typeof(CellCheckerboard)).Cast<CellCheckerboard>().Where(b => b.FightContext != null).Select(Board));
                     case "click":
                         ((CellCheckerboard)Find("MyCellCheckerboard")).CellCtrller.SelectCell(int.Parse(words[1]), int.Parse(words[2]));
                         return "clicked " + words[1] + "," + words[2];

@@ -14,12 +14,14 @@ namespace Tests
         static AppCore.Controllers.IFightController Controller => FightManager.Instance.Controller;
 
         // From the lobby: quick match, stand-ins fill the round at once, the board opens; the ready countdown is cut short.
-        Fight QuickMatchToTheBoard()
+        // (A map given is asked for directly: the view picks with or without props at random.)
+        Fight QuickMatchToTheBoard(string map = null)
         {
             _app.Lobby();
             _app.Server.Settings.MatchFillSeconds = 0;
             PlayerApp.Run("call UILobbyView OnClickFight", "->");
-            PlayerApp.Run("call UIChooseFightModeView OnClickQuick", "->");
+            if (map == null) PlayerApp.Run("call UIChooseFightModeView OnClickQuick", "->");
+            else Assert.Equal(0, FightMatchManager.Instance.StartQuickMatch(map));
             var board = PlayerApp.Run("board", "[OthersCellCheckerboard", () => Controller?.MyLineGrid != null);
             Assert.Contains("[MyCellCheckerboard " + PlayerManager.Instance.MyPlayer.NickName + "]", board);
             var fight = _app.Server.World.FightOf(PlayerManager.MyUserId);
