@@ -134,7 +134,7 @@ namespace UnityPlayer
             return null;
         }
 
-        // A board as its player sees it: one line a row, each cell's tile ("." when empty, "*" when selected).
+        // A board as its player sees it: one line a row, each cell's tile ("." when empty, "*" when selected, "~" while blinking off).
         static string Board(CellCheckerboard board)
         {
             var lines = new List<string> { $"[{board.GetType().Name} {board.FightContext?.Nickname}]" };
@@ -143,7 +143,8 @@ namespace UnityPlayer
                 lines.Add($"  {row.Key}: " + string.Join(" ", row.OrderBy(i => i.CellPoint.Col).Select(i =>
                 {
                     var text = i.GetComponentsInChildren<Text>().FirstOrDefault(t => t.gameObject.name == "Name")?.text;
-                    var name = string.IsNullOrEmpty(text) ? "." : text;
+                    var card = i.GetComponentsInChildren<Image>(true).FirstOrDefault(x => x.gameObject.name == "Card");
+                    var name = string.IsNullOrEmpty(text) ? "." : card != null && !card.enabled ? "~" + text : text;
                     var selected = i.GetComponentsInChildren<Transform>(true).Any(t => t.gameObject.name == "Selected" && t.gameObject.activeSelf);
                     return (name + (selected ? "*" : "")).PadRight(7);
                 })).TrimEnd());

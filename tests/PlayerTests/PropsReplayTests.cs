@@ -80,8 +80,20 @@ namespace Tests
             PlayerApp.Run("call FightReplayView OnClickIncSpeed", "->");
             PlayerApp.Run("call FightReplayView OnClickDecSpeed", "->");
             Assert.Contains("playMultiple: x4", PlayerApp.Run("views", "[FightReplayView]"));
-            PlayerApp.Run("call FightReplayView OnPlayBtnClick true", "->");
-            PlayerApp.Run("views", "战斗回放结束", () => view.LineGrids.Count == 2 && view.LineGrids[0].ValidCellsCount == 0);
+            var log = new System.IO.StringWriter();
+            var console = System.Console.Out;
+            System.Console.SetOut(log);
+            try
+            {
+                PlayerApp.Run("call FightReplayView OnPlayBtnClick true", "->");
+                PlayerApp.Run("views", "战斗回放结束", () => view.LineGrids.Count == 2 && view.LineGrids[0].ValidCellsCount == 0);
+                Assert.Contains("playStatusBtn (toggle): False", PlayerApp.Run("views", "[FightReplayView]"));
+            }
+            finally
+            {
+                System.Console.SetOut(console);
+            }
+            Assert.DoesNotContain("Exception:", log.ToString());
             foreach (var union in fight.Grids.Keys)
             {
                 Assert.Equal(Cells(fight.Grids[union]), Cells(view.LineGrids[union]));
