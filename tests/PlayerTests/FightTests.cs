@@ -1,13 +1,56 @@
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Linq;
 using AppCore;
+using Common;
 using GameServer;
 using Models;
+using Models.Msgs;
+using Network;
 using Xunit;
 
 namespace Tests
 {
+    // A second player: a raw client on the agent socket with a guest account and a role, sending messages by hand.
+    sealed class RawPlayer : IDisposable
+    {
+        readonly WsNetClient _ws = new WsNetClient();
+        readonly ConcurrentQueue<NetPackage> _got = new ConcurrentQueue<NetPackage>();
+
+        public RawPlayer(Server server, string account)
+        {
+            _ws.OnReceiveBinary = (c, bytes) => _got.Enqueue(NetPackage.Unpack(new ArraySegment<byte>(bytes.ToArray())));
+            _ws.Connect(server.AgentUrl);
+            Assert.True(PlayerApp.Step(() => _ws.Connected));
+            Send(new RegistReqMsg { Account = account, Password = "123456" });
+            Assert.Equal(0, Wait<RegistRspMsg>().ErrorCode);
+            Send(new LoginReqMsg { Account = account, Password = "123456" });
+            Assert.Equal(0, Wait<LoginRspMsg>().ErrorCode);
+            Send(new EnterGameReqMsg { ServerName = "Game1" });
+            Wait<EnterGameRspMsg>();
+            Send(new CreateRoleReqMsg { NickName = account });
+            Assert.Equal(0, Wait<CreateRoleRspMsg>().ErrorCode);
+        }
+
+        public void Send<T>(T message) where T : struct => _ws.Send(NetPackage.Pack(ref message));
+
+        // Steps frames until a message of this type comes (others are dropped).
+        public T Wait<T>() where T : struct
+        {
+            ushort id = Singleton<NetMessageManager>.Instance.GetId<T>();
+            NetPackage found = null;
+            Assert.True(PlayerApp.Step(() =>
+            {
+                while (found == null && _got.TryDequeue(out var p)) found = p.Id == id ? p : null;
+                return found != null;
+            }), typeof(T).Name);
+            return found.GetMessage<T>();
+        }
+
+        public void Dispose() => _ws.Disconnect();
+    }
+
     // Quick match and the fight, typed as a user does, against the server stand-in.
     public partial class PlayerFlowTests
     {
@@ -31,12 +74,18 @@ namespace Tests
             return fight;
         }
 
-        // Clicks a linkable pair of the own board (found with the client's LinkChecker) and waits for it to clear.
+        // Clicks a linkable pair of the own board (found with the client's LinkChecker; after a stalemate, once the
+        // reshuffled board is in) and waits for it to clear.
         static void LinkAPair()
         {
             var grid = Controller.MyLineGrid;
-            var cells = Enumerable.Range(0, grid.RowCount).SelectMany(r => Enumerable.Range(0, grid.ColCount).Select(c => new LinePoint(r, c))).Where(p => grid.GetCell(p).IsValid).ToList();
-            var pair = cells.SelectMany(a => cells.Select(b => (a, b))).First(x => LinkChecker.Check(grid, x.a, x.b, new List<LinePoint>(), 3));
+            (LinePoint a, LinePoint b) pair = default;
+            Assert.True(PlayerApp.Step(() =>
+            {
+                var cells = Enumerable.Range(0, grid.RowCount).SelectMany(r => Enumerable.Range(0, grid.ColCount).Select(c => new LinePoint(r, c))).Where(p => grid.GetCell(p).IsValid).ToList();
+                pair = cells.SelectMany(a => cells.Select(b => (a, b))).FirstOrDefault(x => LinkChecker.Check(grid, x.a, x.b, new List<LinePoint>(), 3));
+                return pair != default;
+            }));
             int left = grid.ValidCellsCount;
             PlayerApp.Run($"click {pair.a.Row} {pair.a.Col}", "clicked");
             PlayerApp.Run($"click {pair.b.Row} {pair.b.Col}", "clicked");
@@ -84,6 +133,39 @@ namespace Tests
             Assert.Matches("clear: 2/16[\\s\\S]*score: \\+20[\\s\\S]*clear: 0/16", result);
             PlayerApp.Run("call SoloModeFightResultView OnClickBackToLobby", "->");
             PlayerApp.Step(() => !UIViewManager.ViewIsShow("SoloModeFightResultView"));
+            BackToLobby();
+        }
+
+        [Fact]
+        public void QuickMatch_TwoPlayersOnOneMap_AreMatchedTogether_AndSeeEachOthersLinks()
+        {
+            _app.Lobby();
+            _app.Server.Settings.MatchFillSeconds = 60;
+            PlayerApp.Run("call UILobbyView OnClickFight", "->");
+            Assert.Equal(0, FightMatchManager.Instance.StartQuickMatch("FunSolo"));
+            PlayerApp.Run("views", "m_labCount: 1/2");
+            using (var other = new RawPlayer(_app.Server, "second01"))
+            {
+                other.Send(new StartFightQuickMatchReqMsg { MapName = "FunSolo" });
+                Assert.Equal(0, other.Wait<StartFightQuickMatchRspMsg>().ErrorCode);
+                other.Wait<NotifyFightMatchSuccessMsg>();
+                Assert.Equal("FunSolo", other.Wait<NotifyStartFightMsg>().MapName);
+                var grids = other.Wait<RestoreSyncDataMsg>().Data.LineGrids;
+                PlayerApp.Run("board", "[OthersCellCheckerboard second01]", () => Controller?.MyLineGrid != null);
+                var fight = _app.Server.World.FightOf(PlayerManager.MyUserId);
+                Assert.Same(fight, _app.Server.World.FightOf(fight.Contexts[1].UserId));
+                fight.Deadline = DateTime.Now;
+                Assert.True(PlayerApp.Step(() => Controller.StateId == FightStateId.BattlingState));
+
+                LinkAPair();
+                var seen = other.Wait<NotifyConnectLineCellMsg>();
+                Assert.Equal((PlayerManager.MyUserId, 0), (seen.OperatorId, seen.Union));
+                Assert.Equal(16, grids[1].ValidCellsCount);
+                other.Send(new QuitFightReqMsg());
+                Assert.Equal(0, other.Wait<QuitFightRspMsg>().ErrorCode);
+            }
+            PlayerApp.Run("call LineFightView OnClickQuit", "->");
+            PlayerApp.Step(() => Controller == null);
             BackToLobby();
         }
 
