@@ -1,4 +1,4 @@
-// Stand-in for the game server: console entry (--port N, --resources DIR, --version V, --anti-addiction, --real-name, --no-guest-regist, --minor-minutes M) and the operator's commands on standard input (notice <text>).
+// Stand-in for the game server: console entry (--port N, --resources DIR, --version V, --anti-addiction, --real-name, --no-guest-regist, --minor-minutes M, --match-fill S) and the operator's commands on standard input (notice <text>).
 using System;
 using System.Globalization;
 using System.Threading.Tasks;
@@ -23,8 +23,9 @@ namespace GameServer
                     case "--real-name": settings.EnabledAuthenticateRealName = true; break;
                     case "--no-guest-regist": settings.EnabledGuestRegist = false; break;
                     case "--minor-minutes": settings.MinorDailyMinutes = double.Parse(args[++i], CultureInfo.InvariantCulture); break;
+                    case "--match-fill": settings.MatchFillSeconds = double.Parse(args[++i], CultureInfo.InvariantCulture); break;
                     default:
-                        Console.Error.WriteLine("usage: GameServer [--port N] [--resources DIR] [--version V] [--anti-addiction] [--real-name] [--no-guest-regist] [--minor-minutes M]");
+                        Console.Error.WriteLine("usage: GameServer [--port N] [--resources DIR] [--version V] [--anti-addiction] [--real-name] [--no-guest-regist] [--minor-minutes M] [--match-fill SECONDS]");
                         return 2;
                 }
             }

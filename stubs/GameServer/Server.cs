@@ -27,6 +27,8 @@ namespace GameServer
         public bool EnabledGuestRegist { get; set; } = true;
         /// <summary>Daily play time of a real-named minor under anti-addiction.</summary>
         public double MinorDailyMinutes { get; set; } = 90;
+        /// <summary>Seconds a quick-match round waits for players before stand-in opponents fill it.</summary>
+        public double MatchFillSeconds { get; set; } = 3;
     }
 
     public class Server
@@ -41,6 +43,8 @@ namespace GameServer
         /// <summary>The live-config URL, as LiveConfig.json's ServerUrl formats it, on the actual port.</summary>
         public string LiveConfigUrl => HttpUrl + _live.ConfigPathAndQuery;
         public World World { get; private set; }
+        /// <summary>006_UI/Resources/Config, the client's data tables.</summary>
+        public string ConfigDir { get; private set; }
         public Agent Agent { get; private set; }
 
         private WebServer _web;
@@ -58,7 +62,7 @@ namespace GameServer
             var server = new Server { Settings = settings, World = new World(), _web = new WebServer() };
             server.Port = settings.Port > 0 ? settings.Port : FreePort();
             string dir = settings.ResourcesDir ?? FindResources();
-            string config = Path.Combine(dir, "Config");
+            string config = server.ConfigDir = Path.Combine(dir, "Config");
             if (File.Exists(Path.Combine(config, "IllegalKeywords.json")))
             {
                 server.World.IllegalKeywords = JsonConvert.DeserializeObject<string[]>(File.ReadAllText(Path.Combine(config, "IllegalKeywords.json")));
@@ -80,6 +84,9 @@ namespace GameServer
             new FriendHandlers(server);
             new ChatHandlers(server);
             new PlayerHandlers(server, config);
+            new MatchHandlers(server);
+            new FightHandlers(server);
+            new ReplayHandlers(server);
             server._web.Start(new[] { $"{Host}:{server.Port}" }, null);
             return server;
         }

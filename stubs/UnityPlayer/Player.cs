@@ -15,7 +15,7 @@ namespace UnityPlayer
 {
     public static class Player
     {
-        public const string Help = "commands: call <Type>[#n] <Method> [args..] (a view, component, manager or static class) | set <Type>[#n] <field> <text|true|false> | click <Type>[#n] | drag <Type>[#n] <dy> | views | wait <seconds> | quit";
+        public const string Help = "commands: call <Type>[#n] <Method> [args..] (a view, component, manager or static class) | set <Type>[#n] <field> <text|true|false> | click <Type>[#n] | click <row> <col> | drag <Type>[#n] <dy> | views | board | wait <seconds> | quit";
 
         // What the player does before the first frame: start-up hooks, scenes, then the start-up scene.
         public static void Boot()
@@ -76,6 +76,12 @@ namespace UnityPlayer
                         else return "not an input field or toggle: " + words[2];
                         return "ok";
                     case "click":
+                        // click <row> <col>: a cell of the own board; click <Type>[#n]: an item that takes pointer clicks.
+                        if (words.Length == 3 && int.TryParse(words[1], out var row))
+                        {
+                            ((CellCheckerboard)Find("MyCellCheckerboard")).CellCtrller.SelectCell(row, int.Parse(words[2]));
+                            return "clicked " + words[1] + "," + words[2];
+                        }
                         foreach (var h in Find(words[1]).GetComponents<IPointerClickHandler>()) h.OnPointerClick(new PointerEventData());
                         return "ok";
                     case "drag":
@@ -89,6 +95,8 @@ namespace UnityPlayer
                     case "views":
                         var views = Object.FindObjectsOfType(typeof(MonoBehaviour)).Where(IsView).ToList();
                         return string.Join(Environment.NewLine, views.Select(v => Describe(v, Name(views, v))));
+                    case "board":
+                        return string.Join(Environment.NewLine, Object.FindObjectsOfType(typeof(CellCheckerboard)).Cast<CellCheckerboard>().Where(b => b.FightContext != null).Select(Board));
                     case "quit":
                         Application.Quit();
                         return "bye";
@@ -157,6 +165,23 @@ namespace UnityPlayer
                 foreach (var c in t.GetComponents<MonoBehaviour>())
                     if (IsView(c)) return c;
             return null;
+        }
+
+        // A board as its player sees it: one line a row, each cell's tile ("." when empty, "*" when selected, "~" while blinking off).
+        static string Board(CellCheckerboard board)
+        {
+            var lines = new List<string> { $"[{board.GetType().Name} {board.FightContext?.Nickname}]" };
+            var items = board.CellCtrller.GetComponentsInChildren<CellItem>();
+            foreach (var row in items.GroupBy(i => i.CellPoint.Row).OrderBy(g => g.Key))
+                lines.Add($"  {row.Key}: " + string.Join(" ", row.OrderBy(i => i.CellPoint.Col).Select(i =>
+                {
+                    var text = i.GetComponentsInChildren<Text>().FirstOrDefault(t => t.gameObject.name == "Name")?.text;
+                    var card = i.GetComponentsInChildren<Image>(true).FirstOrDefault(x => x.gameObject.name == "Card");
+                    var name = string.IsNullOrEmpty(text) ? "." : card != null && !card.enabled ? "~" + text : text;
+                    var selected = i.GetComponentsInChildren<Transform>(true).Any(t => t.gameObject.name == "Selected" && t.gameObject.activeSelf);
+                    return (name + (selected ? "*" : "")).PadRight(7);
+                })).TrimEnd());
+            return string.Join(Environment.NewLine, lines);
         }
 
         static string Describe(Object o, string name)
