@@ -12,45 +12,6 @@ using Xunit;
 
 namespace Tests
 {
-    // A second player: a raw client on the agent socket with a guest account and a role, sending messages by hand.
-    sealed class RawPlayer : IDisposable
-    {
-        readonly WsNetClient _ws = new WsNetClient();
-        readonly ConcurrentQueue<NetPackage> _got = new ConcurrentQueue<NetPackage>();
-
-        public RawPlayer(Server server, string account)
-        {
-            _ws.OnReceiveBinary = (c, bytes) => _got.Enqueue(NetPackage.Unpack(new ArraySegment<byte>(bytes.ToArray())));
-            _ws.Connect(server.AgentUrl);
-            Assert.True(PlayerApp.Step(() => _ws.Connected));
-            Send(new RegistReqMsg { Account = account, Password = "123456" });
-            Assert.Equal(0, Wait<RegistRspMsg>().ErrorCode);
-            Send(new LoginReqMsg { Account = account, Password = "123456" });
-            Assert.Equal(0, Wait<LoginRspMsg>().ErrorCode);
-            Send(new EnterGameReqMsg { ServerName = "Game1" });
-            Wait<EnterGameRspMsg>();
-            Send(new CreateRoleReqMsg { NickName = account });
-            Assert.Equal(0, Wait<CreateRoleRspMsg>().ErrorCode);
-        }
-
-        public void Send<T>(T message) where T : struct => _ws.Send(NetPackage.Pack(ref message));
-
-        // Steps frames until a message of this type comes (others are dropped).
-        public T Wait<T>() where T : struct
-        {
-            ushort id = Singleton<NetMessageManager>.Instance.GetId<T>();
-            NetPackage found = null;
-            Assert.True(PlayerApp.Step(() =>
-            {
-                while (found == null && _got.TryDequeue(out var p)) found = p.Id == id ? p : null;
-                return found != null;
-            }), typeof(T).Name);
-            return found.GetMessage<T>();
-        }
-
-        public void Dispose() => _ws.Disconnect();
-    }
-
     // Quick match and the fight, typed as a user does, against the server stand-in.
     public partial class PlayerFlowTests
     {
