@@ -21,6 +21,8 @@ namespace AppCore
         public Action<RoomManager, int> OnLeaveRoom { get; set; }
         // 恢复房间应答事件
         public Action<RoomManager, int> OnRestoreRoom { get; set; }
+        // 房间内操作(准备/取消准备/换位/踢人/重建/开始战斗)应答事件
+        public Action<RoomManager, int> OnRoomOperation { get; set; }
         // 通知房间被移除之后事件
         public Action<RoomManager> OnNotifyAfterRemoveRoom { get; set; }
         // 通知成员离开房间之前事件(成员, 是否被踢出)
@@ -49,6 +51,12 @@ namespace AppCore
             manager.RegisterHandler<NotifyMoveToRoomMemberMsg>(HandleNotifyMoveToRoomMemberMsg);
             manager.RegisterHandler<NotifyRoomMemberInfoChangedMsg>(HandleNotifyRoomMemberInfoChangedMsg);
             manager.RegisterHandler<NotifyRebuildRoomMsg>(HandleNotifyRebuildRoomMsg);
+            manager.RegisterHandler<MakeRoomMemberReadyRspMsg>((s, p) => OnRoomOperation?.Invoke(this, p.GetMessage<MakeRoomMemberReadyRspMsg>().ErrorCode));
+            manager.RegisterHandler<MakeRoomMemberNotReadyRspMsg>((s, p) => OnRoomOperation?.Invoke(this, p.GetMessage<MakeRoomMemberNotReadyRspMsg>().ErrorCode));
+            manager.RegisterHandler<MoveToRoomMemberRspMsg>((s, p) => OnRoomOperation?.Invoke(this, p.GetMessage<MoveToRoomMemberRspMsg>().ErrorCode));
+            manager.RegisterHandler<KickoutRoomMemberRspMsg>((s, p) => OnRoomOperation?.Invoke(this, p.GetMessage<KickoutRoomMemberRspMsg>().ErrorCode));
+            manager.RegisterHandler<RebuildRoomRspMsg>((s, p) => OnRoomOperation?.Invoke(this, p.GetMessage<RebuildRoomRspMsg>().ErrorCode));
+            manager.RegisterHandler<StartRoomFightRspMsg>((s, p) => OnRoomOperation?.Invoke(this, p.GetMessage<StartRoomFightRspMsg>().ErrorCode));
         }
         public void Stop()
         {
@@ -67,6 +75,12 @@ namespace AppCore
             manager.UnregisterHandler<NotifyMoveToRoomMemberMsg>();
             manager.UnregisterHandler<NotifyRoomMemberInfoChangedMsg>();
             manager.UnregisterHandler<NotifyRebuildRoomMsg>();
+            manager.UnregisterHandler<MakeRoomMemberReadyRspMsg>();
+            manager.UnregisterHandler<MakeRoomMemberNotReadyRspMsg>();
+            manager.UnregisterHandler<MoveToRoomMemberRspMsg>();
+            manager.UnregisterHandler<KickoutRoomMemberRspMsg>();
+            manager.UnregisterHandler<RebuildRoomRspMsg>();
+            manager.UnregisterHandler<StartRoomFightRspMsg>();
 
             Room = null;
         }
@@ -116,6 +130,46 @@ namespace AppCore
         public int RestoreRoom()
         {
             var req = new RestoreRoomReqMsg();
+            return Send(ref req);
+        }
+
+        // 准备
+        public int Ready()
+        {
+            var req = new MakeRoomMemberReadyReqMsg();
+            return Send(ref req);
+        }
+        // 取消准备
+        public int NotReady()
+        {
+            var req = new MakeRoomMemberNotReadyReqMsg();
+            return Send(ref req);
+        }
+        // 换到另一个空座位(union为队伍标记, index为队伍中的位置)
+        public int MoveTo(int union, int index)
+        {
+            var req = new MoveToRoomMemberReqMsg();
+            req.Union = union;
+            req.Index = index;
+            return Send(ref req);
+        }
+        // 房主踢出成员
+        public int Kickout(int userId)
+        {
+            var req = new KickoutRoomMemberReqMsg();
+            req.KickedoutUserId = userId;
+            return Send(ref req);
+        }
+        // 房主重建房间
+        public int Rebuild()
+        {
+            var req = new RebuildRoomReqMsg();
+            return Send(ref req);
+        }
+        // 房主开始房间的战斗
+        public int StartFight()
+        {
+            var req = new StartRoomFightReqMsg();
             return Send(ref req);
         }
 

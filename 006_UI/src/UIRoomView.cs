@@ -1,12 +1,11 @@
 using AppCore;
 using Models;
-using Models.Msgs;
-using Network;
 using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// 房间界面：座位上的成员、准备状态；房主开始战斗，成员准备/取消准备，离开、邀请好友
+/// 房间界面：座位上的成员、准备状态；房主开始战斗、踢人、重建，成员准备/取消准备，换座位，离开、邀请好友。
+/// 座位号从1开始，按队伍、成员顺序，与 Seat1..SeatN 一致
 /// </summary>
 public class UIRoomView : UIBaseView
 {
@@ -31,7 +30,8 @@ public class UIRoomView : UIBaseView
         var manager = RoomManager.Instance;
         manager.OnNotifyRoomChanged += OnRoomChanged;
         manager.OnNotifyAfterRemoveRoom += OnRoomRemoved;
-        manager.OnLeaveRoom += OnLeaveRoom;
+        manager.OnLeaveRoom += OnReply;
+        manager.OnRoomOperation += OnReply;
         FightManager.Instance.OnNotifyStartFight += OnNotifyStartFight;
         Refresh();
     }
@@ -41,7 +41,8 @@ public class UIRoomView : UIBaseView
         var manager = RoomManager.Instance;
         manager.OnNotifyRoomChanged -= OnRoomChanged;
         manager.OnNotifyAfterRemoveRoom -= OnRoomRemoved;
-        manager.OnLeaveRoom -= OnLeaveRoom;
+        manager.OnLeaveRoom -= OnReply;
+        manager.OnRoomOperation -= OnReply;
         FightManager.Instance.OnNotifyStartFight -= OnNotifyStartFight;
         base.DoCloseStart();
     }
@@ -78,8 +79,7 @@ public class UIRoomView : UIBaseView
     // 房主开始战斗
     public void OnClickStart()
     {
-        var req = new StartRoomFightReqMsg();
-        HintUtility.ShowHintAtErrorCode(Send(ref req));
+        HintUtility.ShowHintAtErrorCode(RoomManager.Instance.StartFight());
     }
 
     // 成员准备/取消准备
@@ -90,16 +90,33 @@ public class UIRoomView : UIBaseView
         {
             return;
         }
-        if (me.State == RoomMemberState.Ready)
+        HintUtility.ShowHintAtErrorCode(me.State == RoomMemberState.Ready ? RoomManager.Instance.NotReady() : RoomManager.Instance.Ready());
+    }
+
+    // 换到某个空座位
+    public void OnClickMoveTo(int seat)
+    {
+        var member = SeatAt(seat);
+        if (member != null)
         {
-            var req = new MakeRoomMemberNotReadyReqMsg();
-            HintUtility.ShowHintAtErrorCode(Send(ref req));
+            HintUtility.ShowHintAtErrorCode(RoomManager.Instance.MoveTo(member.Team.Union, member.Index));
         }
-        else
+    }
+
+    // 房主踢出某个座位上的成员
+    public void OnClickKick(int seat)
+    {
+        var member = SeatAt(seat);
+        if (member != null)
         {
-            var req = new MakeRoomMemberReadyReqMsg();
-            HintUtility.ShowHintAtErrorCode(Send(ref req));
+            HintUtility.ShowHintAtErrorCode(RoomManager.Instance.Kickout(member.UserId));
         }
+    }
+
+    // 房主重建房间
+    public void OnClickRebuild()
+    {
+        HintUtility.ShowHintAtErrorCode(RoomManager.Instance.Rebuild());
     }
 
     public void OnClickLeave()
@@ -118,10 +135,18 @@ public class UIRoomView : UIBaseView
         return owner != null && owner.UserId == PlayerManager.MyUserId;
     }
 
-    // RoomManager 尚无准备、开始战斗的方法，直接发送请求
-    private static int Send<TMsg>(ref TMsg req) where TMsg : struct
+    private static RoomMember SeatAt(int seat)
     {
-        return NetClientServiceManager.Instance.Send(ref req) ? ErrorCodes.OK : ErrorCodes.NetworkError;
+        RoomMember found = null;
+        RoomManager.Instance.Room?.Foreach((member) =>
+        {
+            if (--seat == 0)
+            {
+                found = member;
+            }
+            return seat > 0;
+        });
+        return found;
     }
 
     private void OnRoomChanged(RoomManager manager)
@@ -134,7 +159,8 @@ public class UIRoomView : UIBaseView
         Close();
     }
 
-    private void OnLeaveRoom(RoomManager manager, int code)
+    // 离开及房间内操作的应答：错误码作为提示
+    private void OnReply(RoomManager manager, int code)
     {
         HintUtility.ShowHintAtErrorCode(code);
     }

@@ -68,6 +68,7 @@ namespace GameServer
             server._live = new LiveHttp(server, server._web, dir);
             server.Agent = new Agent(server._web);
             new AccountHandlers(server);
+            new RoomHandlers(server, config);
             server._web.Start(new[] { $"{Host}:{server.Port}" }, null);
             return server;
         }

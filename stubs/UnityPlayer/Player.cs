@@ -72,6 +72,9 @@ namespace UnityPlayer
                     case "views":
                         var views = Object.FindObjectsOfType(typeof(MonoBehaviour)).Where(IsView).ToList();
                         return string.Join(Environment.NewLine, views.Select(v => Describe(v, Name(views, v))));
+                    case "drop": // the network is lost: the connection closes and Main runs its own disconnect flow
+                        Network.NetClientServiceManager.Instance.Disconnect();
+                        return "dropped";
                     case "quit":
                         Application.Quit();
                         return "bye";
