@@ -252,16 +252,8 @@ namespace GameServer
             s.Send(new StartRoomFightRspMsg { ErrorCode = error });
             if (error == EC.Success)
             {
-                // 下标即队伍标记(Union)
-                var userIdsPerUnion = new List<List<int>>();
-                foreach (var team in room.Teams)
-                {
-                    while (userIdsPerUnion.Count <= team.Union)
-                    {
-                        userIdsPerUnion.Add(new List<int>());
-                    }
-                    userIdsPerUnion[team.Union].AddRange(team.Members.Where(x => x.State != RoomMemberState.Empty).Select(x => x.UserId));
-                }
+                // 每个队伍一组, 按队伍顺序(战斗的队伍标记即下标)
+                var userIdsPerUnion = room.Teams.Select(t => t.Members.Where(x => x.State != RoomMemberState.Empty).Select(x => x.UserId).ToList()).ToList();
                 Logger.Instance.LogInfo("room {0} starts a fight on {1}", room.Id, room.MapName);
                 World.StartFight?.Invoke(room.MapName, userIdsPerUnion);
             }

@@ -207,7 +207,7 @@ namespace Tests
                 PlayerApp.Run("call UIRoomView OnClickStart", "->");
                 Assert.True(PlayerApp.Step(() => started.Map != null));
                 Assert.Equal("RoomSolo", started.Map);
-                Assert.Equal(new[] { new int[0], new[] { PlayerManager.MyUserId }, new[] { other.UserId } }, started.Unions.Select(u => u.ToArray()).ToArray());
+                Assert.Equal(new[] { new[] { PlayerManager.MyUserId }, new[] { other.UserId } }, started.Unions.Select(u => u.ToArray()).ToArray());
             }
             finally
             {
