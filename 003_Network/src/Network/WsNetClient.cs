@@ -73,12 +73,11 @@ namespace Network
                     _sendQueue.WaitComplete();
                     _sendQueue = null;
                 }
-                if (_source != null)
+                // Only the call that cancels closes: the receive loop's own call, ending on that cancel,
+                // must not start a second close whose late continuation would dispose a reconnected socket.
+                if (_source != null && !_source.IsCancellationRequested)
                 {
-                    if (!_source.IsCancellationRequested)
-                    {
-                        _source.Cancel();
-                    }
+                    _source.Cancel();
                     _ws.CloseAsync(WebSocketCloseStatus.NormalClosure, null, _source.Token).ContinueWith(task =>
                     {
                         _ws.Dispose();
