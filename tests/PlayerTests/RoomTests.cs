@@ -12,7 +12,7 @@ using Xunit;
 namespace Tests
 {
     // Another player beside the app: a raw client on the agent socket with a guest account and a role, keeping what it is sent.
-    public sealed class RawPlayer : IDisposable
+    public sealed class RoomClient : IDisposable
     {
         static int _count;
         readonly WsNetClient _client = new WsNetClient();
@@ -21,7 +21,7 @@ namespace Tests
         public readonly int UserId;
         public readonly string NickName;
 
-        public RawPlayer(Server server)
+        public RoomClient(Server server)
         {
             _server = server;
             string name = "room" + ++_count + Guid.NewGuid().ToString("N").Substring(0, 8);
@@ -75,7 +75,7 @@ namespace Tests
     public partial class PlayerFlowTests
     {
         static Room MyRoom => RoomManager.Instance.Room;
-        static string Me => PlayerManager.Instance.MyPlayer.NickName;
+        static string MyNick => PlayerManager.Instance.MyPlayer.NickName;
 
         // The app's player creates a custom room from the mode view.
         void CreateRoom()
@@ -83,12 +83,12 @@ namespace Tests
             _app.Lobby();
             PlayerApp.Run("call UILobbyView OnClickFight", "->");
             PlayerApp.Run("call UIChooseFightModeView OnClickRoom", "->");
-            PlayerApp.Run("views", "Seat1: " + Me + "（房主）（已准备）");
+            PlayerApp.Run("views", "Seat1: " + MyNick + "（房主）（已准备）");
             PlayerApp.Run("call UIChooseFightModeView OnClickReturn", "->");
         }
 
         // The raw player takes the first free seat of the app player's room.
-        void Join(RawPlayer other)
+        void Join(RoomClient other)
         {
             other.Send(new JoinRoomReqMsg { RoomId = MyRoom.Id, Union = -1, Index = -1 });
             Assert.Equal(0, other.Get<JoinRoomRspMsg>().ErrorCode);
@@ -96,7 +96,7 @@ namespace Tests
         }
 
         // The raw player creates a room and invites the app's player, who accepts in Main's dialog.
-        long InvitedAndAccepted(RawPlayer owner)
+        long InvitedAndAccepted(RoomClient owner)
         {
             _app.Lobby();
             owner.Send(new AddRoomReqMsg { SchemeName = "Solo", MapName = "RoomSolo", Option = new RoomOption() });
@@ -122,7 +122,7 @@ namespace Tests
             foreach (var (click, title, scheme) in new[] { ("OnClickRank", "段位模式", "Match"), ("OnClickFun", "休闲模式", "Match"), ("OnClickRoom", "自定义房间", "Solo") })
             {
                 PlayerApp.Run("call UIChooseFightModeView " + click, "->");
-                PlayerApp.Run("views", "Title: " + title + "\n  Seat1: " + Me + "（房主）（已准备）");
+                PlayerApp.Run("views", "Title: " + title + "\n  Seat1: " + MyNick + "（房主）（已准备）");
                 Assert.Equal(scheme, MyRoom.SchemeName);
                 Assert.False(string.IsNullOrEmpty(MyRoom.VoiceName));
                 Assert.Equal(MyRoom.Id, _app.Server.World.RoomOf(PlayerManager.MyUserId).Id);
@@ -135,13 +135,13 @@ namespace Tests
         [Fact]
         public void Invite_ReachesTheInvited_AndTheirRejectionComesBackAsAHint()
         {
-            using var other = new RawPlayer(_app.Server);
+            using var other = new RoomClient(_app.Server);
             CreateRoom();
             // what UIFriendItem.OnClickJoinTeam sends for a friend
             Assert.Equal(0, RoomManager.Instance.Invite(other.UserId, -1, -1));
             PlayerApp.Run("views", Language.HasInvitedJoinRoom);
             var info = other.Get<NotifyInvitedByRoomMsg>().Info;
-            Assert.Equal((PlayerManager.MyUserId, Me, MyRoom.Id, "RoomSolo"), (info.UserId, info.NickName, info.RoomId, info.MapName));
+            Assert.Equal((PlayerManager.MyUserId, MyNick, MyRoom.Id, "RoomSolo"), (info.UserId, info.NickName, info.RoomId, info.MapName));
             other.Send(new RejectInviteRoomReqMsg { UserId = info.UserId, RoomId = info.RoomId });
             PlayerApp.Run("views", string.Format(Language.RejectJoinRoom, other.NickName));
             LeaveRoom();
@@ -150,21 +150,21 @@ namespace Tests
         [Fact]
         public void AcceptedInvite_JoinsTheRoom_AndBothSeeTheNewMember()
         {
-            using var owner = new RawPlayer(_app.Server);
+            using var owner = new RoomClient(_app.Server);
             InvitedAndAccepted(owner);
-            PlayerApp.Run("views", "Seat1: " + owner.NickName + "（房主）（已准备）\n  Seat2: " + Me);
+            PlayerApp.Run("views", "Seat1: " + owner.NickName + "（房主）（已准备）\n  Seat2: " + MyNick);
             var joined = owner.Get<NotifyJoinRoomMsg>();
-            Assert.Equal((1, 0, PlayerManager.MyUserId, Me, RoomMemberState.NotReady), (joined.TeamIndex, joined.MemberIndex, joined.UserId, joined.Info.NickName, joined.State));
+            Assert.Equal((1, 0, PlayerManager.MyUserId, MyNick, RoomMemberState.NotReady), (joined.TeamIndex, joined.MemberIndex, joined.UserId, joined.Info.NickName, joined.State));
             LeaveRoom();
         }
 
         [Fact]
         public void InTheRoom_SeatReadyRebuildInfoAndKick_ShowOnBothSides_AndRefusalsAsHints()
         {
-            using var other = new RawPlayer(_app.Server);
+            using var other = new RoomClient(_app.Server);
             CreateRoom();
             PlayerApp.Run("call UIRoomView OnClickMoveTo 2", "->");
-            PlayerApp.Run("views", "Seat2: " + Me + "（房主）");
+            PlayerApp.Run("views", "Seat2: " + MyNick + "（房主）");
             Join(other);
             Assert.Equal((0, 0), (MyRoom.GetMemberByUserId(other.UserId).Team.Index, MyRoom.GetMemberByUserId(other.UserId).Index));
             PlayerApp.Run("call UIRoomView OnClickMoveTo 1", "->");
@@ -191,7 +191,7 @@ namespace Tests
         [Fact]
         public void StartRoomFight_RefusedUntilEveryMemberIsReady_ThenStartsTheMembersFight()
         {
-            using var other = new RawPlayer(_app.Server);
+            using var other = new RoomClient(_app.Server);
             var world = _app.Server.World;
             var fightStart = world.StartFight;
             (string Map, List<List<int>> Unions) started = default;
@@ -219,12 +219,12 @@ namespace Tests
         [Fact]
         public void Leave_OwnershipPassesOn_AndTheLastOneOutEndsTheRoom()
         {
-            using var owner = new RawPlayer(_app.Server);
+            using var owner = new RoomClient(_app.Server);
             long id = InvitedAndAccepted(owner);
-            PlayerApp.Run("views", "Seat2: " + Me);
+            PlayerApp.Run("views", "Seat2: " + MyNick);
             owner.Send(new LeaveRoomReqMsg());
             Assert.Equal(0, owner.Get<LeaveRoomRspMsg>().ErrorCode);
-            PlayerApp.Run("views", "Seat2: " + Me + "（房主）（已准备）");
+            PlayerApp.Run("views", "Seat2: " + MyNick + "（房主）（已准备）");
             Assert.DoesNotContain(owner.NickName, PlayerApp.Run("views", "[UIRoomView]"));
             // back to the lobby from a fight's result view
             UIViewManager.ShowView("SoloModeFightResultView");
@@ -236,10 +236,10 @@ namespace Tests
         [Fact]
         public void DroppedPlayer_ReconnectsThroughMain_AndGetsTheRoomBack()
         {
-            using var other = new RawPlayer(_app.Server);
+            using var other = new RoomClient(_app.Server);
             CreateRoom();
             Join(other);
-            string me = Me;
+            string me = MyNick;
             PlayerApp.Run("drop", "dropped");
             PlayerApp.Run("views", Language.NetworkDisconnected);
             Assert.DoesNotContain("[UIRoomView]", PlayerApp.Run("views", "[ConfirmDialogView]"));
@@ -251,8 +251,8 @@ namespace Tests
         [Fact]
         public void RoomChat_ReachesTheRoomsMembersOnly_AndShowsInTheRoomList()
         {
-            using var other = new RawPlayer(_app.Server);
-            using var outsider = new RawPlayer(_app.Server);
+            using var other = new RoomClient(_app.Server);
+            using var outsider = new RoomClient(_app.Server);
             CreateRoom();
             Join(other);
             PlayerApp.Run("call UILobbyView OnClickChat", "->");
@@ -275,8 +275,8 @@ namespace Tests
         [Fact]
         public void RoomRules_FullOrVanishedRoom_KickByANonOwner_AndAStartWhereTheSchemeCannotFight()
         {
-            using var owner = new RawPlayer(_app.Server);
-            using var third = new RawPlayer(_app.Server);
+            using var owner = new RoomClient(_app.Server);
+            using var third = new RoomClient(_app.Server);
             _app.Lobby();
             // full: the last seat is taken before the invited player accepts
             owner.Send(new AddRoomReqMsg { SchemeName = "Solo", MapName = "RoomSolo", Option = new RoomOption() });
