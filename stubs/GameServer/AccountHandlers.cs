@@ -104,6 +104,7 @@ namespace GameServer
             }
             s.Account = account;
             s.LoginTime = DateTime.Now;
+            s.OperatingSystem = m.OperatingSystem;
             long remaining = RemainingSeconds(s);
             if (m.EnabledAntiAddiction && remaining <= 0)
             {

@@ -13,6 +13,8 @@ namespace GameServer
         public Account Account;
         public string Token;
         public DateTime LoginTime;
+        /// <summary>The client's system from its login; others' views of the player carry it (UIFriendItem teams up only alike devices).</summary>
+        public BaseTypes.ClientOperatingSystem OperatingSystem;
 
         public Player Player => Account?.Player;
 

@@ -352,7 +352,9 @@ namespace GameServer
         {
             var info = new PlayerInfo();
             info.CopyFrom(player);
-            info.IsOnline = World.SessionOf(player.UserId) != null;
+            var session = World.SessionOf(player.UserId);
+            info.IsOnline = session != null;
+            info.OperatingSystem = session?.OperatingSystem ?? info.OperatingSystem;
             info.InRoom = true;
             return info;
         }
