@@ -64,11 +64,13 @@ namespace Tests
             lock (_got) return _got.Any(p => p.Id == id);
         }
 
-        // Gone once the server has logged the session out, so the next test finds only the app's player online.
+        // Gone once the server has logged the session out, and leaves no role behind: other tests count the server's players.
         public void Dispose()
         {
             _client.Disconnect();
             Assert.True(PlayerApp.Step(() => _server.World.SessionOf(UserId) == null));
+            _server.World.Players.Remove(UserId);
+            _server.World.Accounts.Remove(NickName);
         }
     }
 
@@ -178,9 +180,9 @@ namespace Tests
             Assert.Equal(RoomMemberState.NotReady, other.Get<NotifyRebuildRoomMsg>().Room.GetMemberByUserId(other.UserId).State);
             PlayerApp.Run("views", "Seat1: " + other.NickName + "\n");
             var player = _app.Server.World.Players[other.UserId];
-            player.NickName = "改过的名字";
+            player.NickName = "房里改的名";
             _app.Server.World.OnPlayerInfoChanged(player);
-            PlayerApp.Run("views", "Seat1: 改过的名字");
+            PlayerApp.Run("views", "Seat1: 房里改的名");
             PlayerApp.Run("call UIRoomView OnClickKick 1", "->");
             var left = other.Get<NotifyLeaveRoomMsg>();
             Assert.Equal((other.UserId, PlayerManager.MyUserId, true), (left.UserId, left.OwnerUserId, left.Kickedout));
@@ -316,6 +318,7 @@ namespace Tests
             Assert.Equal(0, owner.Get<AddRoomRspMsg>().ErrorCode);
             owner.Send(new StartRoomFightReqMsg());
             Assert.Equal(EC.InvalidOperation, owner.Get<StartRoomFightRspMsg>().ErrorCode);
+            owner.Send(new LeaveRoomReqMsg());
         }
     }
 }
