@@ -250,5 +250,10 @@ public class LineFightView : UIBaseView
     private void OnBeforeNotifyQuitFight(FightManager manager)
     {
         Close();
+        // 中途退出房间的战斗：回到房间界面(正常结束时由结果界面处理)
+        if (RoomManager.Instance.Room != null)
+        {
+            UIViewManager.ShowView(UIRoomView.VIEW_NAME);
+        }
     }
 }
