@@ -26,7 +26,10 @@ namespace GameServer
             if (Players.TryGetValue(userId, out var player))
             {
                 info.CopyFrom(player);
-                info.IsOnline = SessionOf(userId) != null;
+                var session = SessionOf(userId);
+                info.IsOnline = session != null;
+                info.OperatingSystem = session?.OperatingSystem ?? info.OperatingSystem;
+                info.InRoom = RoomOf(userId) != null;
             }
             return info;
         }

@@ -86,15 +86,6 @@ namespace GameServer
             agent.On<GetRecommendPlayerInfosReqMsg>(GetRecommendPlayerInfos);
         }
 
-        /// <summary>A player's public info; online when the player has a logged-in session.</summary>
-        public PlayerInfo InfoOf(Player player)
-        {
-            var info = new PlayerInfo();
-            info.CopyFrom(player);
-            info.IsOnline = World.SessionOf(player.UserId) != null;
-            return info;
-        }
-
         /// <summary>Empty, too long, blank or control characters, or an illegal word.</summary>
         public int CheckNickName(string name)
         {
@@ -107,7 +98,7 @@ namespace GameServer
         private void GetPlayerInfo(Session s, GetPlayerInfoReqMsg m)
         {
             bool found = World.Players.TryGetValue(m.UserId, out var player);
-            s.Send(new GetPlayerInfoRspMsg { ErrorCode = found ? EC.Success : EC.RoleNotExists, PlayerInfo = found ? InfoOf(player) : null });
+            s.Send(new GetPlayerInfoRspMsg { ErrorCode = found ? EC.Success : EC.RoleNotExists, PlayerInfo = found ? World.InfoOf(player.UserId) : null });
         }
 
         /// <summary>The role's free modification first, then the diamonds of Misc.DiamondOfModifyNickName.</summary>

@@ -87,6 +87,7 @@ namespace GameServer
             new MatchHandlers(server);
             new FightHandlers(server);
             new ReplayHandlers(server);
+            new RoomHandlers(server, config);
             server._web.Start(new[] { $"{Host}:{server.Port}" }, null);
             return server;
         }

@@ -15,7 +15,7 @@ namespace UnityPlayer
 {
     public static class Player
     {
-        public const string Help = "commands: call <Type>[#n] <Method> [args..] (a view, component, manager or static class) | set <Type>[#n] <field> <text|true|false> | click <Type>[#n] | click <row> <col> | drag <Type>[#n] <dy> | views | board | wait <seconds> | quit";
+        public const string Help = "commands: call <Type>[#n] <Method> [args..] (a view, component, manager or static class) | set <Type>[#n] <field> <text|true|false> | click <Type>[#n] | click <row> <col> | drag <Type>[#n] <dy> | views | board | drop | wait <seconds> | quit";
 
         // What the player does before the first frame: start-up hooks, scenes, then the start-up scene.
         public static void Boot()
@@ -97,6 +97,9 @@ namespace UnityPlayer
                         return string.Join(Environment.NewLine, views.Select(v => Describe(v, Name(views, v))));
                     case "board":
                         return string.Join(Environment.NewLine, Object.FindObjectsOfType(typeof(CellCheckerboard)).Cast<CellCheckerboard>().Where(b => b.FightContext != null).Select(Board));
+                    case "drop": // the network is lost: the connection closes and Main runs its own disconnect flow
+                        Network.NetClientServiceManager.Instance.Disconnect();
+                        return "dropped";
                     case "quit":
                         Application.Quit();
                         return "bye";
