@@ -277,7 +277,7 @@ namespace GameServer
                 s.Send(new GetRecommendPlayerInfosRspMsg { ErrorCode = EC.RoleNotExists, PlayerInfos = new List<PlayerInfo>() });
                 return;
             }
-            var infos = World.Players.Values.Where(p => p.UserId != s.Player.UserId).Select(InfoOf)
+            var infos = World.Players.Values.Where(p => p.UserId != s.Player.UserId).Select(p => World.InfoOf(p.UserId))
                 .OrderByDescending(i => i.IsOnline).Take(MaxRecommendPlayers).ToList();
             s.Send(new GetRecommendPlayerInfosRspMsg { ErrorCode = EC.Success, PlayerInfos = infos });
         }
