@@ -17,10 +17,13 @@ namespace Network
         private ClientWebSocket _ws;
         private ActionBlock<SendMessage> _sendQueue;
         private CancellationTokenSource _source;
+        // Set once ConnectAsync has finished: the socket already reads Open a moment before that, while
+        // SendAsync still throws "not connected" and so faults the send queue, losing every later send.
+        private volatile bool _connectDone;
 
         private const int MaxWebSocketReceiveBufferSize = 1024 * 1024 * 4;
 
-        public bool Connected => _ws != null && _ws.State == WebSocketState.Open;
+        public bool Connected => _connectDone && _ws != null && _ws.State == WebSocketState.Open;
 
         public Action<IWsNetClient> OnConnected { get; set; }
         public Action<IWsNetClient> OnDisconnected { get; set; }
@@ -35,6 +38,7 @@ namespace Network
         {
             if (_ws == null)
             {
+                _connectDone = false;
                 _ws = new ClientWebSocket();
 
                 _sendQueue = new ActionBlock<SendMessage>(SendQueueHandler);
@@ -44,6 +48,7 @@ namespace Network
                 // goes through Disconnect to clean up.
                 _ws.ConnectAsync(new Uri(url), _source.Token).ContinueWith(task =>
                 {
+                    _connectDone = true;
                     if (Connected)
                     {
                         OnConnected?.Invoke(this);
