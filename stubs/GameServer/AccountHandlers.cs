@@ -13,7 +13,6 @@ namespace GameServer
         private const int SmsCodeValiditySeconds = 300;
         private const int StartCoin = 1000;
         private const int StartDiamond = 100;
-        private const int MaxNickNameLength = 16;
 
         private readonly Server _server;
         private World World => _server.World;
@@ -206,11 +205,7 @@ namespace GameServer
         private void CreateRole(Session s, CreateRoleReqMsg m)
         {
             string name = m.NickName?.Trim() ?? "";
-            int error = s.Player != null ? EC.RoleExists
-                : name.Length == 0 ? EC.InvalidArg
-                : name.Length > MaxNickNameLength ? EC.NickNameTooLong
-                : name.Any(c => char.IsControl(c) || char.IsWhiteSpace(c)) || World.IllegalKeywords.Any(w => w.Length > 0 && name.Contains(w)) ? EC.NickNameContainsInvalidChar
-                : EC.Success;
+            int error = s.Player != null ? EC.RoleExists : World.CheckNickName(name);
             if (error == EC.Success)
             {
                 var player = new Player

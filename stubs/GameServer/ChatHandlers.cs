@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Models;
 using Models.Msgs;
-using ToolGood.Words;
 
 namespace GameServer
 {
@@ -19,13 +18,11 @@ namespace GameServer
         public const int MaxContentLength = 100;
 
         private readonly Server _server;
-        private readonly IllegalWordsSearch _filter = new IllegalWordsSearch();
         private World World => _server.World;
 
         public ChatHandlers(Server server)
         {
             _server = server;
-            _filter.SetKeywords(World.IllegalKeywords);
             server.Agent.On<SendChatToWorldMsg>(SendToWorld);
             server.Agent.On<SendChatToPlayerMsg>(SendToPlayer);
         }
@@ -83,7 +80,7 @@ namespace GameServer
         /// <summary>Illegal words become '*', one per char.</summary>
         private ChatMessage Message(ChatType type, Player sender, string content)
         {
-            var message = new ChatMessage { ChatType = type, Content = _filter.Replace(content, '*') };
+            var message = new ChatMessage { ChatType = type, Content = World.Words.Replace(content, '*') };
             message.Sender.CopyFrom(sender);
             return message;
         }

@@ -8,7 +8,6 @@ using Models;
 using Models.Msgs;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
-using ToolGood.Words;
 
 namespace GameServer
 {
@@ -49,14 +48,12 @@ namespace GameServer
 
     public class PlayerHandlers
     {
-        private const int MaxNickNameLength = 16;
         private const int MaxSignatureLength = 30;
         private const int MinAge = 1;
         private const int MaxAge = 100;
         private const int MaxRecommendPlayers = 10;
 
         private readonly Server _server;
-        private readonly IllegalWordsSearch _words = new IllegalWordsSearch();
         private World World => _server.World;
 
         /// <param name="configDir">006_UI/Resources/Config: Mission.json.</param>
@@ -68,7 +65,6 @@ namespace GameServer
             {
                 World.Missions = JsonConvert.DeserializeObject<Dictionary<string, MissionAward>>(File.ReadAllText(missions));
             }
-            _words.SetKeywords(World.IllegalKeywords);
 
             World.OnEnterGame += GiveMissions;
             World.OnRoleCreated += GiveMissions;
@@ -86,15 +82,6 @@ namespace GameServer
             agent.On<GetRecommendPlayerInfosReqMsg>(GetRecommendPlayerInfos);
         }
 
-        /// <summary>Empty, too long, blank or control characters, or an illegal word.</summary>
-        public int CheckNickName(string name)
-        {
-            return name.Length == 0 ? EC.InvalidArg
-                : name.Length > MaxNickNameLength ? EC.NickNameTooLong
-                : name.Any(c => char.IsControl(c) || char.IsWhiteSpace(c)) || _words.ContainsAny(name) ? EC.NickNameContainsInvalidChar
-                : EC.Success;
-        }
-
         private void GetPlayerInfo(Session s, GetPlayerInfoReqMsg m)
         {
             bool found = World.Players.TryGetValue(m.UserId, out var player);
@@ -106,7 +93,7 @@ namespace GameServer
         {
             var player = s.Player;
             string name = nickName?.Trim() ?? "";
-            int error = player == null ? EC.RoleNotExists : CheckNickName(name);
+            int error = player == null ? EC.RoleNotExists : World.CheckNickName(name);
             if (error == EC.Success && player.FreeModifyTimesOfNickName <= 0 && player.Diamond < World.Misc.DiamondOfModifyNickName)
             {
                 error = EC.DiamondNotEnough;
@@ -159,7 +146,7 @@ namespace GameServer
             int error = player == null ? EC.RoleNotExists
                 : player.Score < World.Misc.ScoreOfModifySignature ? EC.ScoreNotEnough
                 : player.DivisionExp < World.Misc.DivisionExpOfModifySignature ? EC.DivisionExpNotEnough
-                : signature.Length > MaxSignatureLength || _words.ContainsAny(signature) ? EC.InvalidArg
+                : signature.Length > MaxSignatureLength || World.Words.ContainsAny(signature) ? EC.InvalidArg
                 : EC.Success;
             if (error == EC.Success)
             {

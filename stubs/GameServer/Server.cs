@@ -67,6 +67,7 @@ namespace GameServer
             {
                 server.World.IllegalKeywords = JsonConvert.DeserializeObject<string[]>(File.ReadAllText(Path.Combine(config, "IllegalKeywords.json")));
             }
+            server.World.Words.SetKeywords(server.World.IllegalKeywords);
             if (File.Exists(Path.Combine(config, "HeadIcons.json")))
             {
                 server.World.HeadIcons = JObject.Parse(File.ReadAllText(Path.Combine(config, "HeadIcons.json"))).Properties().Select(p => p.Name).ToArray();

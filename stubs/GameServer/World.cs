@@ -3,6 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Models;
+using ToolGood.Words;
 
 namespace GameServer
 {
@@ -35,6 +36,8 @@ namespace GameServer
         public readonly Dictionary<string, Session> Online = new Dictionary<string, Session>();
         public readonly Random Random = new Random();
         public string[] IllegalKeywords = new string[0];
+        /// <summary>The word filter over IllegalKeywords (set up once they are loaded).</summary>
+        public readonly IllegalWordsSearch Words = new IllegalWordsSearch();
         public string[] HeadIcons = new string[0];
         /// <summary>Limits and costs from Misc.json.</summary>
         public Misc Misc = new Misc();
@@ -49,7 +52,18 @@ namespace GameServer
         /// <summary>Starts a fight on a map for the given user ids of each union (index = union).</summary>
         public Action<string, List<List<int>>> StartFight;
 
+        private const int MaxNickNameLength = 16;
+
         public int NewUserId() => ++_lastUserId;
+
+        /// <summary>Empty, too long, blank or control characters, or an illegal word.</summary>
+        public int CheckNickName(string name)
+        {
+            return name.Length == 0 ? EC.InvalidArg
+                : name.Length > MaxNickNameLength ? EC.NickNameTooLong
+                : name.Any(c => char.IsControl(c) || char.IsWhiteSpace(c)) || Words.ContainsAny(name) ? EC.NickNameContainsInvalidChar
+                : EC.Success;
+        }
 
         /// <summary>The logged-in session of a player, or null.</summary>
         public Session SessionOf(int userId) => Online.Values.FirstOrDefault(s => s.Player != null && s.Player.UserId == userId);
