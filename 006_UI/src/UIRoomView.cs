@@ -77,10 +77,22 @@ public class UIRoomView : UIBaseView
         Misc.SetActive(readyButton, !isOwner);
     }
 
-    // 房主开始战斗
+    // 房主开始：能直接开战的房间(自定义)开始战斗，只能匹配的房间(段位、休闲)开始匹配
     public void OnClickStart()
     {
-        HintUtility.ShowHintAtErrorCode(RoomManager.Instance.StartFight());
+        var scheme = RoomManager.Instance.Room?.Scheme;
+        if (scheme == null || scheme.CanFight || !scheme.CanMatch)
+        {
+            HintUtility.ShowHintAtErrorCode(RoomManager.Instance.StartFight());
+            return;
+        }
+        var code = FightMatchManager.Instance.StartMatch();
+        HintUtility.ShowHintAtErrorCode(code);
+        // 匹配界面由 Main.OnNotifyStartMatch 打开, 应答到达时 Main.OnStartMatch 隐藏等待
+        if (code == 0)
+        {
+            Waiting.Show();
+        }
     }
 
     // 成员准备/取消准备

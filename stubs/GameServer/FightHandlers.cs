@@ -456,7 +456,8 @@ namespace GameServer
             {
                 var s = World.SessionOf(userId);
                 var player = World.Players[userId];
-                foreach (var property in new[] { nameof(Player.Score), nameof(Player.MaxScore), nameof(Player.DivisionExp), nameof(Player.MaxDivisionExp), nameof(Player.Coin) })
+                foreach (var property in new[] { nameof(Player.Score), nameof(Player.MaxScore), nameof(Player.DivisionExp), nameof(Player.MaxDivisionExp), nameof(Player.Coin),
+                    nameof(Player.FunTimes), nameof(Player.FunWinTimes), nameof(Player.CompetitionTimes), nameof(Player.CompetitionWinTimes) })
                 {
                     ClientSync.Update(s, player, property, typeof(Player).GetProperty(property).GetValue(player));
                 }
@@ -481,7 +482,8 @@ namespace GameServer
 
         /// <summary>
         /// The settle rows in ranking order (from 1). The winners gain the map's WinnerExp, the others its LoserExp, those who
-        /// quit nothing, as score (competition: division exp) and coin; slot 8 is the player's total after the gain.
+        /// quit nothing, as score (competition: division exp) and coin; slot 8 is the player's total after the gain. A fun or
+        /// competition fight counts for each player in that mode, and as a win for the winners who stayed.
         /// </summary>
         public static List<FunModeSettleInfo> Settle(Fight fight, int winnerUnion, IDictionary<int, Player> players)
         {
@@ -496,13 +498,21 @@ namespace GameServer
                 if (players.TryGetValue(userId, out var player))
                 {
                     player.Coin += gain;
+                    bool won = !fight.Quitters.Contains(userId) && context.Union == winnerUnion;
                     if (fight.Map.GameMode == GameMode.Competition)
                     {
+                        player.CompetitionTimes++;
+                        player.CompetitionWinTimes += won ? 1 : 0;
                         total = player.DivisionExp += gain;
                         player.MaxDivisionExp = Math.Max(player.MaxDivisionExp, player.DivisionExp);
                     }
                     else
                     {
+                        if (fight.Map.GameMode == GameMode.Fun)
+                        {
+                            player.FunTimes++;
+                            player.FunWinTimes += won ? 1 : 0;
+                        }
                         total = player.Score += gain;
                         player.MaxScore = Math.Max(player.MaxScore, player.Score);
                     }

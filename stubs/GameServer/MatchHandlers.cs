@@ -1,4 +1,5 @@
-// Stand-in for the game server: quick matching on a map; after a delay stand-in opponents (that never act) fill the empty seats.
+// Stand-in for the game server: quick matching on a map, and a room's matching (rooms whose scheme can match); after a delay
+// stand-in opponents (that never act) fill the empty seats.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -32,6 +33,7 @@ namespace GameServer
         {
             _server = server;
             server.Agent.On<StartFightQuickMatchReqMsg>(StartQuickMatch);
+            server.Agent.On<StartFightMatchReqMsg>(StartRoomMatch);
             server.Agent.On<StopFightMatchReqMsg>((s, m) => s.Send(new StopFightMatchRspMsg { ErrorCode = StopMatch(s.Player.UserId) }));
             server.Agent.OnClosed += s =>
             {
@@ -59,25 +61,89 @@ namespace GameServer
                 return;
             }
             // 同一地图的玩家进同一轮，人少的队伍先坐。
-            var round = World.MatchRounds.FirstOrDefault(r => r.MapName == mapName && r.TotalMemberCount < r.MaxTotalMemberCount);
-            if (round == null)
-            {
-                int total = scheme.TeamCount * scheme.MemberCountPerTeam;
-                round = new FightMatchRound(mapName, scheme.TeamCount, scheme.MemberCountPerTeam, total, ClientDeviceType.Undefined);
-                round.MatchRobotNextTime = DateTime.Now.AddSeconds(_server.Settings.MatchFillSeconds);
-                World.MatchRounds.Add(round);
-            }
+            var round = World.MatchRounds.FirstOrDefault(r => r.MapName == mapName && r.TotalMemberCount < r.MaxTotalMemberCount) ?? NewRound(mapName, scheme);
             var info = new PlayerInfo();
             info.CopyFrom(s.Player);
             Join(round, new FightMatchMember { UserId = userId, Info = info, StartTime = DateTime.Now });
             s.Send(new NotifyStartFightMatchMsg { Round = round });
-            Notify(round, userId, new NotifyFightMatchRoundChangedMsg { Round = round });
+            Notify(round, new[] { userId }, new NotifyFightMatchRoundChangedMsg { Round = round });
             if (round.TotalMemberCount == round.MaxTotalMemberCount)
             {
                 Success(round);
             }
         }
 
+        /// <summary>
+        /// The owner of a room whose scheme can match, with every member ready and none matching or fighting, puts the room into
+        /// a round on the room's map: each room team is one group in a round team of its own, so its members fight on one side.
+        /// </summary>
+        private void StartRoomMatch(Session s, StartFightMatchReqMsg m)
+        {
+            FightHandlers.StartTables(_server);
+            var room = World.RoomOf(s.Player.UserId);
+            var map = room?.Map;
+            var scheme = map == null ? null : Singleton<RoomSchemeManager>.Instance.GetSchemeByName(map.RoomScheme);
+            // 每个有人的房间队伍一组，人多的先排。
+            var groups = room?.Teams.Select(t => t.Members.Where(x => x.State != RoomMemberState.Empty).ToList()).Where(g => g.Count > 0).OrderByDescending(g => g.Count).ToList();
+            int error = room == null ? EC.NotFoundRoom
+                : !room.GetMemberByUserId(s.Player.UserId).IsOwner ? EC.IsNotRoomOwner
+                : scheme == null || room.Scheme == null || !room.Scheme.CanMatch ? EC.InvalidOperation
+                : !room.IsReady ? EC.AllMustBeReady
+                : groups.Any(g => g.Any(x => World.FightOf(x.UserId) != null)) ? EC.RoomIsFighting
+                : groups.Any(g => g.Any(x => World.MatchRoundOf(x.UserId) != null)) ? EC.InvalidOperation
+                : EC.Success;
+            s.Send(new StartFightMatchRspMsg { ErrorCode = error });
+            if (error != EC.Success)
+            {
+                return;
+            }
+            var round = World.MatchRounds.FirstOrDefault(r => r.MapName == map.Name && Place(r, groups) != null) ?? NewRound(map.Name, scheme);
+            var teams = Place(round, groups);
+            for (int i = 0; i < groups.Count; i++)
+            {
+                var group = new FightMatchGroup();
+                group.Members.AddRange(groups[i].Select(x => new FightMatchMember { UserId = x.UserId, Info = x.Info, StartTime = DateTime.Now }));
+                teams[i].Groups.Add(group);
+            }
+            var ids = groups.SelectMany(g => g.Select(x => x.UserId)).ToList();
+            Logger.Instance.LogInfo("room {0} matching on {1}", room.Id, map.Name);
+            foreach (int userId in ids)
+            {
+                World.SessionOf(userId)?.Send(new NotifyStartFightMatchMsg { Round = round });
+            }
+            Notify(round, ids, new NotifyFightMatchRoundChangedMsg { Round = round });
+            if (round.TotalMemberCount == round.MaxTotalMemberCount)
+            {
+                Success(round);
+            }
+        }
+
+        /// <summary>One round team for each group, in order, with seats enough for it and no other group's; null if they don't fit.</summary>
+        private static List<FightMatchTeam> Place(FightMatchRound round, List<List<RoomMember>> groups)
+        {
+            var teams = new List<FightMatchTeam>();
+            foreach (var group in groups)
+            {
+                var team = round.Teams.Except(teams).Where(t => round.MemberCountPerTeam - t.TotalMemberCount >= group.Count).OrderBy(t => t.TotalMemberCount).FirstOrDefault();
+                if (team == null)
+                {
+                    return null;
+                }
+                teams.Add(team);
+            }
+            return teams;
+        }
+
+        private FightMatchRound NewRound(string mapName, RoomScheme scheme)
+        {
+            int total = scheme.TeamCount * scheme.MemberCountPerTeam;
+            var round = new FightMatchRound(mapName, scheme.TeamCount, scheme.MemberCountPerTeam, total, ClientDeviceType.Undefined);
+            round.MatchRobotNextTime = DateTime.Now.AddSeconds(_server.Settings.MatchFillSeconds);
+            World.MatchRounds.Add(round);
+            return round;
+        }
+
+        /// <summary>A player stops matching; a room's member stops it for the room's members in the round too.</summary>
         private int StopMatch(int userId)
         {
             var round = World.MatchRoundOf(userId);
@@ -85,16 +151,21 @@ namespace GameServer
             {
                 return EC.InvalidOperation;
             }
+            var room = World.RoomOf(userId);
+            var ids = Humans(round).Where(id => id == userId || room?.GetMemberByUserId(id) != null).ToList();
             foreach (var team in round.Teams)
             {
-                team.Groups.RemoveAll(g => g.GetMemberByUserId(userId) != null);
+                team.Groups.RemoveAll(g => g.Members.Any(x => ids.Contains(x.UserId)));
             }
-            World.SessionOf(userId)?.Send(new NotifyStopFightMatchMsg());
+            foreach (int id in ids)
+            {
+                World.SessionOf(id)?.Send(new NotifyStopFightMatchMsg());
+            }
             if (!Humans(round).Any())
             {
                 World.MatchRounds.Remove(round);
             }
-            Notify(round, 0, new NotifyFightMatchRoundChangedMsg { Round = round });
+            Notify(round, new int[0], new NotifyFightMatchRoundChangedMsg { Round = round });
             return EC.Success;
         }
 
@@ -116,7 +187,7 @@ namespace GameServer
                     World.Robots[robot.UserId] = robot;
                     Join(round, new FightMatchMember { UserId = robot.UserId, Info = robot, StartTime = DateTime.Now });
                 }
-                Notify(round, 0, new NotifyFightMatchRoundChangedMsg { Round = round });
+                Notify(round, new int[0], new NotifyFightMatchRoundChangedMsg { Round = round });
                 Success(round);
             }
         }
@@ -124,7 +195,7 @@ namespace GameServer
         private void Success(FightMatchRound round)
         {
             World.MatchRounds.Remove(round);
-            Notify(round, 0, new NotifyFightMatchSuccessMsg());
+            Notify(round, new int[0], new NotifyFightMatchSuccessMsg());
             World.StartFight(round.MapName, round.Teams.Select(t => t.Groups.SelectMany(g => g.Members).Select(m => m.UserId).ToList()).ToList());
         }
 
@@ -142,10 +213,10 @@ namespace GameServer
             return ids;
         }
 
-        /// <summary>Sends to every player of the round except one (0 = nobody left out).</summary>
-        private void Notify<T>(FightMatchRound round, int except, T msg) where T : struct
+        /// <summary>Sends to every player of the round except those given.</summary>
+        private void Notify<T>(FightMatchRound round, ICollection<int> except, T msg) where T : struct
         {
-            foreach (int userId in Humans(round).Where(id => id != except))
+            foreach (int userId in Humans(round).Where(id => !except.Contains(id)))
             {
                 World.SessionOf(userId)?.Send(msg);
             }

@@ -79,12 +79,12 @@ namespace Tests
         static Room MyRoom => RoomManager.Instance.Room;
         static string MyNick => PlayerManager.Instance.MyPlayer.NickName;
 
-        // The app's player creates a custom room from the mode view.
-        void CreateRoom()
+        // The app's player creates a custom room (or with OnClickFun/OnClickRank a matching one) from the mode view.
+        void CreateRoom(string click = "OnClickRoom")
         {
             _app.Lobby();
             PlayerApp.Run("call UILobbyView OnClickFight", "->");
-            PlayerApp.Run("call UIChooseFightModeView OnClickRoom", "->");
+            PlayerApp.Run("call UIChooseFightModeView " + click, "->");
             PlayerApp.Run("views", "Seat1: " + MyNick + "（房主）（已准备）");
             PlayerApp.Run("call UIChooseFightModeView OnClickReturn", "->");
         }
@@ -319,6 +319,94 @@ namespace Tests
             owner.Send(new StartRoomFightReqMsg());
             Assert.Equal(EC.InvalidOperation, owner.Get<StartRoomFightRspMsg>().ErrorCode);
             owner.Send(new LeaveRoomReqMsg());
+        }
+
+        [Fact]
+        public void FunRoom_Alone_MatchesAStandIn_FightsToTheResult_AndTheProfileCountsTheFight()
+        {
+            int funTimes = PlayerManager.Instance.MyPlayer.FunTimes;
+            _app.Server.Settings.MatchFillSeconds = 0;
+            CreateRoom("OnClickFun");
+            PlayerApp.Run("call UIRoomView OnClickStart", "->");
+            PlayerApp.Run("board", "[OthersCellCheckerboard", () => Controller?.MyLineGrid != null);
+            var fight = _app.Server.World.FightOf(PlayerManager.MyUserId);
+            Assert.Equal("FunSolo", fight.Map.Name);
+            Assert.True(UserIdHelper.IsRobot(fight.Contexts.Single(c => c.Union == 1).UserId));
+            // 准备倒计时、战斗时限都截短：超时按剩余格子判，平局时联盟 0(房主) 胜。
+            fight.Deadline = DateTime.Now;
+            Assert.True(PlayerApp.Step(() => Controller.StateId == FightStateId.BattlingState));
+            fight.Deadline = DateTime.Now;
+            PlayerApp.Run("views", "[SoloModeFightResultView]", () => Controller == null);
+            Assert.NotNull(MyRoom);
+            PlayerApp.Run("call SoloModeFightResultView OnClickBackToLobby", "->");
+            Assert.True(PlayerApp.Step(() => MyRoom == null && !UIViewManager.ViewIsShow("SoloModeFightResultView")));
+            PlayerApp.Run("call HeadIcon OnClick", "->");
+            PlayerApp.Run("views", $"m_labFunCount: {funTimes + 1}\n  m_labFunWinRate: ");
+            Close("UIPlayerSpaceView");
+        }
+
+        [Fact]
+        public void RankedRoom_OnlyTheOwnerStartsMatching_OnceAllAreReady_AndBothFightToTheCompetitionSettlement()
+        {
+            using var other = new RoomClient(_app.Server);
+            var me = _app.Server.World.Players[PlayerManager.MyUserId];
+            var counts = (me.FunTimes, me.CompetitionTimes + 1, me.CompetitionWinTimes + 1);
+            _app.Server.Settings.MatchFillSeconds = 60;
+            CreateRoom("OnClickRank");
+            Join(other);
+            PlayerApp.Run("call UIRoomView OnClickStart", "->");
+            PlayerApp.Run("views", EC.ToString(EC.AllMustBeReady));
+            other.Send(new StartFightMatchReqMsg());
+            Assert.Equal(EC.IsNotRoomOwner, other.Get<StartFightMatchRspMsg>().ErrorCode);
+            other.Send(new MakeRoomMemberReadyReqMsg());
+            PlayerApp.Run("views", other.NickName + "（已准备）");
+            PlayerApp.Run("call UIRoomView OnClickStart", "->");
+            Assert.Equal("CompetitionSolo", other.Get<NotifyStartFightMatchMsg>().Round.MapName);
+            Assert.Equal("CompetitionSolo", other.Get<NotifyStartFightMsg>().MapName);
+            PlayerApp.Run("board", "[OthersCellCheckerboard " + other.NickName + "]", () => Controller?.MyLineGrid != null);
+            var fight = _app.Server.World.FightOf(PlayerManager.MyUserId);
+            Assert.Equal(new[] { (PlayerManager.MyUserId, 0), (other.UserId, 1) }, fight.Contexts.Select(c => (c.UserId, c.Union)));
+            // 战斗中再开始匹配
+            Assert.Equal(0, FightMatchManager.Instance.StartMatch());
+            PlayerApp.Run("views", EC.ToString(EC.RoomIsFighting));
+            fight.Deadline = DateTime.Now;
+            Assert.True(PlayerApp.Step(() => Controller.StateId == FightStateId.BattlingState));
+            fight.Deadline = DateTime.Now;
+            Assert.Contains("exp: 段位经验+20", PlayerApp.Run("views", "[CompetitionModeSettleView]", () => Controller == null));
+            Assert.Equal(0, other.Get<NotifyCompetitionModeSettleMsg>().WinnerUnion);
+            // 段位战只记段位场次，胜方记一胜
+            Assert.Equal(counts, (PlayerManager.Instance.MyPlayer.FunTimes, PlayerManager.Instance.MyPlayer.CompetitionTimes, PlayerManager.Instance.MyPlayer.CompetitionWinTimes));
+            var loser = _app.Server.World.Players[other.UserId];
+            Assert.Equal((1, 0), (loser.CompetitionTimes, loser.CompetitionWinTimes));
+            Close("CompetitionModeSettleView");
+            PlayerApp.Run("call SoloModeFightResultView OnClickBackToLobby", "->");
+            Assert.True(PlayerApp.Step(() => MyRoom == null && !UIViewManager.ViewIsShow("SoloModeFightResultView")));
+        }
+
+        [Fact]
+        public void MatchingRoom_AMembersCancel_StopsTheMatchingForTheWholeRoom()
+        {
+            using var other = new RoomClient(_app.Server);
+            var world = _app.Server.World;
+            _app.Server.Settings.MatchFillSeconds = 60;
+            CreateRoom("OnClickFun");
+            Join(other);
+            other.Send(new MakeRoomMemberReadyReqMsg());
+            PlayerApp.Run("views", other.NickName + "（已准备）");
+            // 一轮2对2的匹配在等人：房间的两队各成一组进去, 轮次未满
+            var round = new FightMatchRound("FunSolo", 2, 2, 4, BaseTypes.ClientDeviceType.Undefined) { MatchRobotNextTime = DateTime.MaxValue };
+            world.MatchRounds.Add(round);
+            PlayerApp.Run("call UIRoomView OnClickStart", "->");
+            PlayerApp.Run("views", "m_labCount: 2/4");
+            Assert.Equal(new[] { 1, 1 }, round.Teams.Select(t => t.TotalMemberCount));
+            other.Get<NotifyStartFightMatchMsg>();
+            other.Send(new StopFightMatchReqMsg());
+            Assert.Equal(0, other.Get<StopFightMatchRspMsg>().ErrorCode);
+            other.Get<NotifyStopFightMatchMsg>();
+            PlayerApp.Run("views", "[UIRoomView]", () => !UIViewManager.ViewIsShow("UIMatchingView"));
+            Assert.Equal(0, round.TotalMemberCount);
+            Assert.DoesNotContain(round, world.MatchRounds);
+            LeaveRoom();
         }
     }
 }
