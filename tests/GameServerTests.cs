@@ -194,6 +194,54 @@ namespace Tests
         }
 
         [Fact]
+        public void RealName_OnlyTheQuietFormOfTheAccountIsVouched_EmptyFieldsRefused_MessageSaysWhatWasWrong()
+        {
+            string password = Hash.Md5("pass1");
+            Assert.Equal(EC.Success, Regist("vouch01", password, ""));
+            Login("vouch01", password);
+            foreach (var (name, idCard) in new[] { ("", ""), ("vouch01", ""), ("", "vouch01"), ("张三", null) })
+            {
+                var refused = Ask<AuthenticateRealNameRspMsg, AuthenticateRealNameReqMsg>(new AuthenticateRealNameReqMsg { Name = name, IdCard = idCard });
+                Assert.Equal((EC.AuthenticateRealNameFail, "姓名和身份证号不能为空", false), (refused.ErrorCode, refused.Message, refused.IsRealName));
+            }
+            var invalid = Ask<AuthenticateRealNameRspMsg, AuthenticateRealNameReqMsg>(new AuthenticateRealNameReqMsg { Name = "张三", IdCard = "110101" });
+            Assert.Equal((EC.AuthenticateRealNameFail, "身份证号无效"), (invalid.ErrorCode, invalid.Message));
+            var vouched = Ask<AuthenticateRealNameRspMsg, AuthenticateRealNameReqMsg>(new AuthenticateRealNameReqMsg { Name = "vouch01", IdCard = "vouch01" });
+            Assert.True(vouched.ErrorCode == EC.Success && vouched.IsRealName && vouched.Age >= 18);
+        }
+
+        [Fact]
+        public void Login_RealNamedMinorInsideTheCurfewOfMisc_RefusedWith118_OnlyUnderAntiAddiction()
+        {
+            string password = Hash.Md5("pass1");
+            Assert.Equal(EC.Success, Regist("curfew01", password, ""));
+            Login("curfew01", password);
+            var real = new AuthenticateRealNameReqMsg { Name = "李四", IdCard = $"110101{DateTime.Today.Year - 12}0315123X" };
+            Assert.Equal(12, Ask<AuthenticateRealNameRspMsg, AuthenticateRealNameReqMsg>(real).Age);
+            var misc = _server.World.Misc;
+            var curfew = misc.UnderageCannotLoginTimeRanges;
+            var now = DateTime.Now.TimeOfDay;
+            var minute = TimeSpan.FromMinutes(1);
+            misc.UnderageCannotLoginTimeRanges = new[] { new RangeTimeSpan { MinValue = now - minute, MaxValue = now + minute } };
+            try
+            {
+                var login = new LoginReqMsg { Account = "curfew01", Password = password, EnabledAntiAddiction = true };
+                Assert.Equal(EC.InUnderageCannotLoginTimeRanges, Ask<LoginRspMsg, LoginReqMsg>(login).ErrorCode);
+                Assert.Equal(EC.Success, Login("curfew01", password).ErrorCode);
+                Assert.Equal(EC.Success, Regist("curfew02", password, ""));
+                Login("curfew02", password);
+                Ask<AuthenticateRealNameRspMsg, AuthenticateRealNameReqMsg>(new AuthenticateRealNameReqMsg { Name = "curfew02", IdCard = "curfew02" });
+                Assert.Equal(EC.Success, Ask<LoginRspMsg, LoginReqMsg>(new LoginReqMsg { Account = "curfew02", Password = password, EnabledAntiAddiction = true }).ErrorCode);
+                misc.UnderageCannotLoginTimeRanges = new[] { new RangeTimeSpan { MinValue = now + minute, MaxValue = now + minute + minute } };
+                Assert.Equal(EC.Success, Ask<LoginRspMsg, LoginReqMsg>(login).ErrorCode);
+            }
+            finally
+            {
+                misc.UnderageCannotLoginTimeRanges = curfew;
+            }
+        }
+
+        [Fact]
         public void LiveConfig_Manifest_AndBundles_AnswerWhatTheClientParses()
         {
             var config = JObject.Parse(Get(_server.LiveConfigUrl));

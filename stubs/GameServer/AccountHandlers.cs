@@ -111,10 +111,13 @@ namespace GameServer
             s.LoginTime = DateTime.Now;
             s.OperatingSystem = m.OperatingSystem;
             long remaining = RemainingSeconds(s);
-            if (m.EnabledAntiAddiction && remaining <= 0)
+            var now = DateTime.Now;
+            // 未成年人的禁玩时段取自 Misc.json。
+            bool curfew = account.IsRealName && !AgeHelper.IsAdult(account.Age) && World.Misc.UnderageCannotLoginTimeRanges.Any(r => r.In(now.Hour, now.Minute, now.Second));
+            if (m.EnabledAntiAddiction && (remaining <= 0 || curfew))
             {
                 s.Account = null;
-                s.Send(new LoginRspMsg { ErrorCode = EC.AntiAddictionExpired });
+                s.Send(new LoginRspMsg { ErrorCode = remaining <= 0 ? EC.AntiAddictionExpired : EC.InUnderageCannotLoginTimeRanges });
                 return;
             }
             s.Token = NewToken();
@@ -158,28 +161,40 @@ namespace GameServer
             s.Send(new ModifyPasswordRspMsg { ErrorCode = error, Password = error == EC.Success ? m.NewPassword : null });
         }
 
-        /// <summary>18-digit ID card, digits 7-14 the birth date; an empty name, or the account's own name, comes from a platform that vouches for its user (adult).</summary>
+        /// <summary>
+        /// 18-digit ID card, digits 7-14 the birth date; the account's own name with an ID card (the account again, or the QQ open key)
+        /// comes from a quiet platform that vouches for its user (adult). Message tells what was wrong.
+        /// </summary>
         private void AuthenticateRealName(Session s, AuthenticateRealNameReqMsg m)
         {
             var account = s.Account;
             int error = EC.Success;
+            string message = "实名认证成功";
             int age = AgeHelper.MinAdultAge;
             DateTime birthday;
             if (account.IsRealName)
             {
                 error = EC.CannotRepeatAuthenticateRealName;
+                message = "账号已实名认证";
             }
-            else if ((!string.IsNullOrEmpty(m.Name) || !string.IsNullOrEmpty(m.IdCard)) && m.Name != account.Name)
+            else if (string.IsNullOrEmpty(m.IdCard) || m.Name != account.Name)
             {
-                if (string.IsNullOrWhiteSpace(m.Name) || m.IdCard == null || m.IdCard.Length != 18 || !m.IdCard.Take(17).All(char.IsAsciiDigit)
+                if (string.IsNullOrWhiteSpace(m.Name) || string.IsNullOrEmpty(m.IdCard))
+                {
+                    error = EC.AuthenticateRealNameFail;
+                    message = "姓名和身份证号不能为空";
+                }
+                else if (m.IdCard.Length != 18 || !m.IdCard.Take(17).All(char.IsAsciiDigit)
                     || !(char.IsAsciiDigit(m.IdCard[17]) || m.IdCard[17] == 'X' || m.IdCard[17] == 'x')
                     || !DateTime.TryParseExact(m.IdCard.Substring(6, 8), "yyyyMMdd", CultureInfo.InvariantCulture, DateTimeStyles.None, out birthday) || birthday > DateTime.Today)
                 {
                     error = EC.AuthenticateRealNameFail;
+                    message = "身份证号无效";
                 }
                 else if (World.Accounts.Values.Any(a => a.IdCard == m.IdCard))
                 {
                     error = EC.IdCardExists;
+                    message = "身份证号已用于另一个账号";
                 }
                 else
                 {
@@ -198,7 +213,7 @@ namespace GameServer
                 IsRealName = account.IsRealName,
                 Age = account.Age,
                 AntiAddictionRemainingTime = RemainingSeconds(s),
-                Message = error == EC.Success ? "实名认证成功" : "实名认证失败",
+                Message = message,
             });
         }
 

@@ -55,12 +55,14 @@ namespace GameServer
 
         /// <summary>
         /// The mails in EnterGameRspMsg's player are not registered on the client by their SyncId;
-        /// handing each one again lets later state changes reach them.
+        /// handing each one again under a new sync id (the client may still hold the old one from before a reconnect)
+        /// lets later state changes reach them.
         /// </summary>
         private void ResendMails(Session s)
         {
             foreach (var mail in s.Player.Mails.Values)
             {
+                mail.SyncId = World.NewSyncId();
                 ClientSync.IntKeyAdd(s, s.Player, nameof(Player.Mails), mail.MailId, mail);
             }
         }

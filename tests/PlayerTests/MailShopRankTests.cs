@@ -74,6 +74,28 @@ namespace Tests
         }
 
         [Fact]
+        public void Mail_AfterADropAndReconnect_ShowsOnce_UnderANewSyncId_AndFollowsItsState()
+        {
+            _app.Lobby();
+            var mail = _app.Server.World.SendMail(MySession, "断线邮件", "重连后只有一封", 0, 0);
+            Assert.True(PlayerApp.Step(() => Me.Mails.ContainsKey(mail.MailId)));
+            long old = mail.SyncId;
+            PlayerApp.Run("drop", "dropped");
+            PlayerApp.Run("views", Language.NetworkDisconnected);
+            PlayerApp.Run("call ConfirmDialogView OnClickComfirm", "->");
+            Assert.True(PlayerApp.Step(() => Me?.Mails.ContainsKey(mail.MailId) == true));
+            PlayerApp.Run("call UIViewManager ShowView UIMailView", "UIMailView");
+            Assert.Single(PlayerApp.Run("views", "_title: 断线邮件").Split('\n'), l => l.Contains("断线邮件"));
+            Assert.NotEqual(old, mail.SyncId);
+            // Before the new sync id the mail's read state went to the copy held from before the drop.
+            Assert.Equal(0, MailManager.Instance.ReadMail(mail.MailId));
+            Assert.True(PlayerApp.Step(() => Me.Mails[mail.MailId].State == MailState.Read));
+            Assert.Equal(0, MailManager.Instance.DeleteMail(mail.MailId));
+            Assert.True(PlayerApp.Step(() => !Me.Mails.ContainsKey(mail.MailId)));
+            Close("UIMailView");
+        }
+
+        [Fact]
         public void Ranks_ScoreAndDivisionListTheServersPlayersInOrder_ThroughUIRankView()
         {
             _app.Lobby();

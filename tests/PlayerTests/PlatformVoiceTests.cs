@@ -2,6 +2,7 @@ using System.Linq;
 using AppCore;
 using AppCore.Controllers;
 using gcloud_voice;
+using Models;
 using UnityEngine;
 using Xunit;
 
@@ -55,9 +56,11 @@ namespace Tests
             var account = server.World.Accounts[AuthController.Instance.Account];
             var config = LiveController.Instance.ClientConfig;
             bool notice = UIViewManager.ViewIsShow("UINoticeBoardView");
-            // What the server's --anti-addiction and a minor's real name give, with a day of 6 s.
+            var curfew = server.World.Misc.UnderageCannotLoginTimeRanges;
+            // What the server's --anti-addiction and a minor's real name give, with a day of 6 s and no curfew.
             server.Settings.EnabledAntiAddiction = config.EnabledAntiAddiction = true;
             server.Settings.MinorDailyMinutes = 0.1;
+            server.World.Misc.UnderageCannotLoginTimeRanges = new RangeTimeSpan[0];
             account.IsRealName = true;
             account.Age = 12;
             try
@@ -73,6 +76,7 @@ namespace Tests
             {
                 server.Settings.EnabledAntiAddiction = config.EnabledAntiAddiction = false;
                 server.Settings.MinorDailyMinutes = 90;
+                server.World.Misc.UnderageCannotLoginTimeRanges = curfew;
                 account.IsRealName = false;
                 account.Age = 0;
             }
@@ -82,6 +86,63 @@ namespace Tests
             {
                 UIViewManager.HidView("UINoticeBoardView");
             }
+        }
+
+        [Fact]
+        public void UnderageAccount_LoggingInInsideTheCurfewOfMisc_IsRefusedWithItsHint()
+        {
+            _app.Lobby();
+            var server = _app.Server;
+            var account = server.World.Accounts[AuthController.Instance.Account];
+            var config = LiveController.Instance.ClientConfig;
+            var curfew = server.World.Misc.UnderageCannotLoginTimeRanges;
+            var now = System.DateTime.Now.TimeOfDay;
+            // --anti-addiction, a real-named minor, and Misc's curfew around now.
+            server.Settings.EnabledAntiAddiction = config.EnabledAntiAddiction = true;
+            server.World.Misc.UnderageCannotLoginTimeRanges = new[] { new RangeTimeSpan { MinValue = now.Add(System.TimeSpan.FromMinutes(-1)), MaxValue = now.Add(System.TimeSpan.FromMinutes(1)) } };
+            account.IsRealName = true;
+            account.Age = 12;
+            try
+            {
+                Login.LoginWithLastAccount();
+                Assert.Contains("[UILoginView]", PlayerApp.Run("views", Language.InUnderageCannotLoginTimeRanges));
+                Assert.False(server.World.Online.ContainsKey(account.Name));
+            }
+            finally
+            {
+                server.Settings.EnabledAntiAddiction = config.EnabledAntiAddiction = false;
+                server.World.Misc.UnderageCannotLoginTimeRanges = curfew;
+                account.IsRealName = false;
+                account.Age = 0;
+            }
+            PlayerApp.Run("call UIAntiAddictionHintView OnClickComfirm", "->");
+            Login.LoginWithLastAccount();
+            PlayerApp.Run("views", "[UILobbyView]", () => !UIViewManager.ViewIsShow("UILoginView"));
+        }
+
+        [Fact]
+        public void PressPlatform_EmptyRealNameForm_IsRefusedSayingWhatWasWrong()
+        {
+            _app.Lobby();
+            var platforms = PlatformManager.Instance;
+            var platform = platforms.CurrentPlatform;
+            var config = LiveController.Instance.ClientConfig;
+            platforms.CurrentPlatform = new PressPlatform();
+            config.EnabledAuthenticateRealName = true;
+            try
+            {
+                Login.LoginWithLastAccount();
+                PlayerApp.Run("views", "[UIAuthenticateRealNameView]");
+                PlayerApp.Run("call UIAuthenticateRealNameView OnClickComfirm", "->");
+                PlayerApp.Run("views", "实名认证失败: 姓名和身份证号不能为空");
+                Assert.False(AuthController.Instance.IsRealName || _app.Server.World.Accounts[AuthController.Instance.Account].IsRealName);
+            }
+            finally
+            {
+                platforms.CurrentPlatform = platform;
+                config.EnabledAuthenticateRealName = false;
+            }
+            Close("UIAuthenticateRealNameView");
         }
 
         [Fact]
