@@ -81,6 +81,7 @@ public class UnreadMailCountWatcher : MonoBehaviour
     public void Init()
     {
         _player = Singleton<PlayerManager>.Instance.MyPlayer;
+        Singleton<PlayerManager>.Instance.OnAddPlayer += OnAddPlayer;
         _player.Mails.OnAdd += OnMailAdd;
         _player.Mails.OnRemove += OnMailRemove;
         foreach (var mail in _player.Mails.Values)
@@ -92,11 +93,22 @@ public class UnreadMailCountWatcher : MonoBehaviour
 
     public void UnInit()
     {
+        Singleton<PlayerManager>.Instance.OnAddPlayer -= OnAddPlayer;
         _player.Mails.OnAdd -= OnMailAdd;
         _player.Mails.OnRemove -= OnMailRemove;
         foreach (var mail in _player.Mails.Values)
         {
             mail.PropertyChanged -= OnMailChanged;
+        }
+    }
+
+    /// <summary>A reconnect's enter game brings a new own player: its mails are watched from then on.</summary>
+    private void OnAddPlayer(PlayerManager manager, Player player)
+    {
+        if (player == manager.MyPlayer)
+        {
+            UnInit();
+            Init();
         }
     }
 

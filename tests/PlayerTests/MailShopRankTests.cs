@@ -87,9 +87,11 @@ namespace Tests
             PlayerApp.Run("call UIViewManager ShowView UIMailView", "UIMailView");
             Assert.Single(PlayerApp.Run("views", "_title: 断线邮件").Split('\n'), l => l.Contains("断线邮件"));
             Assert.NotEqual(old, mail.SyncId);
-            // Before the new sync id the mail's read state went to the copy held from before the drop.
+            // Before the new sync id the mail's read state went to the copy held from before the drop; the lobby's red dot follows the new one.
+            var unread = UnityEngine.Object.FindObjectOfType<UnreadMailCountWatcher>();
+            int count = unread.UnreadMailCount;
             Assert.Equal(0, MailManager.Instance.ReadMail(mail.MailId));
-            Assert.True(PlayerApp.Step(() => Me.Mails[mail.MailId].State == MailState.Read));
+            Assert.True(PlayerApp.Step(() => Me.Mails[mail.MailId].State == MailState.Read && unread.UnreadMailCount == count - 1));
             Assert.Equal(0, MailManager.Instance.DeleteMail(mail.MailId));
             Assert.True(PlayerApp.Step(() => !Me.Mails.ContainsKey(mail.MailId)));
             Close("UIMailView");
