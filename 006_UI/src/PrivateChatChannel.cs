@@ -175,6 +175,10 @@ public class PrivateChatChannel : IChatChannel
             // and reads this history from file.
             session.SaveToFile();
             this.Sessions.Remove(userId);
+            if (session.UnreadMsgCount > 0)
+            {
+                this.OnUnreadMsgCountChanged?.Invoke(this.UnreadMsgCount);
+            }
         }
     }
 

@@ -52,7 +52,8 @@ namespace gcloud_voice
     }
 
     /// <summary>
-    /// Calls answer at once with 0 or an error code; joins and quits complete on the next Poll. The caller is the
+    /// Calls answer at once with 0 or an error code; joins and quits complete on the second Poll after the call, as a
+    /// service's answer takes a round trip (the app polls once a frame: never in the frame of the call). The caller is the
     /// room's only member (member id 0), so no member voice arrives, and with no device the levels of an open mic or
     /// speaker are those of silence.
     /// </summary>
@@ -84,6 +85,8 @@ namespace gcloud_voice
         public bool MicOpened => _micOpened;
         public bool SpeakerOpened => _speakerOpened;
         private readonly Queue<Action> _completions = new Queue<Action>();
+        // The completions queued before the last Poll, due at this one.
+        private int _due;
 
         public int SetAppInfo(string appID, string appKey, string openID)
         {
@@ -117,11 +120,12 @@ namespace gcloud_voice
 
         public int Poll()
         {
-            int count = _completions.Count;
+            int count = _due;
             while (count-- > 0)
             {
                 _completions.Dequeue()();
             }
+            _due = _completions.Count;
             return Succ;
         }
 

@@ -138,7 +138,13 @@ namespace UnityEngine
             if (v == null || v is string || t.IsValueType) return true;
             if (v is Object o) { if (map.TryGetValue(o, out var m)) r = m; return true; }
             if (v is Delegate) return false;
-            if (v is Events.UnityEventBase) { r = Activator.CreateInstance(t, true); return true; }
+            if (v is Events.UnityEventBase ev)
+            {
+                var copy = (Events.UnityEventBase)Activator.CreateInstance(t, true);
+                foreach (var (target, method) in ev._persistent) copy._persistent.Add((map.TryGetValue(target, out var to) ? to : target, method));
+                r = copy;
+                return true;
+            }
             if (v is Array a)
             {
                 var n = (Array)a.Clone();

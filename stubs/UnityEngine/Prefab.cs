@@ -1,4 +1,4 @@
-// Stand-in for Unity's prefab assets: a `.prefab` is a text file naming objects, components and field values (format: /work/notes/PREFAB_FORMAT.md).
+// Stand-in for Unity's prefab assets: a `.prefab` is a text file naming objects, components and field values (format: README.md, section "Stand-ins and replacements").
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -6,11 +6,13 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using Newtonsoft.Json;
+using UnityEngine.Events;
 
 namespace UnityEngine
 {
     // Lines `<path>: <Type>, ...` create objects ("." is the root) and add components; indented lines
-    // `[<Type>.]<member> = <value>` set a member of one of them. The result is an inactive asset root.
+    // `[<Type>.]<member> = <value>` set a member of one of them; for a UnityEvent member the value
+    // `<path> <Type>.<Method>` adds a persistent call. The result is an inactive asset root.
     static class Prefab
     {
         const BindingFlags All = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
@@ -88,8 +90,28 @@ namespace UnityEngine
             var target = (type != null ? go.GetComponent(type) : listed.Append(go.transform).FirstOrDefault(c => Member(c.GetType(), name) != null))
                 ?? throw new Exception($"no component with member {member} on {go.name}");
             var m = Member(target.GetType(), name) ?? throw new Exception($"{target.GetType().Name} has no member {name}");
-            if (m is FieldInfo f) f.SetValue(target, Convert(value, f.FieldType, objects));
+            if (m is FieldInfo e && typeof(UnityEventBase).IsAssignableFrom(e.FieldType)) Listen(target, e, value, objects);
+            else if (m is FieldInfo f) f.SetValue(target, Convert(value, f.FieldType, objects));
             else ((PropertyInfo)m).SetValue(target, Convert(value, ((PropertyInfo)m).PropertyType, objects));
+        }
+
+        // `<path> <Type>.<Method>`: the method of that component of the prefab, taking the event's value or nothing.
+        static void Listen(Component owner, FieldInfo field, string value, Dictionary<string, GameObject> objects)
+        {
+            var words = value.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+            int dot = words.Length == 2 ? words[1].LastIndexOf('.') : -1;
+            if (dot < 0) throw new Exception("not <path> <Type>.<Method>: " + value);
+            var type = FindType(words[1].Substring(0, dot)) ?? throw new Exception("no type " + words[1].Substring(0, dot));
+            var target = (Component)Reference(words[0], type, objects);
+            var ev = (UnityEventBase)field.GetValue(owner) ?? (UnityEventBase)Activator.CreateInstance(field.FieldType, true);
+            field.SetValue(owner, ev);
+            var arg = ev.GetType();
+            while (arg != null && !(arg.IsGenericType && arg.GetGenericTypeDefinition() == typeof(UnityEvent<>))) arg = arg.BaseType;
+            var args = arg == null ? Type.EmptyTypes : arg.GetGenericArguments();
+            var method = type.GetMethods(BindingFlags.Instance | BindingFlags.Public).OrderByDescending(x => x.GetParameters().Length)
+                .FirstOrDefault(x => x.Name == words[1].Substring(dot + 1) && (x.GetParameters().Length == 0 || x.GetParameters().Select(p => p.ParameterType).SequenceEqual(args)))
+                ?? throw new Exception($"{type.Name} has no method {words[1].Substring(dot + 1)} taking {string.Join(", ", args.Select(a => a.Name))} or nothing");
+            ev._persistent.Add((target, method));
         }
 
         static MemberInfo Member(Type type, string name)

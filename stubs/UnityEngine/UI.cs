@@ -131,6 +131,10 @@ namespace UnityEngine.UI
 
     public class InputField : Selectable
     {
+        public class SubmitEvent : UnityEvent<string> { }
+
+        // Raised when the user leaves the field (the host's `set`), not when code sets the text.
+        public SubmitEvent onEndEdit = new SubmitEvent();
         string _text = "";
         int _anchor, _focus;
 
@@ -191,19 +195,24 @@ namespace UnityEngine.UI
             public string text { get; set; }
         }
 
+        public class DropdownEvent : UnityEvent<int> { }
+
         [SerializeField] Text m_CaptionText;
+        public DropdownEvent onValueChanged = new DropdownEvent();
         int _value;
 
         public Text captionText { get { return m_CaptionText; } set { m_CaptionText = value; } }
         public List<OptionData> options { get; set; } = new List<OptionData>();
-        // Kept within the options; the caption shows the chosen option.
+        // Kept within the options; the caption shows the chosen option; a change raises onValueChanged.
         public int value
         {
             get { return _value; }
             set
             {
+                int old = _value;
                 _value = Math.Clamp(value, 0, Math.Max(0, options.Count - 1));
                 if (m_CaptionText != null && _value < options.Count) m_CaptionText.text = options[_value].text;
+                if (_value != old) onValueChanged.Invoke(_value);
             }
         }
     }

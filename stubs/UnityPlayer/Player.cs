@@ -15,7 +15,7 @@ namespace UnityPlayer
 {
     public static class Player
     {
-        public const string Help = "commands: call <Type>[#n] <Method> [args..] (a view, component, manager or static class) | set <Type>[#n] <field> <text|true|false> | click <Type>[#n] | click <row> <col> | drag <Type>[#n] <dy> | views | board | drop | wait <seconds> | quit";
+        public const string Help = "commands: call <Type>[#n] <Method> [args..] (a view, component, manager or static class) | set <Type>[#n] <field> <text|true|false|index> | click <Type>[#n] | click <row> <col> | drag <Type>[#n] <dy> | views | board | drop | wait <seconds> | quit";
 
         // What the player does before the first frame: start-up hooks, scenes, then the start-up scene.
         public static void Boot()
@@ -69,11 +69,18 @@ namespace UnityPlayer
                         // A model or a list of them is shown with its fields.
                         return "-> " + (result == null || result is string || result is Object || result.GetType().IsPrimitive || result.GetType().IsEnum ? result : Newtonsoft.Json.JsonConvert.SerializeObject(result));
                     case "set":
+                        // As the user does it: typing ends with leaving the field (onEndEdit); a toggle or dropdown raises its change.
                         var widget = Widgets(Find(words[1])).First(w => w.Key == words[2]).Value;
                         var value = string.Join(" ", words.Skip(3));
-                        if (widget is InputField input) input.text = value;
+                        if (widget is Selectable selectable && !selectable.interactable) return "not interactable: " + words[2];
+                        if (widget is InputField input)
+                        {
+                            input.text = value;
+                            input.onEndEdit.Invoke(input.text);
+                        }
                         else if (widget is Toggle toggle) toggle.isOn = bool.Parse(value);
-                        else return "not an input field or toggle: " + words[2];
+                        else if (widget is Dropdown dropdown) dropdown.value = int.Parse(value);
+                        else return "not an input field, toggle or dropdown: " + words[2];
                         return "ok";
                     case "click":
                         // click <row> <col>: a cell of the own board; click <Type>[#n]: an item that takes pointer clicks.
@@ -153,11 +160,11 @@ namespace UnityPlayer
             return false;
         }
 
-        // The text widgets and red dots (images named *Hint) a view shows, by the name of the field (or child) that holds them.
+        // The text widgets, input fields, toggles, dropdowns and red dots (images named *Hint) a view shows, by the name of the field (or child) that holds them.
         static IEnumerable<KeyValuePair<string, Component>> Widgets(Component view)
         {
             foreach (var c in view.GetComponentsInChildren<Component>())
-                if ((c is Text || c is InputField || c is Toggle || c is Image && c.gameObject.name.EndsWith("Hint")) && Owner(c.transform) == view)
+                if ((c is Text || c is InputField || c is Toggle || c is Dropdown || c is Image && c.gameObject.name.EndsWith("Hint")) && Owner(c.transform) == view)
                     yield return new KeyValuePair<string, Component>(c.gameObject.name, c);
         }
 
@@ -196,6 +203,7 @@ namespace UnityPlayer
                 if (w.Value is Text text && !string.IsNullOrEmpty(text.text)) lines.Add($"  {w.Key}: {text.text}");
                 else if (w.Value is InputField input) lines.Add($"  {w.Key} (input): {input.text}");
                 else if (w.Value is Toggle toggle) lines.Add($"  {w.Key} (toggle): {toggle.isOn}");
+                else if (w.Value is Dropdown dropdown) lines.Add($"  {w.Key} (dropdown): {dropdown.value}");
                 else if (w.Value is Image dot) lines.Add($"  {w.Key} (red dot): {(dot.enabled ? "on" : "off")}");
             }
             return string.Join(Environment.NewLine, lines);
