@@ -83,6 +83,11 @@ namespace Tests
         public void RemovingAFriend_WhoseMessagesAreUnread_TurnsTheLobbysRedDotOff()
         {
             _app.Lobby();
+            // What earlier tests' senders left unread is read first: focusing a session reads it.
+            var channel = (PrivateChatChannel)ChatController.Instance.GetChatChannel(ChatType.Player);
+            foreach (var session in channel.Sessions.Values) session.IsFocus = true;
+            channel.CancelFocusAnySession();
+            PlayerApp.Run("views", "privateChatHint (red dot): off");
             using var other = Befriend("unreadR");
             other.Send(new SendChatToPlayerMsg { ReceiverId = MyUserId, Content = "在吗" });
             PlayerApp.Run("views", "privateChatHint (red dot): on");
