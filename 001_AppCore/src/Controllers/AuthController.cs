@@ -19,6 +19,7 @@ namespace AppCore.Controllers
 
         private Misc _misc;
         private long _serverTimestamp;
+        private DateTime _serverTimestampLocalTime;
         private DateTime _antiAddictionExpiredTime;
         private bool[] _antiAddictionWarningStates = new bool[3] { false, false, false };
         private ITimer _antiAddictionWarningTimer;
@@ -386,6 +387,7 @@ namespace AppCore.Controllers
             if (msg.ErrorCode == (int)ErrorCodes.OK)
             {
                 _serverTimestamp = msg.ServerTimestamp;
+                _serverTimestampLocalTime = DateTime.UtcNow;
                 IsGuest = msg.IsGuest;
                 Token = msg.Token;
                 IsRealName = msg.IsRealName;
@@ -462,7 +464,7 @@ namespace AppCore.Controllers
         /// <returns></returns>
         private bool InUnderageCannotLoginTimeRanges()
         {
-            DateTime now = ServerTime;
+            DateTime now = ServerTime.Add(DateTime.UtcNow - _serverTimestampLocalTime);
             return _misc.UnderageCannotLoginTimeRanges.Any(i => i.In(now.Hour, now.Minute, now.Second));
         }
     }
