@@ -377,6 +377,29 @@ namespace AppCore.Controllers
             StateId = msg.Data.StateId;
             RemainingTime = msg.Data.RemainingTime;            
 
+            foreach (var context in Contexts.Values)
+            {
+                ClientSyncManager.Instance.RemoveSyncObject(context);
+                var statusList = context.PropsSkillsStatus;
+                for (int i = 0; i < statusList.Count; i++)
+                {
+                    ClientSyncManager.Instance.RemoveSyncObject(statusList[i]);
+                }
+            }
+            foreach (var kp in Skills)
+            {
+                foreach (var propsSkillKp in kp.Value)
+                {
+                    propsSkillKp.Value.Destroy();
+                }
+            }
+            foreach (var kp in LineGrids)
+            {
+                kp.Value.OnValidCellsCountChanged -= OnLineGridVaildCellCuntChanged;
+            }
+            Contexts.Clear();
+            Skills.Clear();
+
             foreach (var context in msg.Data.Contexts)
             {
                 Contexts.Add(context.UserId, context);
