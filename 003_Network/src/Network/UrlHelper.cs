@@ -14,12 +14,13 @@ namespace Network
         public static string UrlEncode(string value, CaseOption option)
         {
             var builder = new StringBuilder();
-            foreach (var ch in value)
+            foreach (var b in Encoding.UTF8.GetBytes(value))
             {
+                var ch = (char)b;
                 if (UnreservedChars.IndexOf(ch) != -1)
                     builder.Append(ch);
                 else
-                    builder.Append("%" + string.Format(option == CaseOption.Upper ? "{0:X2}" : "{0:x2}", (int)ch));
+                    builder.Append("%" + string.Format(option == CaseOption.Upper ? "{0:X2}" : "{0:x2}", (int)b));
             }
             return builder.ToString();
         }
