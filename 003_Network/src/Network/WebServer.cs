@@ -49,8 +49,8 @@ namespace Network
         }
 
         /// <summary>
-        /// A leading number before the first '/' is taken as the port; the substring includes the
-        /// slash, so "8080/api" gives "8080/", TryParse fails and the port stays 0, meaning any
+        /// A leading number before the first '/' is taken as the port and removed from the path,
+        /// so "8080/api" binds "/api" to port 8080; without one the port stays 0, meaning any
         /// port.
         /// </summary>
         public void RegisterHttpHandler(string localPath, Action<IHttpContext> action)
@@ -61,7 +61,10 @@ namespace Network
                 int idx = localPath.IndexOf('/');
                 if (idx > 0)
                 {
-                    int.TryParse(localPath.Substring(0, idx + 1), out localPort);
+                    if (int.TryParse(localPath.Substring(0, idx), out localPort))
+                    {
+                        localPath = localPath.Substring(idx);
+                    }
                 }
                 RegisterHttpHandler(localPort, localPath, action);
             }
@@ -149,6 +152,7 @@ namespace Network
 
                 _httpListener.Stop();
                 _httpListener.Close();
+                _httpListener = null;
 
                 if (_source != null)
                 {
@@ -172,7 +176,16 @@ namespace Network
                     if (context.Request.IsWebSocketRequest)
                     {
                         // A null subprotocol accepts the upgrade without negotiating one.
-                        HttpListenerWebSocketContext wsContext = await context.AcceptWebSocketAsync(null);
+                        HttpListenerWebSocketContext wsContext;
+                        try
+                        {
+                            wsContext = await context.AcceptWebSocketAsync(null);
+                        }
+                        catch (Exception e)
+                        {
+                            Logger.Instance.LogException(e);
+                            continue;
+                        }
 
                         var connection = new WebSocketConnection(this, context, wsContext);
                         lock (_lock)
@@ -202,10 +215,19 @@ namespace Network
                             }
                             else
                             {
-                                await Task.Run(async () =>
+                                _ = Task.Run(async () =>
                                 {
                                     var httpContext = new HttpContext(context);
-                                    await httpContext.ReadRequestDataAsync(_source.Token);
+                                    try
+                                    {
+                                        await httpContext.ReadRequestDataAsync(_source.Token);
+                                    }
+                                    catch (Exception e)
+                                    {
+                                        Logger.Instance.LogException(e);
+                                        context.Response.Abort();
+                                        return;
+                                    }
 
                                     // The handler runs on the MessageLooper thread, not on the
                                     // listener thread; the response body is written afterwards on
@@ -214,16 +236,14 @@ namespace Network
                                     {
                                         try
                                         {
+                                            // 200 is set before the handler runs, so a status
+                                            // chosen through SetResponseStatusCode is kept.
+                                            context.Response.StatusCode = 200;
                                             handler.Action(httpContext);
 
                                             Task.Run(async () =>
                                             {
                                                 await httpContext.WriteResponseData(_source.Token);
-
-                                                // The status is set to 200 after the body is
-                                                // written, so a status chosen through
-                                                // SetResponseStatusCode is replaced by 200 here.
-                                                context.Response.StatusCode = 200;
                                                 context.Response.Close();
                                             });
                                         }
@@ -272,6 +292,8 @@ namespace Network
             private readonly WebSocket _webSocket;
             private CancellationTokenSource _source;
 
+            private int _disconnecting;
+
             private ActionBlock<SendMessage> _sendQueue;
 
             public string RemoteRealIp { get; private set; }
@@ -312,6 +334,10 @@ namespace Network
             /// </summary>
             public void Disconnect()
             {
+                if (Interlocked.Exchange(ref _disconnecting, 1) != 0)
+                {
+                    return;
+                }
                 if (_webSocket.State != WebSocketState.Closed)
                 {
                     if (_sendQueue != null)
