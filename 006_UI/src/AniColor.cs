@@ -78,7 +78,7 @@ public class AniColor : MonoBehaviour {
            
             // The leftover time is dropped when moving to the next segment; for example, 0.55 s
             // elapsed in a 0.5 s segment starts the next one at 0.
-            if (m_delta > dur)
+            if (m_delta >= dur)
             {
                 m_CurIndex++;
                 m_delta = 0f;
