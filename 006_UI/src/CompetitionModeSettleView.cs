@@ -126,6 +126,7 @@ public class CompetitionModeSettleView : UIBaseView
     public void SetData(bool isWin, in int divisionExp, int expDelta)
     {
         step = 0;
+        starExpTweenedCtrler.gameObject.SetActive(true);
         divisionTweenedCtrler.gameObject.SetActive(false);
         _divisionExp = divisionExp;
         _expDelta = expDelta;
