@@ -124,6 +124,7 @@ public class EffectSound : MonoBehaviour
                 return;
             }
             _currentAudioSource.loop = true;
+            _currentAudioSource.volume = CustomConfig.SoundVolume;
             m_LoopPlayerDic.Add(Res, _currentAudioSource);
             m_ReferenceCount.Add(Res, 1);
         }
