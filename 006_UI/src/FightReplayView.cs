@@ -290,7 +290,7 @@ public class FightReplayView : UIBaseView
                     {
                         // This skill replaces the whole layout, so cells and count are taken from
                         // the record and listeners are told to redraw with no changed-cell list.
-                        lg.Cells = update.NewLineGrid.Cells;
+                        lg.Cells = update.NewLineGrid.DeepClone().Cells;
                         lg.ValidCellsCount = update.NewLineGrid.ValidCellsCount;
                         lg.OnCellContentChanged?.Invoke(lg, false, null);
                     }
