@@ -88,7 +88,7 @@ public class FightingCountdown : MonoBehaviour
             mask.enabled = false;
 			OnTickEnd?.Invoke();
 		}
-        else
+        else if (delta < 0)
         {
             mask.enabled = false;
             image.enabled = false;
