@@ -60,10 +60,17 @@ public class GVoice : MonoBehaviour
                         // before the new join answers.
                         m_memberID = -1;
                         Debug.Log("Retry Join Room-- CurRoomName:" + m_CurRoomName);
-                        m_voiceengine.JoinTeamRoom(m_CurRoomName, m_TimeOut);
-                        // Only one attempt per StartTry; a failed join calls StartTry again from
-                        // JoinRoomCompleteHandler.
-                        m_bStartRetry = false;
+                        int nRet = m_voiceengine.JoinTeamRoom(m_CurRoomName, m_TimeOut);
+                        // A join refused at once retries after another interval; one that fails later
+                        // calls StartTry again from JoinRoomCompleteHandler.
+                        if (0 != nRet)
+                        {
+                            StartTry();
+                        }
+                        else
+                        {
+                            m_bStartRetry = false;
+                        }
                     }
                 }
             }
@@ -284,6 +291,7 @@ public class GVoice : MonoBehaviour
             {
                 string Info = "UID:" + AppCore.PlayerManager.MyUserId + "- Room:" + RoomName + " --Code:" + nRet + "--CurName:" + m_CurRoomName + " -- L:" + m_LastEnterRoom;
                 Debug.Log(Info);
+                StartTry();
             }
             else
             {
