@@ -27,10 +27,12 @@ public class GameMusic : MonoBehaviour
 
         m_AudioSource.volume = CustomConfig.MusicVolume;
 
-        // Loading may finish later; if Play is called again first, both callbacks still set and
-        // play their clips.
+        // Loading may finish later; if Play is called again first, only the clip last asked for
+        // is set and played.
         GetClip(Name, (AudioClip c) =>
         {
+            if (m_CurClipName != Name)
+                return;
             m_AudioSource.clip = c;
             m_AudioSource.Play();
         });
@@ -50,7 +52,7 @@ public class GameMusic : MonoBehaviour
                 // Failed loads are not cached, so the next request tries again; a null clip is
                 // still passed on.
                 if (c != null)
-                    m_Clips.Add(ResName, c);
+                    m_Clips[ResName] = c;
 
                 if (onCompleted != null)
                     onCompleted(c);
