@@ -41,7 +41,7 @@ public class GameObjectPool
 			m_ObjectPool.Add (ResName, objItem);
 		} else {
 			// A lost prefab means queued instances may be stale, so they are dropped.
-			if (objItem.Origin == null) {
+			if (objItem.Origin == null && !IsDefineName) {
 				objItem.Objects.Clear ();
 			}
 		}
