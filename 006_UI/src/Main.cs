@@ -133,6 +133,7 @@ public class Main : MonoBehaviour
         FightManager.Instance.OnReturnFight -= OnReturnFight;
         FightManager.Instance.OnNotifyStartFight -= OnNotifyStartFight;
         FightManager.Instance.OnStartFight -= OnStartFight;
+        FriendManager.Instance.OnAddFriend -= OnAddFriend;
         
         RoomManager.Instance.OnJoinRoom -= OnJoinRoom;
         RoomManager.Instance.OnAddRoom -= OnAddRoom;
