@@ -101,6 +101,11 @@ public class ResolutionManager
                 addResolutionValue(width, height);
             }
         }
+        // If no mode matches, the screen size capped to Max_Width x Max_Height is used instead.
+        if (m_ListFullScreenResolutionNames.Count == 0)
+        {
+            addResolutionValue(Max_Width, Max_Height);
+        }
         // Level 0 is the smallest mode, level 1 the middle one (Count / 2, so index 1 of 3) and
         // level 2 the largest.
         m_DictLevelToResolution.Add(0, m_ListFullScreenResolutionNames[0]);
