@@ -70,7 +70,7 @@ public class ResourceLoader : MonoBehaviour, IResourceLoader
                 DontDestroyOnLoad(loaderGo);
                 instance = loaderGo.AddComponent<ResourceLoader>();
                 instance.loadedBundles = new Dictionary<string, AssetBundle>();
-                instance.assetsMap = new Dictionary<string, ResLoadInfo>();
+                instance.assetsMap = new Dictionary<string, ResLoadInfo>(StringComparer.OrdinalIgnoreCase);
                 // A TextAsset named "Platform" must exist in Resources. Its text becomes the
                 // folder name used in download URLs.
                 instance.BuildTarget = Resources.Load<TextAsset>(Platform_Path).text;
@@ -244,7 +244,7 @@ public class ResourceLoader : MonoBehaviour, IResourceLoader
             var allAsset = bundle.GetAllAssetNames();
             foreach (var item in allAsset)
             {
-                if (item.StartsWith(Resources_Path))
+                if (item.StartsWith(Resources_Path, StringComparison.OrdinalIgnoreCase))
                 {
                     // The key drops the prefix and the extension: "Assets/Resources/UI/Icon.png"
                     // becomes "UI/Icon". A name with no '.' gives a negative length and Substring
@@ -271,6 +271,10 @@ public class ResourceLoader : MonoBehaviour, IResourceLoader
         // Clearing the static reference lets the next Instance access build a new loader.
         // Destroyed stays true.
         instance = null;
+        foreach (var loaded in loadedBundles.Values)
+        {
+            loaded.Unload(false);
+        }
         loadedBundles.Clear();
         assetsMap.Clear();
         Destroyed = true;

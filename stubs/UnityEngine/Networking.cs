@@ -41,6 +41,9 @@ namespace UnityEngine
 
         public static IEnumerable<AssetBundle> GetAllLoadedAssetBundles() => _loaded.ToArray();
 
+        // Takes the bundle off the loaded list, so it can be loaded again; assets already built from it stay.
+        public void Unload(bool unloadAllLoadedObjects) => _loaded.Remove(this);
+
         // The entry names as written in the zip, e.g. "Assets/Resources/Config/Misc.json".
         public string[] GetAllAssetNames() => _names.ToArray();
 
