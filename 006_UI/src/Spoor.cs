@@ -163,7 +163,7 @@ public class Spoor : MonoBehaviour
 
         //播放停顿声音:
         m_CurStepSoundIndex++;
-        if (m_CurStepSoundIndex >= m_SoundClip.Count)
+        if (m_CurStepSoundIndex >= (m_bInWater ? m_WaterSoundClip.Count : m_SoundClip.Count))
         {
             m_CurStepSoundIndex = 0;
         }
