@@ -274,8 +274,9 @@ public static class StringUtils
     /// <param name="file">目标文件</param>
     public static string AssetPathToWholePath(string file)
     {
-        // This replaces every "Assets" in the path, not just the leading one.
-        string path = file.Replace("Assets", "").Replace("\\", "/");
+        // This removes only the leading "Assets" from the path.
+        string path = file.Replace("\\", "/");
+        if (path.StartsWith("Assets")) path = path.Substring("Assets".Length);
         return Application.dataPath + path;
     }
 
@@ -330,7 +331,7 @@ public static class StringUtils
 
     public static long GetNowUnixTimestamp()
     {
-        return DateTimeToUnixTimestamp(DateTime.Now);
+        return DateTimeToUnixTimestamp(DateTime.UtcNow);
     }
 
     /// <summary>
