@@ -24,7 +24,7 @@ public class TankTranslator : MonoBehaviour {
 		
 		if(_translateVector != Vector3.zero)
 		{
-			transform.Translate(_translateVector);	
+			transform.Translate(_translateVector, Space.World);	
 			
 			// Child trails get the same vector so they stay lined up with the tank after the jump.
 			if(TrailTranslationEnabled)

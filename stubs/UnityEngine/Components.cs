@@ -89,6 +89,12 @@ namespace UnityEngine
         public float alpha { get; set; } = 1;
     }
 
+    public enum Space
+    {
+        World,
+        Self
+    }
+
     public enum AudioRolloffMode
     {
         Logarithmic,

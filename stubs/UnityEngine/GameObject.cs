@@ -291,6 +291,7 @@ namespace UnityEngine
         }
 
         public void Translate(Vector3 translation) => position += rotation * translation;
+        public void Translate(Vector3 translation, Space relativeTo) => position += relativeTo == Space.World ? translation : rotation * translation;
         public void Rotate(Vector3 axis, float angle) => localRotation = localRotation * Quaternion.AngleAxis(angle, axis);
         public void LookAt(Transform target) => rotation = Quaternion.LookRotation(target.position - position);
 
