@@ -57,6 +57,13 @@ public class UIGameNoticeShowView : UIBasePoolView<UIGameNoticeItem>
 		UIGameNoticeItem.OnStartNext += OnStartNext;
 	}
 
+	protected override void OnDestroy()
+	{
+		base.OnDestroy();
+		UIGameNoticeItem.OnComplete -= OnComplete;
+		UIGameNoticeItem.OnStartNext -= OnStartNext;
+	}
+
 	public void OnStartNext(UIGameNoticeItem obj)
 	{
 		
@@ -68,8 +75,8 @@ public class UIGameNoticeShowView : UIBasePoolView<UIGameNoticeItem>
 		showItemCount--;
 		ReturnPoolObj(obj);
 
-		// The last visible item closes the view and empties the pool.
-		if (showItemCount == 0)
+		// The last visible item closes the view and empties the pool when nothing is queued.
+		if (showItemCount == 0 && _texts.Count == 0)
 		{
 			Close();
 			CleanPool();
