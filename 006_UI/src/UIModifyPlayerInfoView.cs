@@ -26,6 +26,7 @@ public class UIModifyPlayerInfoView : UIBaseView
     public void Refresh()
     {
         Player P = PlayerManager.Instance.MyPlayer;
+        bDirty = true;
         
         m_HeadIcon.SetIsSelf(true);
         m_HeadIcon.Refresh(P.HeadIcon);
@@ -97,7 +98,7 @@ public class UIModifyPlayerInfoView : UIBaseView
     /// </summary>
     public void OnSexFemaleChange(bool Value)
     {
-        if (Value)
+        if (Value && !bDirty)
         {
             int Code = PlayerController.Instance.ModifySex(Sex.Female);
             if (Code == 0)
@@ -111,7 +112,7 @@ public class UIModifyPlayerInfoView : UIBaseView
 
     public void OnSexMaleChange(bool Value)
     {
-        if (Value)
+        if (Value && !bDirty)
         {
             int Code = PlayerController.Instance.ModifySex(Sex.Male);
             if (Code == 0)
@@ -124,11 +125,16 @@ public class UIModifyPlayerInfoView : UIBaseView
     }
 
     /// <summary>
-    /// Setting dropdown values in Refresh also raises this event, so opening the view can send a
-    /// request with the current age.
+    /// Setting dropdown values in Refresh also raises this event; bDirty keeps that from sending a
+    /// request.
     /// </summary>
     public void OnAgeChange(int Index)
     {
+        if (bDirty)
+        {
+            return;
+        }
+
         // Converts the index back to an age: index 0 is age 1.
         int Code = PlayerController.Instance.ModifyAge(Index + 1);
         if (Code == 0)
