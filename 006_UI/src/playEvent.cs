@@ -26,12 +26,12 @@ public class playEvent : MonoBehaviour {
         }
     }
 
-    void onDisable()
+    void OnDisable()
     {
-        Attack1.SetActive(false);
-        Attack2.SetActive(false);
-        Attack3.SetActive(false);
-        Skill2.SetActive(false);
+        if (Attack1 != null) Attack1.SetActive(false);
+        if (Attack2 != null) Attack2.SetActive(false);
+        if (Attack3 != null) Attack3.SetActive(false);
+        if (Skill2 != null) Skill2.SetActive(false);
     }
 
     void playAttack1On()
