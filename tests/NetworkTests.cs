@@ -62,6 +62,7 @@ namespace Tests
         {
             Assert.Equal("a%20b%2F~", UrlHelper.UrlEncode("a b/~", CaseOption.Upper));
             Assert.Equal("x%3a1", UrlHelper.UrlEncode("x:1", CaseOption.Lower));
+            Assert.Equal("%E4%B8%AD%C3%A9", UrlHelper.UrlEncode("中é", CaseOption.Upper));
 
             var query = WebParams.Make(new SortedDictionary<string, string> { { "b", "x y&" }, { "a", "1" } }, true);
             Assert.Equal("a=1&b=x+y%26", query);
@@ -94,6 +95,43 @@ namespace Tests
             }
             finally
             {
+                server.Stop();
+            }
+        }
+
+        [Fact]
+        public void WebServer_AnswersBesideASlowBody_KeepsAHandlersStatus_AndBindsAPortPrefix()
+        {
+            var port = FreePort();
+            var server = new WebServer();
+            server.RegisterHttpHandler("/Missing", ctx => { ctx.SetResponseStatusCode(404, "Not Here"); ctx.WriteResponseData("none"); });
+            server.RegisterHttpHandler($"{port}/Ported", ctx => ctx.WriteResponseData("ported"));
+            server.Start(new[] { $"127.0.0.1:{port}" }, null);
+            try
+            {
+                using var slow = new TcpClient();
+                slow.Connect(IPAddress.Loopback, port);
+                var stream = slow.GetStream();
+                stream.Write(Encoding.ASCII.GetBytes($"POST /missing HTTP/1.1\r\nHost: 127.0.0.1:{port}\r\nContent-Length: 10\r\n\r\n12345"));
+
+                // while the slow client's body is still due, other clients are answered
+                using var http = new System.Net.Http.HttpClient { Timeout = TimeSpan.FromSeconds(5) };
+                var ported = http.GetAsync($"http://127.0.0.1:{port}/ported");
+                var missing = http.GetAsync($"http://127.0.0.1:{port}/missing");
+                Pump(() => ported.IsCompleted && missing.IsCompleted);
+                Assert.Equal(HttpStatusCode.OK, ported.Result.StatusCode);
+                Assert.Equal("ported", ported.Result.Content.ReadAsStringAsync().Result);
+                Assert.Equal(HttpStatusCode.NotFound, missing.Result.StatusCode);
+                Assert.Equal("none", missing.Result.Content.ReadAsStringAsync().Result);
+
+                stream.Write(Encoding.ASCII.GetBytes("67890"));
+                var answer = Task.Run(() => new System.IO.StreamReader(stream).ReadLine());
+                Pump(() => answer.IsCompleted);
+                Assert.StartsWith("HTTP/1.1 404", answer.Result);
+            }
+            finally
+            {
+                server.Stop();
                 server.Stop();
             }
         }

@@ -178,7 +178,10 @@ namespace Tests
         {
             _app.Lobby();
             Assert.Equal(1, _app.Server.World.Notice(WorldNotificationType.System, "今晚维护"));
+            Assert.Equal(1, _app.Server.World.Notice(WorldNotificationType.System, "明早开服"));
             PlayerApp.Run("views", "_textUI: 今晚维护");
+            // the second notice waits for the first and is shown after it
+            PlayerApp.Run("views", "_textUI: 明早开服");
         }
 
         [Fact]
