@@ -28,7 +28,7 @@ namespace AppCore
 
         public void Start()
         {
-            Singleton<NetClientServiceManager>.Instance.RegisterHandler<NotifyInitBlocksMsg>(HandleNotifyInitBlocksRspMsg);
+            Singleton<NetClientServiceManager>.Instance.RegisterHandler<NotifyInitBlocksMsg>(HandleNotifyInitBlocksMsg);
             Singleton<NetClientServiceManager>.Instance.RegisterHandler<AddBlockRspMsg>(HandleAddBlockRspMsg);
             Singleton<NetClientServiceManager>.Instance.RegisterHandler<RemoveBlockRspMsg>(HandleRemoveBlockRspMsg);
             Singleton<NetClientServiceManager>.Instance.RegisterHandler<NotifyBlockInfoChangedMsg>(HandleNotifyBlockInfoChangedMsg);
@@ -66,7 +66,7 @@ namespace AppCore
                 return ErrorCodes.OK;
         }
 
-        private void HandleNotifyInitBlocksRspMsg(INetClientService service, NetPackage package)
+        private void HandleNotifyInitBlocksMsg(INetClientService service, NetPackage package)
         {
             var msg = package.GetMessage<NotifyInitBlocksMsg>();
             _blocks.Clear();

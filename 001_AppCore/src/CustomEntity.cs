@@ -66,15 +66,15 @@ namespace AppCore
                 {
                     foreach(var item in types)
                     {
-                        var flag = true;
+                        var isValid = true;
 
                         // 检测是否有效
                         MethodInfo checkValid = item.GetMethod("CheckValid");
                         if(checkValid != null)
-                            flag = (bool)checkValid.Invoke(null, new object[] { this });
+                            isValid = (bool)checkValid.Invoke(null, new object[] { this });
 
                         // 该组件有效
-                        if(flag)
+                        if(isValid)
                         {
                             var component = GameObject.GetOrAddComponent(item) as EntityComponent<TEntity>;
                             component.Init(this as TEntity);

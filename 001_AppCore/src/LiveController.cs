@@ -143,21 +143,21 @@ namespace AppCore
         /// <returns>若已开始升级则返回true，否则返回false</returns>
         public bool StartUpgrade()
         {
-            var flag = Application.version != ClientConfig.Version;
+            var hasNewVersion = Application.version != ClientConfig.Version;
             switch(OperatingSystem)
             {
                 case BaseTypes.ClientOperatingSystem.Android:
                     var filePath = GetUpgradePackagePath();
                     if(File.Exists(filePath))
                         File.Delete(filePath);              // 如果升级包存在, 先删除原升级包
-                    if(flag)
+                    if(hasNewVersion)
                     {
                         _upgradePackageDownloader.Start(ClientConfig.PackageUrl, filePath);    // 开始下载
                         return true;
                     }
                     break;
                 case BaseTypes.ClientOperatingSystem.iOS:
-                    if(flag)
+                    if(hasNewVersion)
                     {
                         Application.OpenURL(ClientConfig.PackageUrl);
                         return true;
@@ -238,8 +238,7 @@ namespace AppCore
         {
             if(OperatingSystem == BaseTypes.ClientOperatingSystem.Android)
             {
-                var path = GetUpgradePackagePath();
-                InstallApk(path);
+                InstallApk(GetUpgradePackagePath());
                 _quitTimer.Active = true;
             }
         }

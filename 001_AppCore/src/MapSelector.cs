@@ -21,7 +21,7 @@ namespace AppCore
         /// in dictionary order is returned, so the choice is not random; only Random draws from all
         /// matches.
         /// </summary>
-        public Map Select(GameMode gameMode, string roomScheme, PropsModeOption propsModeOpen)
+        public Map Select(GameMode gameMode, string roomScheme, PropsModeOption propsModeOption)
         {
             var maps = new List<Map>();
             foreach (var map in MapManager.Instance.Maps.Values)
@@ -30,7 +30,7 @@ namespace AppCore
                 {
                     continue;
                 }
-                switch (propsModeOpen)
+                switch (propsModeOption)
                 {
                     case PropsModeOption.Have: // 开启道具模式，只选道具模式地图
                         {

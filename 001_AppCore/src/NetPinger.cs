@@ -65,7 +65,7 @@ namespace AppCore
         #region 响应开始ping和结束ping
         private void AuthLogin(AuthController sender, int errorCode)
         {
-            if (errorCode == 0)
+            if (errorCode == ErrorCodes.OK)
             {
                 _pingTimer.Active = true; //开启ping定时器
                 // Sends one ping at once so a time is known without waiting the first 3000 ms

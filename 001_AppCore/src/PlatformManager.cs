@@ -63,7 +63,7 @@ namespace AppCore
         {
             if (!_commandHandlers.ContainsKey(command))
             {
-                return (int)ErrorCodes.PlatformCommandIsNotDefined; // 命令没有定义
+                return ErrorCodes.PlatformCommandIsNotDefined; // 命令没有定义
             }
 
             var message = new PlatformExecuteCommandReqMsg
@@ -74,9 +74,9 @@ namespace AppCore
             };
             if (!NetClientServiceManager.Instance.Send(ref message))
             {
-                return (int)ErrorCodes.NetworkError;
+                return ErrorCodes.NetworkError;
             }
-            return (int)ErrorCodes.OK;
+            return ErrorCodes.OK;
         }
 
         private void HandlePlatformExecuteCommandRspMsg(INetClientService service, NetPackage package)

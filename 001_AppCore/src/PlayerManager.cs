@@ -76,8 +76,7 @@ namespace AppCore
             // OnRemovePlayer event; enumerating while removing would throw.
             while (_players.Count > 0)
             {
-                var userId = _players.First().Key;
-                RemovePlayer(userId);
+                RemovePlayer(_players.First().Key);
             }
         }
 

@@ -35,10 +35,10 @@ namespace AppCore
             var req = new BuyGoodsByCoinReqMsg { DefineName = defineName };
             if (!NetClientServiceManager.Instance.Send(ref req))
             {
-                return (int)ErrorCodes.NetworkError;
+                return ErrorCodes.NetworkError;
             }
 
-            return (int)ErrorCodes.OK;
+            return ErrorCodes.OK;
         }
 
         public int BuyGoodsByDiamond(string defineName)
@@ -46,10 +46,10 @@ namespace AppCore
             var req = new BuyGoodsByDiamondReqMsg { DefineName = defineName };
             if (!NetClientServiceManager.Instance.Send(ref req))
             {
-                return (int)ErrorCodes.NetworkError;
+                return ErrorCodes.NetworkError;
             }
 
-            return (int)ErrorCodes.OK;
+            return ErrorCodes.OK;
         }
 
         /// <summary>

@@ -21,7 +21,7 @@ namespace AppCore.Controllers
         private long _serverTimestamp;
         private DateTime _serverTimestampLocalTime;
         private DateTime _antiAddictionExpiredTime;
-        private bool[] _antiAddictionWarningStates = new bool[3] { false, false, false };
+        private bool[] _antiAddictionWarningStates = new bool[(int)AntiAddictionWarningReason.Count];
         private ITimer _antiAddictionWarningTimer;
 
         /// <summary>
@@ -184,9 +184,9 @@ namespace AppCore.Controllers
             };
             if (!NetClientServiceManager.Instance.Send(ref msg))
             {
-                return (int)ErrorCodes.NetworkError;
+                return ErrorCodes.NetworkError;
             }
-            return (int)ErrorCodes.OK;
+            return ErrorCodes.OK;
         }
 
         /// <summary>
@@ -199,7 +199,7 @@ namespace AppCore.Controllers
         public int Regist(string account, string password, string authCode)
         {
             if (!PlatformManager.Instance.CurrentPlatform.EnabledGuestRegist && string.IsNullOrEmpty(authCode))
-                return (int)ErrorCodes.SmsAuthCodePrecondition;
+                return ErrorCodes.SmsAuthCodePrecondition;
 
             ShareCode shareCode = ShareManager.Instance.Code;
             RegistReqMsg msg = new RegistReqMsg()
@@ -213,11 +213,11 @@ namespace AppCore.Controllers
             };
             if (!NetClientServiceManager.Instance.Send(ref msg))
             {
-                return (int)ErrorCodes.NetworkError;
+                return ErrorCodes.NetworkError;
             }
             Account = msg.Account;
             Password = msg.Password;
-            return (int)ErrorCodes.OK;
+            return ErrorCodes.OK;
         }
 
         /// <summary>
@@ -243,11 +243,11 @@ namespace AppCore.Controllers
             };
             if (!NetClientServiceManager.Instance.Send(ref msg))
             {
-                return (int)ErrorCodes.NetworkError;
+                return ErrorCodes.NetworkError;
             }
             Account = account;
             Password = password;
-            return (int)ErrorCodes.OK;
+            return ErrorCodes.OK;
         }
 
         /// <summary>
@@ -270,11 +270,11 @@ namespace AppCore.Controllers
             };
             if (!NetClientServiceManager.Instance.Send(ref msg))
             {
-                return (int)ErrorCodes.NetworkError;
+                return ErrorCodes.NetworkError;
             }
             Account = account;
             Password = newPassword;
-            return (int)ErrorCodes.OK;
+            return ErrorCodes.OK;
         }
 
         /// <summary>
@@ -286,9 +286,9 @@ namespace AppCore.Controllers
             UpdateTokenReqMsg msg = default(UpdateTokenReqMsg);
             if (!NetClientServiceManager.Instance.Send(ref msg))
             {
-                return (int)ErrorCodes.NetworkError;
+                return ErrorCodes.NetworkError;
             }
-            return (int)ErrorCodes.OK;
+            return ErrorCodes.OK;
         }
 
         /// <summary>
@@ -306,9 +306,9 @@ namespace AppCore.Controllers
             };
             if (!NetClientServiceManager.Instance.Send(ref msg))
             {
-                return (int)ErrorCodes.NetworkError;
+                return ErrorCodes.NetworkError;
             }
-            return (int)ErrorCodes.OK;
+            return ErrorCodes.OK;
         }
 
         /// <summary>
@@ -316,21 +316,21 @@ namespace AppCore.Controllers
         /// </summary>
         private void AntiAddictionWarningTimerTick(ITimer sender)
         {
-            if (!_antiAddictionWarningStates[0] && InUnderageCannotLoginTimeRanges())
+            if (!_antiAddictionWarningStates[(int)AntiAddictionWarningReason.InUnderageCannotLoginTimeRanges] && InUnderageCannotLoginTimeRanges())
             {
-                _antiAddictionWarningStates[0] = true;
+                _antiAddictionWarningStates[(int)AntiAddictionWarningReason.InUnderageCannotLoginTimeRanges] = true;
                 OnAntiAddictionWarning?.Invoke(this, AntiAddictionWarningReason.InUnderageCannotLoginTimeRanges);
             }
 
-            if (!_antiAddictionWarningStates[1] && AntiAddictionRemainingTime <= _misc.AntiAddictionWarningAheadTime)
+            if (!_antiAddictionWarningStates[(int)AntiAddictionWarningReason.AheadTime] && AntiAddictionRemainingTime <= _misc.AntiAddictionWarningAheadTime)
             {
-                _antiAddictionWarningStates[1] = true;
+                _antiAddictionWarningStates[(int)AntiAddictionWarningReason.AheadTime] = true;
                 OnAntiAddictionWarning?.Invoke(this, AntiAddictionWarningReason.AheadTime);
             }
 
-            if (!_antiAddictionWarningStates[2] && AntiAddictionRemainingTime <= 0)
+            if (!_antiAddictionWarningStates[(int)AntiAddictionWarningReason.Expired] && AntiAddictionRemainingTime <= 0)
             {
-                _antiAddictionWarningStates[2] = true;
+                _antiAddictionWarningStates[(int)AntiAddictionWarningReason.Expired] = true;
                 _antiAddictionWarningTimer.Active = false;
                 OnAntiAddictionWarning?.Invoke(this, AntiAddictionWarningReason.Expired);
             }
@@ -360,16 +360,16 @@ namespace AppCore.Controllers
         private void HandleRegistRspMsg(INetClientService service, NetPackage package)
         {
             RegistRspMsg msg = package.GetMessage<RegistRspMsg>();
-            if (msg.ErrorCode == (int)ErrorCodes.OK)
+            if (msg.ErrorCode == ErrorCodes.OK)
             {
                 SaveAccount();
             }
             OnRegist?.Invoke(this, msg.ErrorCode);
 
-            if (msg.ErrorCode == (int)ErrorCodes.OK)
+            if (msg.ErrorCode == ErrorCodes.OK)
             {
                 int loginErrorCode = Login(Account, Password);
-                if (loginErrorCode != (int)ErrorCodes.OK)
+                if (loginErrorCode != ErrorCodes.OK)
                 {
                     OnLogin?.Invoke(this, loginErrorCode);
                 }
@@ -384,7 +384,7 @@ namespace AppCore.Controllers
         private void HandleLoginRspMsg(INetClientService service, NetPackage package)
         {
             LoginRspMsg msg = package.GetMessage<LoginRspMsg>();
-            if (msg.ErrorCode == (int)ErrorCodes.OK)
+            if (msg.ErrorCode == ErrorCodes.OK)
             {
                 _serverTimestamp = msg.ServerTimestamp;
                 _serverTimestampLocalTime = DateTime.UtcNow;
@@ -411,7 +411,7 @@ namespace AppCore.Controllers
         private void HandleAuthenticateRealNameRspMsg(INetClientService service, NetPackage package)
         {
             AuthenticateRealNameRspMsg msg = package.GetMessage<AuthenticateRealNameRspMsg>();
-            if (msg.ErrorCode == (int)ErrorCodes.OK)
+            if (msg.ErrorCode == ErrorCodes.OK)
             {
                 IsRealName = msg.IsRealName;
                 Age = msg.Age;
@@ -433,7 +433,7 @@ namespace AppCore.Controllers
         private void HandleModifyPasswordRspMsg(INetClientService service, NetPackage package)
         {
             ModifyPasswordRspMsg msg = package.GetMessage<ModifyPasswordRspMsg>();
-            if (msg.ErrorCode == (int)ErrorCodes.OK)
+            if (msg.ErrorCode == ErrorCodes.OK)
             {
                 SaveAccount();
             }

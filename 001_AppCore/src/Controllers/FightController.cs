@@ -255,9 +255,9 @@ namespace AppCore.Controllers
             ReportReadyMsg msg = default(ReportReadyMsg);
             if (!NetClientServiceManager.Instance.Send(ref msg))
             {
-                return (int)ErrorCodes.NetworkError;
+                return ErrorCodes.NetworkError;
             }
-            return (int)ErrorCodes.OK;
+            return ErrorCodes.OK;
         }
 
         /// <summary>
@@ -269,9 +269,9 @@ namespace AppCore.Controllers
             QuitFightReqMsg msg = default(QuitFightReqMsg);
             if (!NetClientServiceManager.Instance.Send(ref msg))
             {
-                return (int)ErrorCodes.NetworkError;
+                return ErrorCodes.NetworkError;
             }
-            return (int)ErrorCodes.OK;
+            return ErrorCodes.OK;
         }
 
         /// <summary>
@@ -289,9 +289,9 @@ namespace AppCore.Controllers
             };
             if (!NetClientServiceManager.Instance.Send(ref msg))
             {
-                return (int)ErrorCodes.NetworkError;
+                return ErrorCodes.NetworkError;
             }
-            return (int)ErrorCodes.OK;
+            return ErrorCodes.OK;
         }
 
         /// <summary>
@@ -304,7 +304,7 @@ namespace AppCore.Controllers
         {
             if (!MyPropsSkills.TryGetValue((ushort)skillEntityId, out var propSkill))
             {
-                return (int)ErrorCodes.PropsSkillNotExist;
+                return ErrorCodes.PropsSkillNotExist;
             }
 
             var req = new FireSkillReqMsg()
@@ -314,24 +314,24 @@ namespace AppCore.Controllers
             };
             if (!Contexts.TryGetValue(targetUserId, out var targetContext))
             {
-                return (int)ErrorCodes.NotFoundTargetUser;
+                return ErrorCodes.NotFoundTargetUser;
             }
 
             if (!LineGrids.TryGetValue(targetContext.Union, out var targetLineGrid))
             {
-                return (int)ErrorCodes.NotFoundTargetLineGrid;
+                return ErrorCodes.NotFoundTargetLineGrid;
             }
 
             int ret = propSkill.DoBeforeFire(ref req, targetLineGrid);
-            if (ret != (int)ErrorCodes.OK)
+            if (ret != ErrorCodes.OK)
             {
                 return ret;
             }
             if (!NetClientServiceManager.Instance.Send(ref req))
             {
-                return (int)ErrorCodes.NetworkError;
+                return ErrorCodes.NetworkError;
             }
-            return (int)ErrorCodes.OK;
+            return ErrorCodes.OK;
         }
         #endregion
 

@@ -20,14 +20,12 @@ namespace AppCore.Controllers
 
         public void Start()
         {
-            var clientManager = Singleton<NetClientServiceManager>.Instance;
-            clientManager.RegisterHandler<GetFightReplayDataRspMsg>(HandleGetFightReplayDataReqMsg);
+            Singleton<NetClientServiceManager>.Instance.RegisterHandler<GetFightReplayDataRspMsg>(HandleGetFightReplayDataRspMsg);
         }
 
         public void Stop()
         {
-            var clientManager = Singleton<NetClientServiceManager>.Instance;
-            clientManager.UnregisterHandler<GetFightReplayDataRspMsg>();
+            Singleton<NetClientServiceManager>.Instance.UnregisterHandler<GetFightReplayDataRspMsg>();
         }
 
         /// <summary>
@@ -50,7 +48,7 @@ namespace AppCore.Controllers
         /// <summary>
         /// Records are only deserialized on success, so a failed reply never touches Data.
         /// </summary>
-        private void HandleGetFightReplayDataReqMsg(INetClientService service, NetPackage package)
+        private void HandleGetFightReplayDataRspMsg(INetClientService service, NetPackage package)
         {
             var message = package.GetMessage<GetFightReplayDataRspMsg>();
             IReplayPlayer replayPlayer = null;

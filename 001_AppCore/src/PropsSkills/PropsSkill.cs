@@ -57,10 +57,10 @@ namespace AppCore.PropsSkills
         /// </summary>
         public virtual int DoBeforeFire(ref Models.Msgs.FireSkillReqMsg reqMsg, Models.LineGrid lineGrid)
         {
-            return (int)ErrorCodes.OK;
+            return ErrorCodes.OK;
         }
         
-        public virtual void DoAfterFire(ref Models.Msgs.NotifyFireSkillMsg reqMsg, Models.LineGrid lineGrid)
+        public virtual void DoAfterFire(ref Models.Msgs.NotifyFireSkillMsg notifyMsg, Models.LineGrid lineGrid)
         {
             
         }

@@ -8,7 +8,7 @@ namespace AppCore.PropsSkills
     [Poolable]
     public class ZhaDanSkill : PropsSkill
     {
-        const int NoLinkablePairErrorCode = 15005;
+        const int NoLinkablePairErrorCode = EC.NotFoundCanLinkedCell;
 
         public LinePoint StartPoint
         {
@@ -55,7 +55,7 @@ namespace AppCore.PropsSkills
                             Row = row,
                             Col = col
                         };
-                        var perCell = lineGrid.GetCell(startPoint);
+                        var startCell = lineGrid.GetCell(startPoint);
                         
                         // 选两个相同的方块
                         var nextCol = col + 1;
@@ -82,7 +82,7 @@ namespace AppCore.PropsSkills
                                 };
                                 var nextCell = lineGrid.GetCell(endPoint);
                                 
-                                if (perCell.DefineName != nextCell.DefineName)
+                                if (startCell.DefineName != nextCell.DefineName)
                                 {
                                     continue;
                                 }
@@ -94,7 +94,7 @@ namespace AppCore.PropsSkills
                                     continue;
                                 }
 
-                                errCode = (int)ErrorCodes.OK;
+                                errCode = ErrorCodes.OK;
                                 reqMsg.StartPoint = startPoint;
                                 reqMsg.EndPoint = endPoint;
                             }

@@ -11,7 +11,7 @@ namespace AppCore.PropsSkills
         /// <summary>
         /// Same code as the bomb skill, returned when no linkable pair is found.
         /// </summary>
-        const int NoLinkablePairErrorCode = 15005;
+        const int NoLinkablePairErrorCode = EC.NotFoundCanLinkedCell;
 
         /// <summary>
         /// The path found when the skill last fired; it is cleared at the start of each fire, so it
@@ -64,7 +64,7 @@ namespace AppCore.PropsSkills
                             Row = row,
                             Col = col
                         };
-                        var perCell = lineGrid.GetCell(startPoint);
+                        var startCell = lineGrid.GetCell(startPoint);
                         
                         // 选两个相同的方块
                         var nextCol = col + 1;
@@ -93,7 +93,7 @@ namespace AppCore.PropsSkills
                                 };
                                 var nextCell = lineGrid.GetCell(endPoint);
                                 
-                                if (perCell.DefineName != nextCell.DefineName)
+                                if (startCell.DefineName != nextCell.DefineName)
                                 {
                                     continue;
                                 }
@@ -105,7 +105,7 @@ namespace AppCore.PropsSkills
                                     continue;
                                 }
                                 
-                                errCode = (int)ErrorCodes.OK;
+                                errCode = ErrorCodes.OK;
                                 reqMsg.StartPoint = startPoint;
                                 reqMsg.EndPoint = endPoint;
                             }

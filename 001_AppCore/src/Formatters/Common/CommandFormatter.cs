@@ -48,12 +48,11 @@ namespace AppCore.Formatters.Common
                 }
             }
 
-            var result = new global::Common.Command()
+            return new global::Common.Command()
             {
                 Id = id,
                 Bytes = bytes
             };
-            return result;
         }
     }
 }

@@ -37,8 +37,8 @@ namespace AppCore.Formatters.Models
             var resolver = options.Resolver;
             // A two-element array leaves Info null, with both ids still read.
             int size = reader.ReadArrayHeader();
-            int userId = (int)0;
-            int blockId = (int)0;
+            int userId = default;
+            int blockId = default;
             global::Models.PlayerInfo info = default;
 
             for (int ii = 0; ii < size; ii++)

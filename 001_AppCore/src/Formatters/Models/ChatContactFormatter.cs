@@ -44,7 +44,7 @@ namespace AppCore.Formatters.Models
             // The sender may send fewer or more elements than five. Missing elements keep their
             // defaults and extra ones are skipped.
             int size = reader.ReadArrayHeader();
-            int userId = (int)0;
+            int userId = default;
             System.String nickName = default;
             System.String headIcon = default;
             System.String headFrame = default;

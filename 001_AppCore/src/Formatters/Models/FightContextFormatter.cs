@@ -55,9 +55,9 @@ namespace AppCore.Formatters.Models
             // With a shorter array, the later fields keep their defaults. For example, a size of 5
             // yields a null skill list and empty nickname and score fields.
             int size = reader.ReadArrayHeader();
-            long funSync = default(long);
-            int funUser = default(int);
-            int funUnion = default(int);
+            long syncId = default(long);
+            int userId = default(int);
+            int union = default(int);
             int maxCombo = default(int);
             int combo = default(int);
             List<PropsSkillStatus> props = default(List<PropsSkillStatus>);
@@ -73,13 +73,13 @@ namespace AppCore.Formatters.Models
                 switch (ii)
                 {
                     case 0:
-                        funSync = reader.ReadInt64();
+                        syncId = reader.ReadInt64();
                         continue;
                     case 1:
-                        funUser = reader.ReadInt32();
+                        userId = reader.ReadInt32();
                         continue;
                     case 2:
-                        funUnion = reader.ReadInt32();
+                        union = reader.ReadInt32();
                         continue;
                     case 3:
                         maxCombo = reader.ReadInt32();
@@ -119,9 +119,9 @@ namespace AppCore.Formatters.Models
 
             return new global::Models.FightContext()
             {
-                SyncId = funSync,
-                UserId = funUser,
-                Union = funUnion,
+                SyncId = syncId,
+                UserId = userId,
+                Union = union,
                 MaxComboxCount = maxCombo,
                 ComboxCount = combo,
                 PropsSkillsStatus = props,

@@ -57,8 +57,7 @@ namespace AppCore.Formatters.Models
 
             // Row and Col are passed to the constructor and then assigned again by the
             // initializer, so both paths end with the decoded values.
-            var result = new global::Models.LinePoint(_row, _col) { Row = _row, Col = _col };
-            return result;
+            return new global::Models.LinePoint(_row, _col) { Row = _row, Col = _col };
         }
     }
 }

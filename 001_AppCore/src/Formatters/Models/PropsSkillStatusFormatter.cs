@@ -45,34 +45,34 @@ namespace AppCore.Formatters.Models
             // Missing elements leave their defaults. For example, a size of 3 gives SkillEntityId,
             // FiredCount and RemainMilliseconds all 0.
             int size = reader.ReadArrayHeader();
-            long funSync = default(long);
-            int funUser = default(int);
-            string funDefine = default(string);
-            ushort funEntity = default(ushort);
-            int funFired = default(int);
-            int funRemain = default(int);
+            long syncId = default(long);
+            int userId = default(int);
+            string defineName = default(string);
+            ushort skillEntityId = default(ushort);
+            int firedCount = default(int);
+            int remainMilliseconds = default(int);
 
             for (int ii = 0; ii < size; ii++)
             {
                 switch (ii)
                 {
                     case 0:
-                        funSync = reader.ReadInt64();
+                        syncId = reader.ReadInt64();
                         continue;
                     case 1:
-                        funUser = reader.ReadInt32();
+                        userId = reader.ReadInt32();
                         continue;
                     case 2:
-                        funDefine = resolver.GetFormatterWithVerify<System.String>().Deserialize(ref reader, options);
+                        defineName = resolver.GetFormatterWithVerify<System.String>().Deserialize(ref reader, options);
                         continue;
                     case 3:
-                        funEntity = reader.ReadUInt16();
+                        skillEntityId = reader.ReadUInt16();
                         continue;
                     case 4:
-                        funFired = reader.ReadInt32();
+                        firedCount = reader.ReadInt32();
                         continue;
                     case 5:
-                        funRemain = reader.ReadInt32();
+                        remainMilliseconds = reader.ReadInt32();
                         continue;
                     default:
                         // Elements past index 5 are skipped.
@@ -83,12 +83,12 @@ namespace AppCore.Formatters.Models
 
             return new global::Models.PropsSkillStatus()
             {
-                SyncId = funSync,
-                UserId = funUser,
-                DefineName = funDefine,
-                SkillEntityId = funEntity,
-                FiredCount = funFired,
-                RemainMilliseconds = funRemain,
+                SyncId = syncId,
+                UserId = userId,
+                DefineName = defineName,
+                SkillEntityId = skillEntityId,
+                FiredCount = firedCount,
+                RemainMilliseconds = remainMilliseconds,
             };
         }
     }

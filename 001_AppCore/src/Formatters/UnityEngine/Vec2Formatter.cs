@@ -45,12 +45,11 @@ namespace AppCore.Formatters.UnityEngine
                 }
             }
 
-            var result = new global::UnityEngine.Vec2()
+            return new global::UnityEngine.Vec2()
             {
                 x = x,
                 y = y
             };
-            return result;
         }
     }
 }

@@ -49,13 +49,12 @@ namespace AppCore.Formatters.UnityEngine
                 }
             }
 
-            var result = new global::UnityEngine.Vec3()
+            return new global::UnityEngine.Vec3()
             {
                 x = x,
                 y = y,
                 z = z
             };
-            return result;
         }
     }
 }
