@@ -38,8 +38,8 @@ namespace Models
         /// </summary>
         public bool CheckPhylogeny(FriendRelation relation1, FriendRelation relation2)
         {
-            return (int)relation1 >= 0 && (int)relation1 < 5
-                && (int)relation2 >= 0 && (int)relation2 < 5
+            return (int)relation1 >= 0 && (int)relation1 < (int)FriendRelation.Count
+                && (int)relation2 >= 0 && (int)relation2 < (int)FriendRelation.Count
                 && _phylogenyMatrix[(int)relation1, (int)relation2];
         }
     }

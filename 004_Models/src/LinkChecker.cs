@@ -114,7 +114,7 @@ namespace Models
             }
             lines--;
             // 向左右和上下延伸连接
-            var secondCell_gridData = gridData.GetCell(firstCell.Row, secondCell.Col);
+            var cornerBCell = gridData.GetCell(firstCell.Row, secondCell.Col);
             // The walk goes outward while cells are empty, and the first tile ends it because a
             // path cannot cross a tile. Directions run left, right, then increasing and decreasing
             // row. The first route found wins, which need not be the shortest.
@@ -126,7 +126,7 @@ namespace Models
                 {
                     break;
                 }
-                if (leftCell == secondCell_gridData)
+                if (leftCell == cornerBCell)
                 {
                     continue;
                 }
@@ -146,7 +146,7 @@ namespace Models
                 {
                     break;
                 }
-                if (rightCell == secondCell_gridData)
+                if (rightCell == cornerBCell)
                 {
                     continue;
                 }
@@ -157,7 +157,7 @@ namespace Models
                 }
             }
             // This is cornerA, skipped along the column for the same reason.
-            var secondCell_gridData1 = gridData.GetCell(secondCell.Row, firstCell.Col);
+            var cornerACell = gridData.GetCell(secondCell.Row, firstCell.Col);
             for (var j = firstCell.Row + 1; j < gridData.RowCount; j++)
             {
                 var indicator = new LinePoint(j, firstCell.Col);
@@ -166,7 +166,7 @@ namespace Models
                 {
                     break;
                 }
-                if (upCell == secondCell_gridData1)
+                if (upCell == cornerACell)
                 {
                     continue;
                 }
@@ -185,7 +185,7 @@ namespace Models
                 {
                     break;
                 }
-                if (downCell == secondCell_gridData1)
+                if (downCell == cornerACell)
                 {
                     continue;
                 }

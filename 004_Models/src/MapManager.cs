@@ -40,17 +40,17 @@ namespace Models
                 var extendKey = (string)jm["Extend"];
                 // Only a direct parent is merged in. Keys missing from the parent are silently
                 // ignored.
-                if (extendKey != null && jmaps.TryGetValue(extendKey, out var jmr))
+                if (extendKey != null && jmaps.TryGetValue(extendKey, out var jparent))
                 {
                     // The parent is cloned so that merging never changes the parent's own entry,
                     // which other maps may also extend.
-                    var jmc = jmr.DeepClone() as JObject;
+                    var jmerged = jparent.DeepClone() as JObject;
                     // Child values override the parent's, and arrays replace rather than
                     // concatenate.
-                    jmc.Merge(jm, _jsonMergeSettings);
+                    jmerged.Merge(jm, _jsonMergeSettings);
                     // The merged result is copied back into the child, so the child gains
                     // inherited keys while keeping its own values.
-                    jm.Merge(jmc, _jsonMergeSettings);
+                    jm.Merge(jmerged, _jsonMergeSettings);
                 }
             }
             // A map is built only when its "Type" equals the class name of a type marked with

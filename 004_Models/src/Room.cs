@@ -167,8 +167,7 @@ namespace Models
             Teams = new RoomTeam[teamCount];
             for (int i = 0; i < Teams.Length; ++i)
             {
-                var team = new RoomTeam(this, i, i + 1, memberCountPerTeam);
-                Teams[i] = team;
+                Teams[i] = new RoomTeam(this, i, i + 1, memberCountPerTeam);
             }
         }
 

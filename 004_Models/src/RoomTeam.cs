@@ -88,8 +88,7 @@ namespace Models
             Members = new RoomMember[memberCount];
             for (int i = 0; i < Members.Length; ++i)
             {
-                var member = new RoomMember(this, i);
-                Members[i] = member;
+                Members[i] = new RoomMember(this, i);
             }
         }
 

@@ -45,8 +45,8 @@ namespace Models
                     // login time later than now gives a negative value.
                     DaysAgoLogin = (float)(DateTime.Now - _loginTime).TotalDays;
 
-                    if (DaysAgoLogin > 7f)
-                        DaysAgoLogin = 7;
+                    if (DaysAgoLogin > MaxDaysAgoLogin)
+                        DaysAgoLogin = MaxDaysAgoLogin;
                 }
             }
         }

@@ -20,12 +20,12 @@ namespace Models
             {
                 // Only the first two parts are used: "86_138_x" yields "86" and "138". Spaces
                 // around each part are trimmed.
-                string[] ss = account.Split('_');
+                string[] parts = account.Split('_');
 
-                if (ss.Length >= 2)
+                if (parts.Length >= 2)
                 {
-                    nationCode = ss[0].Trim();
-                    mobile = ss[1].Trim();
+                    nationCode = parts[0].Trim();
+                    mobile = parts[1].Trim();
 
                     // When a check fails, the out values still hold the trimmed parts. They are
                     // null only for an empty account or one without '_'.

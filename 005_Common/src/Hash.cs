@@ -25,9 +25,7 @@ namespace Common
         /// </summary>
         public static string Md5Short(string data, CaseOption option = CaseOption.Lower)
         {
-            var value = Md5(data, option);
-
-            return value.Substring(8, 16);
+            return Md5(data, option).Substring(8, 16);
         }
 
         public static string Sha256(string data, CaseOption option = CaseOption.Lower)

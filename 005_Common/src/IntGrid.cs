@@ -118,8 +118,7 @@ namespace Common
         {
             if ((_cellValues != null) && this.IsValid(x, y))
             {
-                var index = this.GetIndex(x, y);
-                _cellValues[index] = value;
+                _cellValues[this.GetIndex(x, y)] = value;
             }
         }
 
@@ -130,8 +129,7 @@ namespace Common
         {
             if ((_cellValues != null) && this.IsValid(x, y))
             {
-                var index = this.GetIndex(x, y);
-                return _cellValues[index];
+                return _cellValues[this.GetIndex(x, y)];
             }
             else
             {

@@ -102,9 +102,9 @@ namespace Common
                 this.LogError(e.StackTrace);
             }
 
-            if (e is AggregateException)
+            if (e is AggregateException aggregate)
             {
-                this.LogAggregateException(e as AggregateException);
+                this.LogAggregateException(aggregate);
             }
         }
 

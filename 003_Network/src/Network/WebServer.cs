@@ -107,8 +107,7 @@ namespace Network
                 _httpListener.Prefixes.Clear();
                 foreach (string hostPort in hostPorts)
                 {
-                    string prefix = $"http://{hostPort}/";
-                    _httpListener.Prefixes.Add(prefix);
+                    _httpListener.Prefixes.Add($"http://{hostPort}/");
                 }
                 if (namedLocalPaths != null)
                 {
@@ -518,7 +517,6 @@ namespace Network
                 // always has an encoder.
                 if (ResponseDataEncoding == null)
                 {
-                    ResponseDataEncoding = ResponseDataEncoding;
                     if (ResponseDataEncoding == null)
                     {
                         ResponseDataEncoding = Encoding.UTF8;
