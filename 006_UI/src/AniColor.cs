@@ -64,7 +64,7 @@ public class AniColor : MonoBehaviour {
             float dur = m_TimeKeys[m_CurIndex + 1] - m_TimeKeys[m_CurIndex];
             // A near-zero segment length is replaced by the elapsed time, giving a ratio of 1 so
             // the colour jumps straight to the target.
-            if ((float)(dur) < 0.0001) //这里防止0导致的错误.
+            if (dur < 0.0001) //这里防止0导致的错误.
             {
                 dur = m_delta;
             }

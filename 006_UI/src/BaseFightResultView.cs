@@ -66,7 +66,7 @@ public abstract class BaseFightResultView: UIBaseView
     public void OnClickCheckVideo()
     {
         var code = FightReplayController.Instance.GetFightReplayData(this.FightId);
-        if(code == 0)
+        if(code == ErrorCodes.OK)
         {
             // A zero code means the request was sent; Waiting is hidden in
             // OnGetFightReplayDataRsp.
@@ -105,7 +105,7 @@ public abstract class BaseFightResultView: UIBaseView
             var code = FightMatchManager.Instance.StartQuickMatch(targetMap.Name);
             
             HintUtility.ShowHintAtErrorCode(code);
-            if (code ==0 )
+            if (code == ErrorCodes.OK)
             {
                 Waiting.Show();
             }
@@ -139,10 +139,10 @@ public abstract class BaseFightResultView: UIBaseView
 
     void OnLeaveRoomRsp(RoomManager manager, int code)
     {
-        if (code != 0)
+        if (code != ErrorCodes.OK)
         {
             // A failed leave still closes this view, showing the room view instead.
-            var view = UIViewManager.ShowView(UIRoomView.VIEW_NAME);
+            UIViewManager.ShowView(UIRoomView.VIEW_NAME);
         }
         Close();
     }
@@ -150,7 +150,7 @@ public abstract class BaseFightResultView: UIBaseView
     void OnGetFightReplayDataRsp(int errorCode, IReplayPlayer player)
     {
         Waiting.Hide();
-        if (errorCode == 0)
+        if (errorCode == ErrorCodes.OK)
         {
             var view = ((FightReplayView)UIViewManager.ShowView(FightReplayView.VIEW_NAME));
             view.SetPlayer(player);

@@ -199,7 +199,7 @@ public abstract class CellCheckerboard : MonoBehaviour
         }
     }
 
-    private void OnDoRequestLink(CellItem arg1, CellItem arg2)
+    private void OnDoRequestLink(CellItem first, CellItem second)
     {
         // The path list is only used for the local check and is always returned to the pool, even
         // if the request throws.
@@ -207,14 +207,14 @@ public abstract class CellCheckerboard : MonoBehaviour
         try
         {
             var grid = LineGrid;
-            var p1 = arg1.CellPoint;
-            var p2 = arg2.CellPoint;
+            var p1 = first.CellPoint;
+            var p2 = second.CellPoint;
             // The link is checked locally first, with a limit of 3. Only a valid link is sent to
             // the controller. Otherwise the selection is cleared.
             if (LinkChecker.Check(ref grid, ref p1, ref p2, path, 3))
             {
                 var controller = AppCore.FightManager.Instance.Controller;
-                HintUtility.ShowHintAtErrorCode(controller.ConnectLineCell(arg1.CellPoint, arg2.CellPoint));
+                HintUtility.ShowHintAtErrorCode(controller.ConnectLineCell(first.CellPoint, second.CellPoint));
             }
             else
             {
@@ -231,7 +231,7 @@ public abstract class CellCheckerboard : MonoBehaviour
     {
         // A zero error means the link was accepted. The board then updates through the grid's
         // OnConnectLineCell event, not here.
-        if (error != 0)
+        if (error != AppCore.ErrorCodes.OK)
         {
             HintUtility.ShowHintAtErrorCode(error);
             cellCtrller.ResetSeletedCells(controller.MyLineGrid);

@@ -162,7 +162,7 @@ public class CompetitionModeSettleView : UIBaseView
     /// Animates one star at a time, then calls itself with the remaining delta. With UpExp 100,
     /// star at 80 and +50: this pass covers 20, the next starts at 100 with 30 left.
     /// </summary>
-    IEnumerator ChangeCurrentStarExp(int absExpDelta, int symbol, int divisionExp)
+    IEnumerator ChangeCurrentStarExp(int absExpDelta, int sign, int divisionExp)
     {
         DivisionItem currentDivisionInfo = DivisionManager.Instance.GetItem(divisionExp);
         var currentStarMaxExp = currentDivisionInfo.UpExp;
@@ -187,8 +187,8 @@ public class CompetitionModeSettleView : UIBaseView
         {
             var delta = Time.deltaTime * starGrowingSpeed;
             sliderValueAbsDelta += delta;
-            var deltaWithSymbol = symbol * delta;
-            sliderValue += deltaWithSymbol;
+            var signedDelta = sign * delta;
+            sliderValue += signedDelta;
             starExpSlider.value = sliderValue;
             if (starSlider != null)
             {
@@ -198,7 +198,7 @@ public class CompetitionModeSettleView : UIBaseView
         }
         // 矫正误差，让动画停止在目标值上
         var modifiedAbsExpDelta = absExpDelta;
-        if (symbol > 0)
+        if (sign > 0)
         {
             if (absExpDelta + currentStarExp >= currentStarMaxExp)
             {
@@ -230,8 +230,8 @@ public class CompetitionModeSettleView : UIBaseView
         }
         // The animation ends when the delta is used up or the next pass would cross the lowest or
         // highest tier; this enables the next-step button.
-        if (absExpDelta == 0 || ((symbol < 0 && divisionExp - modifiedAbsExpDelta <= DivisionManager.Instance.MinExp) ||
-                          (symbol > 0 && divisionExp + modifiedAbsExpDelta >= DivisionManager.Instance.MaxExp - currentDivisionInfo.UpExp)))
+        if (absExpDelta == 0 || ((sign < 0 && divisionExp - modifiedAbsExpDelta <= DivisionManager.Instance.MinExp) ||
+                          (sign > 0 && divisionExp + modifiedAbsExpDelta >= DivisionManager.Instance.MaxExp - currentDivisionInfo.UpExp)))
         {
             gotoNextStepBtn.interactable = true;
             yield break;
@@ -240,8 +240,8 @@ public class CompetitionModeSettleView : UIBaseView
 
         if (modifiedAbsExpDelta <= absExpDelta)
         {
-            StartCoroutine(ChangeCurrentStarExp(absExpDelta - modifiedAbsExpDelta, symbol,
-                divisionExp + symbol * (modifiedAbsExpDelta)));
+            StartCoroutine(ChangeCurrentStarExp(absExpDelta - modifiedAbsExpDelta, sign,
+                divisionExp + sign * (modifiedAbsExpDelta)));
         }
     }
 

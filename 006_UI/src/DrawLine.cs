@@ -72,7 +72,7 @@ public class DrawLine : MonoBehaviour
     /// </summary>
     private void doDrawLine(float x, float z, bool translate = false)
     {
-        GameObject gui = GameObject.Instantiate(Line) as GameObject;
+        GameObject gui = GameObject.Instantiate(Line);
         gui.transform.parent = Lines;
         m_Lines.Add(gui);
         LineRenderer lineRenderer = gui.GetComponent<LineRenderer>();

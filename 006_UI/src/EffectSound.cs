@@ -104,7 +104,7 @@ public class EffectSound : MonoBehaviour
 
             // Each path gets its own copy of the template, parented here at zero offset so it
             // moves with this object.
-            GameObject audioPlayer = (GameObject)GameObject.Instantiate(m_LoopAudioPlayer);
+            GameObject audioPlayer = GameObject.Instantiate(m_LoopAudioPlayer);
             AudioSource audioSource = audioPlayer.GetComponent<AudioSource>();
             if (audioSource != null)
             {

@@ -24,10 +24,8 @@ public static class EmojiParse
     /// </summary>
     public static string GetPlaceholder(string emoji)
     {
-        var emoji1 = emojiPlaceholders.Where(a => a.SpriteName == emoji);
-        var emoji2 = emoji1.SingleOrDefault();
-        var emoji3 = emoji2 != null ? emoji2.Placeholder : null;
-        return emoji3;
+        var entry = emojiPlaceholders.Where(a => a.SpriteName == emoji).SingleOrDefault();
+        return entry != null ? entry.Placeholder : null;
     }
 
     /// <summary>

@@ -49,7 +49,7 @@ public class FightRecordBaseItem : MonoBehaviour
 
     private void OnAddFriendRsp(FriendManager friendManager, int code, Friend friend)
     {
-        if(code == 0)
+        if(code == ErrorCodes.OK)
         {
             // Replies are broadcast for every row, so only the row for the added friend disables
             // its button.
@@ -68,7 +68,7 @@ public class FightRecordBaseItem : MonoBehaviour
 
     private void OnComplainRsp(PlayerController playerController, int code, ComplainReason reason, int targetId)
     {
-        if(code == 0)
+        if(code == ErrorCodes.OK)
         {
             // A report failure shows no hint here, and only the reported player's row is disabled.
             if(UserId == targetId)

@@ -66,29 +66,29 @@ public class FightingCountdown : MonoBehaviour
         // elapsed time.
         ms -= (long)(now - lastTickTime).TotalMilliseconds;
         lastTickTime = now;
-        var delta = (int)Math.Ceiling(ms / 1000.0f);
+        var seconds = (int)Math.Ceiling(ms / 1000.0f);
         // sounds must be at least as long as sprites, since the same index picks both.
-        if (delta > 0 && delta < sprites.Length)
+        if (seconds > 0 && seconds < sprites.Length)
         {
-            image.sprite = sprites[delta];
+            image.sprite = sprites[seconds];
             image.enabled = true;
 
-            audioSource.clip = sounds[delta];
+            audioSource.clip = sounds[seconds];
             audioSource.volume = CustomConfig.SoundVolume;
             audioSource.Play();
         }
-        else if (delta == 0)
+        else if (seconds == 0)
         {
             image.sprite = sprites[0];
 
-            audioSource.clip = sounds[delta];
+            audioSource.clip = sounds[seconds];
             audioSource.volume = CustomConfig.SoundVolume;
             audioSource.Play();
 
             mask.enabled = false;
 			OnTickEnd?.Invoke();
 		}
-        else if (delta < 0)
+        else if (seconds < 0)
         {
             mask.enabled = false;
             image.enabled = false;

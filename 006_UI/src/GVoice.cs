@@ -441,8 +441,7 @@ public class GVoice : MonoBehaviour
         {
             return 0;
         }
-        int nRet = m_voiceengine.GetMicLevel();
-        return nRet;
+        return m_voiceengine.GetMicLevel();
     }
 
     //重连界面修改语音界面

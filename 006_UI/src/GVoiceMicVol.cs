@@ -39,7 +39,6 @@ public class GVoiceMicVol : MonoBehaviour
     void Update()
     {
         // Polled every frame; GVoice must exist before this component updates.
-        int nData = GVoice.GetInstance().GetMicLevel();
-        m_sbVol.value = nData;
+        m_sbVol.value = GVoice.GetInstance().GetMicLevel();
     }
 }

@@ -73,7 +73,7 @@ public class GameObjectPool
 			m_ObjectPool [ResName] = objItem;
 		}
 
-		GameObject retGO = (GameObject)Object.Instantiate (objItem.Origin);
+		GameObject retGO = Object.Instantiate (objItem.Origin);
 		if (retGO != null) {
 			Misc.SetActive(retGO, false);//消失
 			return retGO;

@@ -23,14 +23,14 @@ public class HeadIconItem : MonoBehaviour
         var player = Common.Singleton<AppCore.PlayerManager>.Instance.MyPlayer;
         // Listening to the player's head icon keeps the mark in step when the change is confirmed
         // elsewhere, so only one cell stays marked.
-        _headIconObserver.Events.AddListener(CustomConfig_OnHeadIconChanged);
+        _headIconObserver.Events.AddListener(OnHeadIconChanged);
         _headIconObserver.StartObserve(player);
         // Set once here because the observer only reports later changes.
         IsChoosen = iconName == player.HeadIcon;
         headIconw.sprite = sprite;
     }
 
-    private void CustomConfig_OnHeadIconChanged(string name)
+    private void OnHeadIconChanged(string name)
     {
         IsChoosen = iconName == name;
     }

@@ -19,7 +19,7 @@ public static class HintUtility
     /// </summary>
     public static void ShowHintAtErrorCode(int ErrorCode)
     {
-        if (ErrorCode == 0)
+        if (ErrorCode == Models.EC.Success)
             return;
 
         if (OnShowHint != null)

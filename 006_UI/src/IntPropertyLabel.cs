@@ -19,15 +19,15 @@ public class IntPropertyLabel : MonoBehaviour
         _Label = GetComponent<Text>();
 
         _Observer.Events.AddListener(
-            (name) =>
+            (value) =>
             {
                 if (m_Format != "")
                 {
-                    _Label.text = name.ToString(m_Format);
+                    _Label.text = value.ToString(m_Format);
                 }
                 else
                 {
-                    _Label.text = name.ToString();
+                    _Label.text = value.ToString();
                 }
             }
         );

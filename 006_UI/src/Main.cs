@@ -66,24 +66,24 @@ public class Main : MonoBehaviour
         ConnectTo();
     }
 
-    private void OnNotifyRejectedInviteBy(RoomManager arg1, RoomRejectInviteInfo arg2)
+    private void OnNotifyRejectedInviteBy(RoomManager manager, RoomRejectInviteInfo info)
     {
         // The name comes from the rejecting player's info and fills the format slot in the
         // language string.
-        HintUtility.ShowHint(string.Format(Language.RejectJoinRoom, arg2.NickName));
+        HintUtility.ShowHint(string.Format(Language.RejectJoinRoom, info.NickName));
     }
 
-    private void OnReceiveWorldNotification(PlayerController arg1, WorldNotificationType arg2, string arg3,
-        System.DateTime arg4)
+    private void OnReceiveWorldNotification(PlayerController controller, WorldNotificationType type, string content,
+        System.DateTime addTime)
     {
-        ((object)UIViewManager.ShowView("UISystemBroadcastView") as UIGameNoticeShowView)
-            .OnNotice(arg2, arg3);
+        (UIViewManager.ShowView("UISystemBroadcastView") as UIGameNoticeShowView)
+            .OnNotice(type, content);
     }
 
     private void OnAddFriend(FriendManager manager, int errorCode, Friend friend)
     {
         Waiting.Hide();
-        if (errorCode == 0)
+        if (errorCode == ErrorCodes.OK)
         {
             HintUtility.ShowHint(Language.AddFriendReqSent);
             return;
@@ -96,7 +96,7 @@ public class Main : MonoBehaviour
         // Each request handler hides Waiting before looking at the code, so the overlay never
         // outlives the request it covered.
         Waiting.Hide();
-        if (error == 0)
+        if (error == ErrorCodes.OK)
         {
             UIViewManager.ShowView("UIRoomView");
             return;
@@ -168,7 +168,7 @@ public class Main : MonoBehaviour
     private void OnInvite(RoomManager roomManager, int errorCode)
     {
         Waiting.Hide();
-        if (errorCode == 0)
+        if (errorCode == ErrorCodes.OK)
         {
             HintUtility.ShowHint(Language.HasInvitedJoinRoom);
         }
@@ -217,7 +217,7 @@ public class Main : MonoBehaviour
     {
         // The overlay is hidden on every login result, so a failure never leaves it on screen.
         Waiting.Hide();
-        if (error == 0)
+        if (error == ErrorCodes.OK)
         {
             if (LiveController.Instance.ClientConfig.EnabledAuthenticateRealName)
             {
@@ -245,10 +245,10 @@ public class Main : MonoBehaviour
 
         // 118 shows its hint without the remaining-time line, and 120 shows it with that line.
         // Both then fall through to the re-login logic below.
-        if (error == 118)
+        if (error == EC.InUnderageCannotLoginTimeRanges)
         {
             ShowAntiAddictionHintView(Language.InUnderageCannotLoginTimeRanges, false);
-        }else if (error == 120)
+        }else if (error == EC.AntiAddictionExpired)
         {
             ShowAntiAddictionHintView(Language.AntiAddictionExpired, true);
         }
@@ -268,7 +268,7 @@ public class Main : MonoBehaviour
 
     private void OnAuthenticateRealName(AuthController sender, int errorCode, string message)
     {
-        if (errorCode == 0)
+        if (errorCode == ErrorCodes.OK)
         {
             EnterGame();
         }
@@ -278,7 +278,7 @@ public class Main : MonoBehaviour
     {
         switch (reason)
         {
-            case 0:
+            case AntiAddictionWarningReason.InUnderageCannotLoginTimeRanges:
                 // The closed callback disconnects, which leads into OnDisconnected and its
                 // reconnect prompt.
                 ShowAntiAddictionHintView(Language.InUnderageCannotLoginTimeRanges, false, () =>
@@ -302,7 +302,7 @@ public class Main : MonoBehaviour
 
     private void OnEnterGame(PlayerController controller, int error)
     {
-        if (error == 0)
+        if (error == ErrorCodes.OK)
         {
             // A null MyPlayer after a successful enter means this account has no role yet. A role
             // is created with a random name, and OnCreateRole enters the lobby on success, so the
@@ -372,7 +372,7 @@ public class Main : MonoBehaviour
 
     private void OnCreateRole(PlayerController controller, int code)
     {
-        if (code == 0)
+        if (code == ErrorCodes.OK)
         {
             EnterLobby();
             return;
@@ -383,7 +383,7 @@ public class Main : MonoBehaviour
 
     private void OnRestoreRoom(RoomManager manager, int code)
     {
-        if (code == 0)
+        if (code == ErrorCodes.OK)
         {
             UIViewManager.ShowView("UIRoomView");
         }
@@ -396,7 +396,7 @@ public class Main : MonoBehaviour
             if (ok)
             {
                 var errorCode = RoomManager.Instance.JoinRoom(roomInviteInfo.RoomId, roomInviteInfo.Union);
-                if (errorCode == 0)
+                if (errorCode == ErrorCodes.OK)
                 {
                     // Waiting is shown only when the join request was actually sent. OnJoinRoom
                     // hides it when the reply comes.
@@ -414,7 +414,7 @@ public class Main : MonoBehaviour
     private void OnJoinRoom(RoomManager roomManager, int errorCode)
     {
         Waiting.Hide();
-        if (errorCode == 0)
+        if (errorCode == ErrorCodes.OK)
         {
             UIViewManager.ShowView("UIRoomView");
             return;
@@ -425,7 +425,7 @@ public class Main : MonoBehaviour
 
     private void OnReturnFight(FightManager fightManager, int code)
     {
-        if (code == 0)
+        if (code == ErrorCodes.OK)
         {
             UIViewManager.ShowView("LineFightView");
         }

@@ -40,7 +40,7 @@ public class PlayerSettings : Singleton<PlayerSettings>
 
     void OnModifySettings(PlayerController playerController, int errorCode)
     {
-        if (0 != errorCode)
+        if (ErrorCodes.OK != errorCode)
         {
             // Dropping the cache on a server error makes the next read reparse the player's stored
             // settings, discarding unsaved local edits.

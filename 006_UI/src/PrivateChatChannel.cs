@@ -95,7 +95,7 @@ public class PrivateChatChannel : IChatChannel
             msgContent = EmojiParse.ParsePlaceholders(msgContent);
             var ret = ChatManager.Instance.SendToPlayer(this.FocusSession.FriendId, msgContent);
             // Only a return of 0 echoes the message into the local session.
-            if (ret == 0)
+            if (ret == ErrorCodes.OK)
             {
                 var myInfo = PlayerManager.Instance.MyPlayer;
                 this.FocusSession.OnRecvMessage(new ChatMessage
@@ -116,7 +116,7 @@ public class PrivateChatChannel : IChatChannel
         }
 
         // 4 is returned when no session has focus.
-        return 4;
+        return EC.InvalidOperation;
     }
 
     public FriendSession GetSession(int userId)
@@ -192,12 +192,12 @@ public class PrivateChatChannel : IChatChannel
 
             foreach (var pair in this.Sessions)
             {
-                var tmp = pair.Value;
-                if (tmp != session)
+                var other = pair.Value;
+                if (other != session)
                 {
                     // Unfocusing the others raises their events with false, which this handler
                     // ignores.
-                    tmp.IsFocus = false;
+                    other.IsFocus = false;
                 }
             }
         }
@@ -248,7 +248,7 @@ public class PrivateChatChannel : IChatChannel
 
     private void OnAcceptAddFriend(FriendManager arg1, int code, Friend friend)
     {
-        if (code == 0 && friend.Info.IsOnline)
+        if (code == ErrorCodes.OK && friend.Info.IsOnline)
         {
             this.GetOrAddSession(friend.FriendId);
         }

@@ -11,7 +11,6 @@ public class PropsHitEffectItem : MonoBehaviour
     /// </summary>
     public void SetIcon(string iconName)
     {
-        var sprite = SpriteAtlasHelper.GetSprite("SpriteAtlas/SkillIcon", iconName);
-        icon.sprite = sprite;
+        icon.sprite = SpriteAtlasHelper.GetSprite("SpriteAtlas/SkillIcon", iconName);
     }
 }

@@ -61,14 +61,14 @@ public class PropsItem : MonoBehaviour
         //cd未满
         if (define.CDTime > 0 && NextCanFireTime >= DateTime.Now)
         {
-            HintUtility.ShowHintAtErrorCode((int)Models.EC.PropsSkillInCdTime);
+            HintUtility.ShowHintAtErrorCode(Models.EC.PropsSkillInCdTime);
             return;
         }
 
         //条件不足
         if (define.MaxFireCount > 0 && Skill.SkillStatus.FiredCount >= define.MaxFireCount)
         {
-            HintUtility.ShowHintAtErrorCode((int)Models.EC.PropsSkillCanFireCountIsZero);
+            HintUtility.ShowHintAtErrorCode(Models.EC.PropsSkillCanFireCountIsZero);
             return;
         }
 

@@ -47,7 +47,7 @@ public class PropsOperationPnl : MonoBehaviour
 
     public void OnFireRsp(int errorCode, PropsSkill skill)
     {
-        if (errorCode != 0)
+        if (errorCode != AppCore.ErrorCodes.OK)
             return;
 
         if (propsItems.TryGetValue((ushort)skill.Id, out var propsItem))

@@ -51,8 +51,7 @@ public class ResolutionManager
                 var maxKey = m_ListFullScreenResolutionNames[count - 1];
                 if (m_DictKeyToResolution.ContainsKey(maxKey))
                 {
-                    var v = m_DictKeyToResolution[maxKey];
-                    _maxResolutionValue = v;
+                    _maxResolutionValue = m_DictKeyToResolution[maxKey];
                 }
                 else
                 {
@@ -95,8 +94,8 @@ public class ResolutionManager
         {
             var width = (int)allResolution[i].x;
             var height = (int)allResolution[i].y;
-            var w = (float)width / height;
-            if (width <= MAX_WIDTH && Mathf.Approximately(whRate, w))
+            var rate = (float)width / height;
+            if (width <= MAX_WIDTH && Mathf.Approximately(whRate, rate))
             {
                 addResolutionValue(width, height);
             }

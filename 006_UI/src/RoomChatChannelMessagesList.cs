@@ -9,7 +9,7 @@ public class RoomChatChannelMessagesList : ChatMessagesScrollList
     public void Init()
     {
         // Assumes the room channel exists; a null here throws, unlike UnInit, which checks.
-        var chatChannel = ChatController.Instance.GetChatChannel(ChatType.Room) as IChatChannel;
+        var chatChannel = ChatController.Instance.GetChatChannel(ChatType.Room);
         chatChannel.OnRecvMessage += this.ShowNewMessage;
 
         RoomManager.Instance.OnLeaveRoom += this.OnLeaveRoom;
@@ -21,7 +21,7 @@ public class RoomChatChannelMessagesList : ChatMessagesScrollList
         RoomManager.Instance.OnLeaveRoom -= this.OnLeaveRoom;
         RoomManager.Instance.OnNotifyBeforeLeaveRoom -= this.OnNotifyBeforeLeaveRoom;
 
-        var chatChannel = ChatController.Instance.GetChatChannel(ChatType.Room) as IChatChannel;
+        var chatChannel = ChatController.Instance.GetChatChannel(ChatType.Room);
         if (chatChannel != null)
         {
             chatChannel.OnRecvMessage -= this.ShowNewMessage;
@@ -30,13 +30,13 @@ public class RoomChatChannelMessagesList : ChatMessagesScrollList
 
     private void OnLeaveRoom(RoomManager manager, int code)
     {
-        if (code == 0)
+        if (code == ErrorCodes.OK)
         {
             this.ClearMessages();
         }
     }
 
-    private void OnNotifyBeforeLeaveRoom(RoomManager manager, RoomMember member, bool tick)
+    private void OnNotifyBeforeLeaveRoom(RoomManager manager, RoomMember member, bool kickedOut)
     {
         // Only our own leave clears the list; other members leaving keep the history.
         if (member.UserId == PlayerManager.MyUserId)

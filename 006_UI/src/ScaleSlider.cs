@@ -19,7 +19,6 @@ public class ScaleSlider : MonoBehaviour
         normal.enabled = beyondThreshold;
         warn.enabled = !beyondThreshold;
         var target = beyondThreshold ? normal : warn;
-        var scale = new Vector3(percent, percent, 1);
-        target.transform.localScale = scale;
+        target.transform.localScale = new Vector3(percent, percent, 1);
     }
 }

@@ -86,17 +86,17 @@ public class SliderControl : MonoBehaviour
                 m_Scrollbar.value = mTargetValue;
                 mNeedMove = false;
                 float pageValue = 1f / (m_PageCount - 1);
-                var ret = Mathf.RoundToInt(mTargetValue / pageValue);
-                if (m_LastIndex != ret)
+                var pageIndex = Mathf.RoundToInt(mTargetValue / pageValue);
+                if (m_LastIndex != pageIndex)
                 {
-                    Debug.Log("Stop:" + ret);
-                    m_OnPageChanged.Invoke(ret);
+                    Debug.Log("Stop:" + pageIndex);
+                    m_OnPageChanged.Invoke(pageIndex);
                 }
-                m_LastIndex = ret;
+                m_LastIndex = pageIndex;
                 if (m_ToggleGroup)
                 {
                     // The toggle group needs a child with a Toggle at every page index.
-                    m_ToggleGroup.transform.GetChild(ret).GetComponent<Toggle>().isOn = true;
+                    m_ToggleGroup.transform.GetChild(pageIndex).GetComponent<Toggle>().isOn = true;
                     return;
                 }
             }

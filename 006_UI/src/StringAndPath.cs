@@ -26,8 +26,7 @@ public static class DebugHelp
             else
             {
                 Color color = (Color)datas[i];
-                var temp = StringUtils.GetColorString(preStr, color);
-                strList.Add(temp);
+                strList.Add(StringUtils.GetColorString(preStr, color));
                 preStr = string.Empty;
             }
         }
@@ -64,8 +63,7 @@ public static class StringUtils
         UnityEngine.Random.InitState((int)System.DateTime.Now.TimeOfDay.TotalSeconds);
         // The upper bound is exclusive, so the serial number is 100 to 899.
         int serialNum = UnityEngine.Random.Range(100, 900);
-        var nickname = name + serialNum;
-        return nickname;
+        return name + serialNum;
     }
 
 
@@ -293,9 +291,9 @@ public static class StringUtils
         return Path.GetDirectoryName(file1);
     }
 
-    public static string GetColorString(string file1, Color color)
+    public static string GetColorString(string text, Color color)
     {
-        return string.Format("<color={0}>{1}</color>", GetColorEncode(color), file1);
+        return string.Format("<color={0}>{1}</color>", GetColorEncode(color), text);
     }
 
     public static string GetColorEncode(Color color)
@@ -317,8 +315,7 @@ public static class StringUtils
     /// <returns></returns>
     public static System.DateTime GetCurrentDateTime()
     {
-        System.DateTime dateTime = System.DateTime.Now.ToLocalTime();
-        return dateTime;
+        return System.DateTime.Now.ToLocalTime();
     }
 
     public static long DateTimeToUnixTimestamp(DateTime dateTime)
@@ -344,14 +341,12 @@ public static class StringUtils
     {
         // The int, long and float overloads shift the epoch by today's local offset. The double
         // overload converts from UTC instead. The two can differ across DST changes.
-        System.DateTime dateTime = TimeZone.CurrentTimeZone.ToLocalTime(new System.DateTime(1970, 1, 1)).AddSeconds(timestamp);
-        return dateTime;
+        return TimeZone.CurrentTimeZone.ToLocalTime(new System.DateTime(1970, 1, 1)).AddSeconds(timestamp);
     }
 
     public static System.DateTime UnixTimestampToDateTime(int timestamp)
     {
-        System.DateTime dateTime = TimeZone.CurrentTimeZone.ToLocalTime(new System.DateTime(1970, 1, 1)).AddSeconds(timestamp);
-        return dateTime;
+        return TimeZone.CurrentTimeZone.ToLocalTime(new System.DateTime(1970, 1, 1)).AddSeconds(timestamp);
     }
 
     /// <summary>
@@ -361,15 +356,13 @@ public static class StringUtils
     /// <returns></returns>
     public static System.DateTime UnixTimestampToDateTime(float timestamp)
     {
-        System.DateTime dateTime = TimeZone.CurrentTimeZone.ToLocalTime(new System.DateTime(1970, 1, 1)).AddSeconds(timestamp);
-        return dateTime;
+        return TimeZone.CurrentTimeZone.ToLocalTime(new System.DateTime(1970, 1, 1)).AddSeconds(timestamp);
     }
 
     public static System.DateTime UnixTimeStampToDateTime(double unixTimeStamp)
     {
         System.DateTime startTime = new System.DateTime(1970, 1, 1, 0, 0, 0, 0);
-        System.DateTime dtResult = startTime.AddSeconds(unixTimeStamp).ToLocalTime();
-        return dtResult;
+        return startTime.AddSeconds(unixTimeStamp).ToLocalTime();
     }
 
     public static string BuildFileMd5(string filename)

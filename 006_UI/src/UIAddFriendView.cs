@@ -36,9 +36,9 @@ public class UIAddFriendView : UIBaseView
         // must match the allocate path.
         while (_results.content.childCount > 0)
         {
-            var w = _results.content.GetChild(0).GetComponent<UIFriendSearchResultItem>();
-            w.transform.SetParent(null);
-            GameObjectPool.Free("Views/Items/UIFriendSearchResultItem", w.gameObject);
+            var item = _results.content.GetChild(0).GetComponent<UIFriendSearchResultItem>();
+            item.transform.SetParent(null);
+            GameObjectPool.Free("Views/Items/UIFriendSearchResultItem", item.gameObject);
         }
     }
 
@@ -46,7 +46,7 @@ public class UIAddFriendView : UIBaseView
     {
         Waiting.Hide();
         // Old results are cleared only on success, so a failed search keeps the previous list.
-        if (errorCode == 0)
+        if (errorCode == ErrorCodes.OK)
         {
             Clean();
             foreach (var result in manager.SearchResults)
@@ -68,7 +68,7 @@ public class UIAddFriendView : UIBaseView
     {
         Waiting.Hide();
 
-        if (errorCode == 0)
+        if (errorCode == ErrorCodes.OK)
         {
             HintUtility.ShowHint(Language.AddFriendReqSent);
             return;
@@ -88,7 +88,7 @@ public class UIAddFriendView : UIBaseView
 
         // The spinner shows only when the request was sent. OnSearchFriends hides it.
         var errorCode = Singleton<FriendManager>.Instance.SearchFriends(condition);
-        if (errorCode == 0)
+        if (errorCode == ErrorCodes.OK)
         {
             Waiting.Show();
         }

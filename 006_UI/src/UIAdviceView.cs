@@ -21,7 +21,7 @@ public class UIAdviceView : UIBaseView
         HintUtility.ShowHintAtErrorCode(Code);
 
         // The Waiting overlay opened here is hidden in OnComplain.
-        if (Code == 0)
+        if (Code == EC.Success)
         {
             Waiting.Show();
         }
@@ -53,7 +53,7 @@ public class UIAdviceView : UIBaseView
     {
         Waiting.Hide();
         HintUtility.ShowHintAtErrorCode(Code);
-        if (Code == 0)
+        if (Code == EC.Success)
         {
             inputField.text = string.Empty;
             Close();

@@ -33,8 +33,7 @@ public class UIAntiAddictionHintView : UIBaseView
         view._callback = callback;
         view._descriptionText.text = description;
         view._remainingTime.SetActive(visibleRemainingTime);
-        TimeSpan antiAddictionRemainingTime = TimeSpan.FromSeconds(Singleton<AuthController>.Instance.AntiAddictionRemainingTime);
-        view._remainingTimeText.text = antiAddictionRemainingTime.ToStringWithUnit();
+        view._remainingTimeText.text = TimeSpan.FromSeconds(Singleton<AuthController>.Instance.AntiAddictionRemainingTime).ToStringWithUnit();
     }
 
 	public void OnClickComfirm()

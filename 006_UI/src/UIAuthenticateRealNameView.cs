@@ -52,7 +52,7 @@ public class UIAuthenticateRealNameView : UIBaseView
 	{
 		// A non-empty server message is shown after the error code text; otherwise the code alone
 		// is used.
-		if (errorCode != 0)
+		if (errorCode != EC.Success)
 		{
 			if (string.IsNullOrEmpty(message))
 			{

@@ -40,7 +40,7 @@ public class UIBugReportView : UIBaseView
 		int Code = Singleton<PlayerController>.Instance.Complain(0,reason, inputField.text);
 		HintUtility.ShowHintAtErrorCode(Code);
 
-		if (Code == 0)
+		if (Code == EC.Success)
 		{
 			Waiting.Show();
 		}
@@ -100,7 +100,7 @@ public class UIBugReportView : UIBaseView
     {
         Waiting.Hide();
         HintUtility.ShowHintAtErrorCode(Code);
-        if (Code == 0)
+        if (Code == EC.Success)
         {
             // Cleared only on success, so the text stays for a retry after an error.
             inputField.text = string.Empty;

@@ -186,7 +186,7 @@ public class UIChatView : UIBaseView
 			{
 				var code = chatChannel.SendMessage(text);
 				// A code of 0 means success; any other code is shown as an error hint.
-				if (code == 0)
+				if (code == ErrorCodes.OK)
 				{
 					sendOK = true;
 				}
@@ -267,8 +267,7 @@ public class UIPrivateChat : MonoBehaviour
         {
             foreach (var pair in prvChannel.Sessions)
             {
-                var session = pair.Value;
-                this.Channel_OnAddSession(session);
+                this.Channel_OnAddSession(pair.Value);
             }
         }
         else

@@ -40,9 +40,9 @@ public class UIChooseFightModeView : UIBaseView
         ScoreItem item = Singleton<ScoreManager>.Instance.GetItem(ScoreOfMatchFight);
         m_labRanMaskText.text = string.Format(Language.RankLevelHint, item.Name);
         // Example: threshold 1000, max score 999 disables the button and shows the mask.
-        bool IsTrue = Singleton<PlayerManager>.Instance.MyPlayer.MaxScore >= ScoreOfMatchFight;
-        m_BtnRank.interactable = IsTrue;
-        Misc.SetActive(m_imgRankMask.gameObject, !IsTrue);
+        bool rankUnlocked = Singleton<PlayerManager>.Instance.MyPlayer.MaxScore >= ScoreOfMatchFight;
+        m_BtnRank.interactable = rankUnlocked;
+        Misc.SetActive(m_imgRankMask.gameObject, !rankUnlocked);
     }
 
     /// <summary>
@@ -94,7 +94,7 @@ public class UIChooseFightModeView : UIBaseView
         HintUtility.ShowHintAtErrorCode(Code);
 
         // The Waiting overlay stays until a room or match reply arrives.
-        if (Code == 0)
+        if (Code == ErrorCodes.OK)
         {
             Waiting.Show();
         }
@@ -109,7 +109,7 @@ public class UIChooseFightModeView : UIBaseView
         int Code = Singleton<FightMatchManager>.Instance.StartQuickMatch(Candidate.Name);
         HintUtility.ShowHintAtErrorCode(Code);
 
-        if (Code == 0)
+        if (Code == ErrorCodes.OK)
         {
             Waiting.Show();
         }

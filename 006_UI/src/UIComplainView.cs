@@ -58,7 +58,7 @@ public class UIComplainView : UIBaseView
 		int Code = Singleton<PlayerController>.Instance.Complain(m_UserId, (ComplainReason)reason, remark);
 		HintUtility.ShowHintAtErrorCode(Code);
 
-		if (Code == 0)
+		if (Code == EC.Success)
 		{
 			Waiting.Show();
 		}
@@ -69,7 +69,7 @@ public class UIComplainView : UIBaseView
 		Waiting.Hide();
 		HintUtility.ShowHintAtErrorCode(Code);
 
-		if (Code == 0)
+		if (Code == EC.Success)
 		{
 			Close();
 		}

@@ -165,7 +165,7 @@ public class UIFriendItem : MonoBehaviour
         }
 
         var cresult = Singleton<RoomManager>.Instance.Invite(Friend.FriendId, -1, -1);
-        if (cresult == 0)
+        if (cresult == ErrorCodes.OK)
         {
             Waiting.Show();
         }
@@ -177,7 +177,7 @@ public class UIFriendItem : MonoBehaviour
     public void OnClickAccept()
     {
         var cresult = Singleton<FriendManager>.Instance.AcceptAddFriend(Friend.FriendId);
-        if (cresult == 0)
+        if (cresult == ErrorCodes.OK)
         {
             Waiting.Show();
         }
@@ -190,7 +190,7 @@ public class UIFriendItem : MonoBehaviour
     public void OnClickReject()
     {
         var cresult = Singleton<FriendManager>.Instance.RejectAddFriend(Friend.FriendId,false);
-        if (cresult == 0)
+        if (cresult == ErrorCodes.OK)
         {
             Waiting.Show();
         }

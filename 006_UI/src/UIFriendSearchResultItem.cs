@@ -41,7 +41,7 @@ public class UIFriendSearchResultItem : MonoBehaviour
     public void OnClickAdd()
     {
         var cresult = Singleton<FriendManager>.Instance.AddFriend(FriendSearchResult.UserId);
-        if (cresult == 0)
+        if (cresult == ErrorCodes.OK)
         {
             Waiting.Show();
         }

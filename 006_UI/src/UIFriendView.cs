@@ -43,8 +43,7 @@ public class UIFriendView : UIBaseView
 
         // A new row takes the tab currently shown, so a friend added while the request tab is open
         // is filtered the same way as existing rows.
-        var loadedData = _showFriendState;
-        ret.SetData(friend, loadedData);
+        ret.SetData(friend, _showFriendState);
         ret.OnClick += OnClickItem;
         // Pooled objects may come back with a stale transform, so scale and position are reset
         // after reparenting.
@@ -266,7 +265,7 @@ public class UIFriendView : UIBaseView
         var ec = Singleton<FriendManager>.Instance.SearchFriends(content);
         // The waiting indicator is shown only when the request was sent; OnSearchFriends hides it.
         // The hint call does nothing for code 0.
-        if (ec == (int)EC.Success)
+        if (ec == EC.Success)
             Waiting.Show();
         HintUtility.ShowHintAtErrorCode(ec);
     }
@@ -289,7 +288,7 @@ public class UIFriendView : UIBaseView
     {
         Waiting.Hide();
         // On failure the old results stay on screen and only the error hint appears.
-        if (errorCode == 0)
+        if (errorCode == EC.Success)
         {
             // Switches to the search tab so the new results are visible.
             m_togSearch.isOn = true;
@@ -333,7 +332,7 @@ public class UIFriendView : UIBaseView
 
     void OnRemoveFriend(FriendManager manager, int errorCode, Friend friend)
     {
-        if (errorCode == (int)EC.Success)
+        if (errorCode == EC.Success)
         {
             TryRemoveItem(friend);
         }
@@ -348,7 +347,7 @@ public class UIFriendView : UIBaseView
     {
         // The row is refreshed even when it already existed, so an existing request row shows its
         // new state.
-        if (errorCode == (int)EC.Success)
+        if (errorCode == EC.Success)
         {
             var item = TryAddItem(friend);
             item.UpdateInfo();
@@ -368,7 +367,7 @@ public class UIFriendView : UIBaseView
     /// </summary>
     void OnRejectAddFriend(FriendManager manager, int errorCode, Friend friend, bool quiet)
     {
-        if (errorCode == (int)EC.Success)
+        if (errorCode == EC.Success)
         {
             TryRemoveItem(friend);
         }
@@ -383,7 +382,7 @@ public class UIFriendView : UIBaseView
 
     void OnAddFriend(FriendManager manager, int errorCode, Friend friend)
     {
-        if (errorCode == (int)EC.Success)
+        if (errorCode == EC.Success)
         {
             TryAddItem(friend);
         }

@@ -86,11 +86,11 @@ public class UIGameNoticeShowView : UIBasePoolView<UIGameNoticeItem>
 			// Queued notices are shown one by one as each item finishes.
 			if (_texts.Count > 0)
 			{
-				NoticeData data1 = _texts[0];
+				NoticeData next = _texts[0];
 				
 				_texts.RemoveAt(0);
 				
-				ShowItem(data1);
+				ShowItem(next);
 			}
 		}
 	}
@@ -116,15 +116,15 @@ public class UIGameNoticeShowView : UIBasePoolView<UIGameNoticeItem>
 
 		_canvasWidth = GetComponent<RectTransform>().rect.width;
 
-		var    text = GetPoolObj();
+		var    item = GetPoolObj();
 		// The counter rises on every show, so item names are unique.
-		text.name = count++.ToString();
+		item.name = count++.ToString();
 
-		if( text != null )
+		if( item != null )
 		{
 			// The scroll distance uses the root's width, so the text fully leaves the visible
 			// area.
-			text.Show( data.Text, _root.rect.width );
+			item.Show( data.Text, _root.rect.width );
 		}
 
 		if( !IsActive() )

@@ -81,7 +81,7 @@ public class UIGoodItem : MonoBehaviour
         }
         // Zero means the request was sent; the waiting overlay stays until the shop view's
         // purchase callback hides it.
-        if (code == 0)
+        if (code == ErrorCodes.OK)
         {
             Waiting.Show();
         }

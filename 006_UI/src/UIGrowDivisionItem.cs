@@ -32,12 +32,12 @@ public class UIGrowDivisionItem : MonoBehaviour
         {
             for (int i = 0; i < m_togLevels.Length; i ++)
             {
-                bool flag = false;
+                bool isCurrentLevel = false;
                 // The effect marker sits only on the toggle for the player's current level in the
                 // player's current division.
                 if (m_Item.DivisionLevel == i && Index == m_Item.Division)
                 {
-                    flag = true;
+                    isCurrentLevel = true;
                 }
 
                 if (Index < m_Item.Division)
@@ -53,7 +53,7 @@ public class UIGrowDivisionItem : MonoBehaviour
                     m_togLevels[i].isOn = false;
                 }
 
-                if (flag)
+                if (isCurrentLevel)
                 {
                     m_Effect.transform.position = m_togLevels[i].gameObject.transform.position;
                 }

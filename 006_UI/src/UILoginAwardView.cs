@@ -60,7 +60,7 @@ public class UILoginAwardView : UIBaseView {
         Waiting.Hide();
         // On success the button is locked and relabelled locally, without re-reading the mission
         // state.
-        if (errorCode == 0)
+        if (errorCode == ErrorCodes.OK)
         {
             m_buttom.interactable = false;
             m_label.text =Language.AwardBeTaked;
@@ -87,7 +87,7 @@ public class UILoginAwardView : UIBaseView {
         // A non-zero code means the request was refused before sending, so no waiting indicator is
         // shown and no callback is expected.
         int resultcode = PlayerController.Instance.TakeMissionAward(_loginMission.MissionName);
-        if (resultcode == 0)
+        if (resultcode == ErrorCodes.OK)
         {
             Waiting.Show();
         }

@@ -21,9 +21,9 @@ public class UILoginByPhonePnl : UIBaseView
         AuthController.Instance.OnLogin += OnLogin;
 
         string phone = string.Empty;
-        if (Telephone.Parse(AuthController.Instance.Account, out _, out var temp))
+        if (Telephone.Parse(AuthController.Instance.Account, out _, out var mobile))
         {
-            phone = temp;
+            phone = mobile;
         }
         else
         {

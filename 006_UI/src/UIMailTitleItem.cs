@@ -41,12 +41,9 @@ public class UIMailTitleItem : MonoBehaviour
 
     private void MailPropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
     {
-        var propertyName = e.PropertyName;
-
-        if (propertyName == nameof(Mail.State))
+        if (e.PropertyName == nameof(Mail.State))
         {
-            var state = (MailState)PropertyHelper.GetValue(sender, nameof(Mail.State));
-            UpdateState(state);
+            UpdateState((MailState)PropertyHelper.GetValue(sender, nameof(Mail.State)));
         }
     }
 

@@ -20,10 +20,10 @@ public class UIMailView : UIBaseView
         base.DoOpenStart();
 
         Player player = PlayerManager.Instance.MyPlayer;
-        DateTime utcNow = DateTime.Now;
+        DateTime now = DateTime.Now;
         foreach (var mail in player.Mails.Values)
         {
-            if (mail.ExpiredTime <= utcNow)
+            if (mail.ExpiredTime <= now)
             {
                 continue;
             }
@@ -55,8 +55,7 @@ public class UIMailView : UIBaseView
 
     private void CreateMailTitleItem(Mail mail)
     {
-        var go = GameObjectPool.Allocate(UIMailTitleItem.RES_PATH, false);
-        var item = go.GetComponent<UIMailTitleItem>();
+        var item = GameObjectPool.Allocate(UIMailTitleItem.RES_PATH, false).GetComponent<UIMailTitleItem>();
         item.transform.SetParent(_mailTitleList.content);
         item.transform.localScale = Vector3.one;
         item.SetData(mail, _toDeleteList.Contains(mail.MailId));
@@ -80,7 +79,7 @@ public class UIMailView : UIBaseView
 
     private void OnMailRemove(IIntKeySyncDictionary dic, int key, object value)
     {
-        int mailId = (int)key;
+        int mailId = key;
         if (_toDeleteList.Contains(mailId))
         {
             _toDeleteList.Remove(mailId);

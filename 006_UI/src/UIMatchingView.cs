@@ -40,8 +40,7 @@ public class UIMatchingView : UIBaseView
         int TotalMemberCount = FMM.Round.TotalMemberCount;
         for (int i = 0; i < m_Members.Length; i++)
         {
-            bool Value = i < TotalMemberCount;
-            Misc.SetActive(m_Members[i].gameObject, Value);
+            Misc.SetActive(m_Members[i].gameObject, i < TotalMemberCount);
         }
         int Index = 0;
         FMM.Round.Foreach((member) =>
@@ -61,7 +60,7 @@ public class UIMatchingView : UIBaseView
         // OnStopMatch or OnNotifyStopMatch hides it.
         int code = Singleton<FightMatchManager>.Instance.StopMatch();
         HintUtility.ShowHintAtErrorCode(code);
-        if (code == 0)
+        if (code == ErrorCodes.OK)
             Waiting.Show();
     }
     /// <summary>

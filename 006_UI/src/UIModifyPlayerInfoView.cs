@@ -21,29 +21,29 @@ public class UIModifyPlayerInfoView : UIBaseView
     public Toggle[] m_togsSex;
     public Dropdown m_comboxAge;
     
-    bool bDirty = false;
+    bool bRefreshing = false;
 
     public void Refresh()
     {
-        Player P = PlayerManager.Instance.MyPlayer;
-        bDirty = true;
+        Player player = PlayerManager.Instance.MyPlayer;
+        bRefreshing = true;
         
         m_HeadIcon.SetIsSelf(true);
-        m_HeadIcon.Refresh(P.HeadIcon);
+        m_HeadIcon.Refresh(player.HeadIcon);
         
-        m_edtNickname.text = P.NickName;
+        m_edtNickname.text = player.NickName;
 
-        m_labModifyCount.text = P.FreeModifyTimesOfNickName.ToString();
+        m_labModifyCount.text = player.FreeModifyTimesOfNickName.ToString();
 
-        Debug.Log("(int)P.Sex:" + (int)P.Sex);
+        Debug.Log("(int)P.Sex:" + (int)player.Sex);
         // Sex is used as an index into the toggles, so the toggle order must match the enum
         // values.
-        m_togsSex[((int)P.Sex)].isOn = true;
+        m_togsSex[((int)player.Sex)].isOn = true;
 
         // Age is stored from 1 and the dropdown index from 0. For example, age 18 is index 17.
-        m_comboxAge.value = P.Age - 1;
+        m_comboxAge.value = player.Age - 1;
         
-        bDirty = false;
+        bRefreshing = false;
     }
 
     /// <summary>
@@ -78,7 +78,7 @@ public class UIModifyPlayerInfoView : UIBaseView
     {
         HintUtility.ShowHintAtErrorCode(Code);
         Waiting.Hide();
-        if (Code == 0)
+        if (Code == ErrorCodes.OK)
         {
             HintUtility.ShowHint(Language.ModifyNicknameSuccess);
             Refresh();
@@ -98,10 +98,10 @@ public class UIModifyPlayerInfoView : UIBaseView
     /// </summary>
     public void OnSexFemaleChange(bool Value)
     {
-        if (Value && !bDirty)
+        if (Value && !bRefreshing)
         {
             int Code = PlayerController.Instance.ModifySex(Sex.Female);
-            if (Code == 0)
+            if (Code == ErrorCodes.OK)
             {
                 Waiting.Show();
             }
@@ -112,10 +112,10 @@ public class UIModifyPlayerInfoView : UIBaseView
 
     public void OnSexMaleChange(bool Value)
     {
-        if (Value && !bDirty)
+        if (Value && !bRefreshing)
         {
             int Code = PlayerController.Instance.ModifySex(Sex.Male);
-            if (Code == 0)
+            if (Code == ErrorCodes.OK)
             {
                 Waiting.Show();
             }
@@ -125,19 +125,19 @@ public class UIModifyPlayerInfoView : UIBaseView
     }
 
     /// <summary>
-    /// Setting dropdown values in Refresh also raises this event; bDirty keeps that from sending a
+    /// Setting dropdown values in Refresh also raises this event; bRefreshing keeps that from sending a
     /// request.
     /// </summary>
     public void OnAgeChange(int Index)
     {
-        if (bDirty)
+        if (bRefreshing)
         {
             return;
         }
 
         // Converts the index back to an age: index 0 is age 1.
         int Code = PlayerController.Instance.ModifyAge(Index + 1);
-        if (Code == 0)
+        if (Code == ErrorCodes.OK)
         {
             Waiting.Show();
         }
@@ -152,7 +152,7 @@ public class UIModifyPlayerInfoView : UIBaseView
             if (ok)
             {
                 int Code = PlayerController.Instance.ModifyNickName(m_edtNickname.text);
-                if (Code == 0)
+                if (Code == ErrorCodes.OK)
                 {
                     Waiting.Show();
                 }

@@ -67,7 +67,7 @@ public class UIPlayerInfoHome : MonoBehaviour
         HintUtility.ShowHintAtErrorCode(code);
         // On a zero code the waiting overlay stays up until the owning view's OnModifySignature
         // hides it.
-        if (code == 0)
+        if (code == ErrorCodes.OK)
             Waiting.Show();
     }
     /// <summary>

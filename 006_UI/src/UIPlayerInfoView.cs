@@ -28,7 +28,7 @@ public class UIPlayerInfoView : UIBaseView
     
 
     int m_UserId;
-    bool bInit;
+    bool bRefreshing;
 
     /// <summary>
     /// Last loaded profile. It is reused when friend events redraw the view without fetching again.
@@ -43,19 +43,19 @@ public class UIPlayerInfoView : UIBaseView
         m_UserId = UserId; 
         var errCode = PlayerController.Instance.GetPlayerInfo(UserId);
         HintUtility.ShowHintAtErrorCode(errCode);
-        if (errCode == 0)
+        if (errCode == ErrorCodes.OK)
         {
             Waiting.Show();
         }
     }
 
     /// <summary>
-    /// Programmatic isOn changes raise this event too. bInit guards against sending a request while
+    /// Programmatic isOn changes raise this event too. bRefreshing guards against sending a request while
     /// RefreshUI syncs the toggle.
     /// </summary>
     public void OnClickTogBlock(bool Value)
     {
-        if (bInit)
+        if (bRefreshing)
         {
             return;
         }
@@ -71,7 +71,7 @@ public class UIPlayerInfoView : UIBaseView
             Code = BlockManager.Instance.RemoveBlock(m_UserId);
         }
         
-        if (Code == 0)
+        if (Code == ErrorCodes.OK)
         {
             Waiting.Show();
         }
@@ -106,7 +106,7 @@ public class UIPlayerInfoView : UIBaseView
     {
         Waiting.Hide();
         HintUtility.ShowHintAtErrorCode(errorCode);
-        if (errorCode == 0)
+        if (errorCode == ErrorCodes.OK)
         {
             // Accept results for other players are ignored.
             if (friend.FriendId == m_UserId)
@@ -129,7 +129,7 @@ public class UIPlayerInfoView : UIBaseView
             {
                 // 接受
                 var code = FriendManager.Instance.AcceptAddFriend(m_UserId);
-                if (code == 0)
+                if (code == ErrorCodes.OK)
                 {
                     Waiting.Show();
                 }
@@ -142,7 +142,7 @@ public class UIPlayerInfoView : UIBaseView
                     if (ok)
                     {
                         var code = FriendManager.Instance.RemoveFriend(m_UserId);
-                        if (code == 0)
+                        if (code == ErrorCodes.OK)
                         {
                             Waiting.Show();
                         }
@@ -155,7 +155,7 @@ public class UIPlayerInfoView : UIBaseView
         else
         {
             var code = FriendManager.Instance.AddFriend(m_UserId);
-            if (code == 0)
+            if (code == ErrorCodes.OK)
             {
                 Waiting.Show();
             }
@@ -191,17 +191,17 @@ public class UIPlayerInfoView : UIBaseView
     /// <summary>
     /// Friend changes made by the other side only redraw when they concern the shown player.
     /// </summary>
-    void OnNotifyFriendRemovedBy(FriendManager arg1, Friend arg2)
+    void OnNotifyFriendRemovedBy(FriendManager arg1, Friend friend)
     {
-        if (arg2.FriendId == m_UserId)
+        if (friend.FriendId == m_UserId)
         {
             RefreshUI(m_PlayerInfo);
         }
     }
 
-    void OnNotifyFriendAddedBy(FriendManager arg1, Friend arg2)
+    void OnNotifyFriendAddedBy(FriendManager arg1, Friend friend)
     {
-        if (arg2.FriendId == m_UserId)
+        if (friend.FriendId == m_UserId)
         {
             RefreshUI(m_PlayerInfo);
         }
@@ -211,7 +211,7 @@ public class UIPlayerInfoView : UIBaseView
     {
         Waiting.Hide();
         HintUtility.ShowHintAtErrorCode(Code);
-        if (Code == 0)
+        if (Code == ErrorCodes.OK)
         {
             RefreshUI(m_PlayerInfo);
         }
@@ -239,15 +239,15 @@ public class UIPlayerInfoView : UIBaseView
         
         if (FriendManager.Instance.Friends.ContainsKey(Info.UserId))
         {
-            Friend F = FriendManager.Instance.Friends[Info.UserId];
-            Text T = m_btnAddFriend.GetComponentInChildren<Text>();
-            if (F.State == FriendState.ExpectAdd)
+            Friend friend = FriendManager.Instance.Friends[Info.UserId];
+            Text label = m_btnAddFriend.GetComponentInChildren<Text>();
+            if (friend.State == FriendState.ExpectAdd)
             {
-                T.text = Language.AcceptFriend;
+                label.text = Language.AcceptFriend;
             }
-            else if (F.State == FriendState.Normal)
+            else if (friend.State == FriendState.Normal)
             {
-                T.text = Language.DeleteFriend;
+                label.text = Language.DeleteFriend;
                 Misc.SetActive(m_btnChat.gameObject, true);
             }   
         }
@@ -261,18 +261,18 @@ public class UIPlayerInfoView : UIBaseView
             Misc.SetActive(m_btnChat.gameObject, false);
         }
         
-        // The toggle is set with bInit raised so OnClickTogBlock ignores the change and sends no
+        // The toggle is set with bRefreshing raised so OnClickTogBlock ignores the change and sends no
         // block request.
-        bInit = true;
+        bRefreshing = true;
         m_togBlock.isOn = BlockManager.Instance.Blocks.ContainsKey(Info.UserId);
-        bInit = false;
+        bRefreshing = false;
     }
 
     void OnGetPlayerInfo(PlayerController arg1, int Code, PlayerInfo Info)
     {
         Waiting.Hide();
         HintUtility.ShowHintAtErrorCode(Code);
-        if (Code == 0)
+        if (Code == ErrorCodes.OK)
         {
             m_PlayerInfo = Info;
             RefreshUI(Info);
@@ -283,7 +283,7 @@ public class UIPlayerInfoView : UIBaseView
     {
         Waiting.Hide();
         HintUtility.ShowHintAtErrorCode(code);
-        // The toggle is reset from the block list, whether the call succeeded or failed. bInit is
+        // The toggle is reset from the block list, whether the call succeeded or failed. bRefreshing is
         // not set here, so this change also reaches OnClickTogBlock.
         m_togBlock.isOn = BlockManager.Instance.Blocks.ContainsKey(m_UserId);
     }

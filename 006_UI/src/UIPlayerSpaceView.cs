@@ -24,7 +24,7 @@ public class UIPlayerSpaceView : UIBaseView
         // OnGetPlayerInfo answers.
         int code = Singleton<PlayerController>.Instance.GetPlayerInfo(UserId);
         HintUtility.ShowHintAtErrorCode(code);
-        if (code == 0)
+        if (code == ErrorCodes.OK)
             Waiting.Show();
     }
     protected override void DoOpenStart()
@@ -53,7 +53,7 @@ public class UIPlayerSpaceView : UIBaseView
     {
         Waiting.Hide();
         HintUtility.ShowHintAtErrorCode(Code);
-        if (Code != 0)
+        if (Code != ErrorCodes.OK)
             Singleton<PlayerController>.Instance.GetPlayerInfo(m_UserId);
     }
     protected override void DoCloseStart()
@@ -94,7 +94,7 @@ public class UIPlayerSpaceView : UIBaseView
     {
         Waiting.Hide();
         HintUtility.ShowHintAtErrorCode(Code);
-        if (Code == 0)
+        if (Code == ErrorCodes.OK)
             m_InfoHome.Refresh(Info);
         else
             Close();

@@ -49,26 +49,26 @@ public class UIRankView : UIBaseView
         base.DoCloseStart();
     }
 
-    private void OnDivGetRanks(DivisionRankManager arg1, int Code, DivisionRankType T)
+    private void OnDivGetRanks(DivisionRankManager arg1, int Code, DivisionRankType type)
     {
         Waiting.Hide();
         HintUtility.ShowHintAtErrorCode(Code);
-        if (Code == 0)
-            RefreshDivList(T);
+        if (Code == ErrorCodes.OK)
+            RefreshDivList(type);
     }
 
-    private void OnGetRanks(ScoreRankManager arg1, int Code, ScoreRankType T)
+    private void OnGetRanks(ScoreRankManager arg1, int Code, ScoreRankType type)
     {
         Waiting.Hide();
         HintUtility.ShowHintAtErrorCode(Code);
-        if (Code == 0)
-            RefreshScoreList(T);
+        if (Code == ErrorCodes.OK)
+            RefreshScoreList(type);
     }
-    private void RefreshScoreList(ScoreRankType T)
+    private void RefreshScoreList(ScoreRankType type)
     {
-        // TypedMyRanks and TypedRanks are looked up by type, so they must hold an entry for T by
+        // TypedMyRanks and TypedRanks are looked up by type, so they must hold an entry for type by
         // the time the callback reports success.
-        m_MyRankScoreItem.Refresh(Singleton<ScoreRankManager>.Instance.TypedMyRanks[T]);
+        m_MyRankScoreItem.Refresh(Singleton<ScoreRankManager>.Instance.TypedMyRanks[type]);
         // Each child is switched off and unhooked before going back to the pool. The loop relies
         // on Free detaching the child, otherwise childCount never drops.
         while (m_ScoreList.transform.childCount > 0)
@@ -77,7 +77,7 @@ public class UIRankView : UIBaseView
             m_ScoreList.transform.GetChild(0).GetComponent<UIRankScoreItem>().OnClick -= OnClickScoreRankItem;
             GameObjectPool.Free(UIRankScoreItem.RES_NAME, m_ScoreList.transform.GetChild(0).gameObject);
         }
-        var lstRanks = Singleton<ScoreRankManager>.Instance.TypedRanks[T];
+        var lstRanks = Singleton<ScoreRankManager>.Instance.TypedRanks[type];
         for (int i = 0; i < lstRanks.Count; i++)
         {
             UIRankScoreItem Item = GameObjectPool.Allocate(UIRankScoreItem.RES_NAME).GetComponent<UIRankScoreItem>();
@@ -112,11 +112,11 @@ public class UIRankView : UIBaseView
         if (!Value) return;
         OnClickQueryScore(ScoreRankType.ThisWeek);
     }
-    private void OnClickQueryScore(ScoreRankType T)
+    private void OnClickQueryScore(ScoreRankType type)
     {
-        int code = Singleton<ScoreRankManager>.Instance.GetRanks(T);
+        int code = Singleton<ScoreRankManager>.Instance.GetRanks(type);
         HintUtility.ShowHintAtErrorCode(code);
-        if (code == 0)
+        if (code == ErrorCodes.OK)
             Waiting.Show();
     }
 
@@ -160,16 +160,16 @@ public class UIRankView : UIBaseView
         if (!Value) return;
         OnClickQueryDiv(DivisionRankType.ThisSeason);
     }
-    private void OnClickQueryDiv(DivisionRankType T)
+    private void OnClickQueryDiv(DivisionRankType type)
     {
-        int code = Singleton<DivisionRankManager>.Instance.GetRanks(T);
+        int code = Singleton<DivisionRankManager>.Instance.GetRanks(type);
         HintUtility.ShowHintAtErrorCode(code);
-        if (code == 0)
+        if (code == ErrorCodes.OK)
             Waiting.Show();
     }
-    private void RefreshDivList(DivisionRankType T)
+    private void RefreshDivList(DivisionRankType type)
     {
-        m_MyRankDivisionItem.Refresh(Singleton<DivisionRankManager>.Instance.TypedMyRanks[T]);
+        m_MyRankDivisionItem.Refresh(Singleton<DivisionRankManager>.Instance.TypedMyRanks[type]);
         while (m_DivList.transform.childCount > 0)
         {
             var child = m_DivList.transform.GetChild(0).gameObject;
@@ -177,7 +177,7 @@ public class UIRankView : UIBaseView
             child.GetComponent<UIRankDivisionItem>().OnClick -= OnClickDivRankItem;
             GameObjectPool.Free(UIRankDivisionItem.RES_NAME, child);
         }
-        var lstRanks = Singleton<DivisionRankManager>.Instance.TypedRanks[T];
+        var lstRanks = Singleton<DivisionRankManager>.Instance.TypedRanks[type];
         for (int i = 0; i < lstRanks.Count; i++)
         {
             UIRankDivisionItem Item = GameObjectPool.Allocate(UIRankDivisionItem.RES_NAME).GetComponent<UIRankDivisionItem>();

@@ -91,7 +91,7 @@ public class UIRegistPhoneAccountPnl : UIBaseView
         }
 
         int errorCode = AuthController.Instance.Regist(account, password, _authcode.text.Trim());
-        if (errorCode == 0)
+        if (errorCode == EC.Success)
         {
             Waiting.Show();
         }

@@ -89,7 +89,7 @@ public class UIRoomView : UIBaseView
         var code = FightMatchManager.Instance.StartMatch();
         HintUtility.ShowHintAtErrorCode(code);
         // 匹配界面由 Main.OnNotifyStartMatch 打开, 应答到达时 Main.OnStartMatch 隐藏等待
-        if (code == 0)
+        if (code == ErrorCodes.OK)
         {
             Waiting.Show();
         }

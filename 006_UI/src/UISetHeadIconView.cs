@@ -25,8 +25,7 @@ public class UISetHeadIconView : UIBaseView
             var sprite = altas.GetSprite(name);
             if (sprite == null)
                 continue;
-            var GO = GameObjectPool.Allocate(HeadIconItem.RES_PATH, false);
-            var item = GO.GetComponent<HeadIconItem>();
+            var item = GameObjectPool.Allocate(HeadIconItem.RES_PATH, false).GetComponent<HeadIconItem>();
             item.Init(name, sprite);
             // Clicks only request the change; the check mark moves when the player's head icon
             // actually changes.
@@ -39,17 +38,15 @@ public class UISetHeadIconView : UIBaseView
 
     protected override void DoOpenStart()
     {
-        var playerController = Common.Singleton<AppCore.Controllers.PlayerController>.Instance;
         // Subscribed while open and removed in DoCloseStart, so a reply arriving after close does
         // not close or hint again.
-        playerController.OnModifyHeadIcon += OnModifyHeadIcon;
+        Common.Singleton<AppCore.Controllers.PlayerController>.Instance.OnModifyHeadIcon += OnModifyHeadIcon;
         base.DoOpenStart();
     }
 
     protected override void DoCloseStart()
     {
-        var playerController = Common.Singleton<AppCore.Controllers.PlayerController>.Instance;
-        playerController.OnModifyHeadIcon -= OnModifyHeadIcon;
+        Common.Singleton<AppCore.Controllers.PlayerController>.Instance.OnModifyHeadIcon -= OnModifyHeadIcon;
         base.DoCloseStart();
     }
 
@@ -58,7 +55,7 @@ public class UISetHeadIconView : UIBaseView
         // Hidden on every reply, success or error, to match the Show made when the request was
         // sent.
         Waiting.Hide();
-        if (code == 0)
+        if (code == EC.Success)
         {
             Close();
         }
@@ -73,7 +70,7 @@ public class UISetHeadIconView : UIBaseView
         // A nonzero return means the request was refused locally and no reply will come, so the
         // waiting view is shown only for zero.
         var ret = Common.Singleton<AppCore.Controllers.PlayerController>.Instance.ModifyHeadIcon(name);
-        if(ret == 0)
+        if(ret == EC.Success)
         {
             Waiting.Show();
         }

@@ -87,7 +87,7 @@ public class UIShopView : UIBaseView
     private void OnBuyGoods(AppCore.ShopManager shopManager, int errorCode)
     {
         Waiting.Hide();
-        if (errorCode == 0)
+        if (errorCode == ErrorCodes.OK)
         {
             HintUtility.ShowHint(Language.Buy + Language.Success);
         }

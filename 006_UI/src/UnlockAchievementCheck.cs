@@ -15,9 +15,9 @@ public class UnlockAchievementCheck : Common.Singleton<UnlockAchievementCheck> {
 
         // The player's best score must reach or pass this Misc.json threshold; equal counts as
         // unlocked.
-        int config = Common.Singleton<Common.ConfigManager>.Instance.Get<Models.Misc>("Misc.json").ScoreOfMatchFight;
+        int scoreOfMatchFight = Common.Singleton<Common.ConfigManager>.Instance.Get<Models.Misc>("Misc.json").ScoreOfMatchFight;
 
-        if (Common.Singleton<AppCore.PlayerManager>.Instance.MyPlayer.MaxScore >= config) {
+        if (Common.Singleton<AppCore.PlayerManager>.Instance.MyPlayer.MaxScore >= scoreOfMatchFight) {
             //解锁条件已满足
             setting.CompotitionMapUnlocked = true;
             // Saved before the view opens, so the unlock persists even if showing the view fails.
