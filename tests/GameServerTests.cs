@@ -189,7 +189,7 @@ namespace Tests
             Login("adult01", password);
             Assert.Equal(EC.IdCardExists, Ask<AuthenticateRealNameRspMsg, AuthenticateRealNameReqMsg>(real).ErrorCode);
             real.IdCard = "110101199001011234";
-            Assert.True(Ask<AuthenticateRealNameRspMsg, AuthenticateRealNameReqMsg>(real).Age >= 18);
+            Assert.True(Ask<AuthenticateRealNameRspMsg, AuthenticateRealNameReqMsg>(real).Age >= AgeHelper.MinAdultAge);
             Assert.Equal(10, Login("minor01", password).Age);
         }
 
@@ -207,7 +207,7 @@ namespace Tests
             var invalid = Ask<AuthenticateRealNameRspMsg, AuthenticateRealNameReqMsg>(new AuthenticateRealNameReqMsg { Name = "张三", IdCard = "110101" });
             Assert.Equal((EC.AuthenticateRealNameFail, "身份证号无效"), (invalid.ErrorCode, invalid.Message));
             var vouched = Ask<AuthenticateRealNameRspMsg, AuthenticateRealNameReqMsg>(new AuthenticateRealNameReqMsg { Name = "vouch01", IdCard = "vouch01" });
-            Assert.True(vouched.ErrorCode == EC.Success && vouched.IsRealName && vouched.Age >= 18);
+            Assert.True(vouched.ErrorCode == EC.Success && vouched.IsRealName && vouched.Age >= AgeHelper.MinAdultAge);
         }
 
         [Fact]
@@ -253,8 +253,8 @@ namespace Tests
 
             string platformDir = (string)config["ResourceUrl"] + "/" + File.ReadAllText(Path.Combine(_server.Settings.ResourcesDir, "Platform.txt")).Trim();
             var manifest = JObject.Parse(Get(platformDir + "/manifest.json"));
-            int config0 = manifest["m_Keys"].Select(k => (string)k).ToList().IndexOf("config");
-            var details = manifest["m_Values"][config0];
+            int configIndex = manifest["m_Keys"].Select(k => (string)k).ToList().IndexOf("config");
+            var details = manifest["m_Values"][configIndex];
             Assert.Equal("config", (string)details["FileName"]);
 
             string body = Get(platformDir + "/config", async (h, u) => Convert.ToBase64String(await h.GetByteArrayAsync(u)));

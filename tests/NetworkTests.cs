@@ -215,8 +215,8 @@ namespace Tests
                 Assert.Equal(client.LocalEndPoint, from);
 
                 await server.SendAsync(buffer, 1, 3, from);
-                var answer = await client.ReceiveAsync(buffer, 10, 20);
-                Assert.Equal("ell", Encoding.UTF8.GetString(buffer, 10, answer));
+                var answerLength = await client.ReceiveAsync(buffer, 10, 20);
+                Assert.Equal("ell", Encoding.UTF8.GetString(buffer, 10, answerLength));
             }
         }
     }

@@ -105,9 +105,9 @@ namespace UnityEngine
             var target = (Component)Reference(words[0], type, objects);
             var ev = (UnityEventBase)field.GetValue(owner) ?? (UnityEventBase)Activator.CreateInstance(field.FieldType, true);
             field.SetValue(owner, ev);
-            var arg = ev.GetType();
-            while (arg != null && !(arg.IsGenericType && arg.GetGenericTypeDefinition() == typeof(UnityEvent<>))) arg = arg.BaseType;
-            var args = arg == null ? Type.EmptyTypes : arg.GetGenericArguments();
+            var eventType = ev.GetType();
+            while (eventType != null && !(eventType.IsGenericType && eventType.GetGenericTypeDefinition() == typeof(UnityEvent<>))) eventType = eventType.BaseType;
+            var args = eventType == null ? Type.EmptyTypes : eventType.GetGenericArguments();
             var method = type.GetMethods(BindingFlags.Instance | BindingFlags.Public).OrderByDescending(x => x.GetParameters().Length)
                 .FirstOrDefault(x => x.Name == words[1].Substring(dot + 1) && (x.GetParameters().Length == 0 || x.GetParameters().Select(p => p.ParameterType).SequenceEqual(args)))
                 ?? throw new Exception($"{type.Name} has no method {words[1].Substring(dot + 1)} taking {string.Join(", ", args.Select(a => a.Name))} or nothing");

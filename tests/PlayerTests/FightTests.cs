@@ -25,7 +25,7 @@ namespace Tests
             _app.Server.Settings.MatchFillSeconds = 0;
             PlayerApp.Run("call UILobbyView OnClickFight", "->");
             if (map == null) PlayerApp.Run("call UIChooseFightModeView OnClickQuick", "->");
-            else Assert.Equal(0, FightMatchManager.Instance.StartQuickMatch(map));
+            else Assert.Equal(ErrorCodes.OK, FightMatchManager.Instance.StartQuickMatch(map));
             var board = PlayerApp.Run("board", "[OthersCellCheckerboard", () => Controller?.MyLineGrid != null);
             Assert.Contains("[MyCellCheckerboard " + PlayerManager.Instance.MyPlayer.NickName + "]", board);
             var fight = _app.Server.World.FightOf(PlayerManager.MyUserId);
@@ -103,12 +103,12 @@ namespace Tests
             _app.Lobby();
             _app.Server.Settings.MatchFillSeconds = 60;
             PlayerApp.Run("call UILobbyView OnClickFight", "->");
-            Assert.Equal(0, FightMatchManager.Instance.StartQuickMatch("FunSolo"));
+            Assert.Equal(ErrorCodes.OK, FightMatchManager.Instance.StartQuickMatch("FunSolo"));
             PlayerApp.Run("views", "m_labCount: 1/2");
             using (var other = new RawPlayer(_app.Server, "second01"))
             {
                 other.Send(new StartFightQuickMatchReqMsg { MapName = "FunSolo" });
-                Assert.Equal(0, other.Wait<StartFightQuickMatchRspMsg>().ErrorCode);
+                Assert.Equal(EC.Success, other.Wait<StartFightQuickMatchRspMsg>().ErrorCode);
                 other.Wait<NotifyFightMatchSuccessMsg>();
                 Assert.Equal("FunSolo", other.Wait<NotifyStartFightMsg>().MapName);
                 var grids = other.Wait<RestoreSyncDataMsg>().Data.LineGrids;
@@ -123,7 +123,7 @@ namespace Tests
                 Assert.Equal((PlayerManager.MyUserId, 0), (seen.OperatorId, seen.Union));
                 Assert.Equal(16, grids[1].ValidCellsCount);
                 other.Send(new QuitFightReqMsg());
-                Assert.Equal(0, other.Wait<QuitFightRspMsg>().ErrorCode);
+                Assert.Equal(EC.Success, other.Wait<QuitFightRspMsg>().ErrorCode);
             }
             PlayerApp.Run("call LineFightView OnClickQuit", "->");
             PlayerApp.Step(() => Controller == null);
@@ -155,7 +155,7 @@ namespace Tests
             int code = -1;
             Action<AppCore.Controllers.IFightController, int> onLink = (c, e) => code = e;
             Controller.OnConnectLineCell += onLink;
-            Assert.Equal(0, Controller.ConnectLineCell(a, b));
+            Assert.Equal(ErrorCodes.OK, Controller.ConnectLineCell(a, b));
             Assert.True(PlayerApp.Step(() => code == EC.InvalidCellTarget));
             Controller.OnConnectLineCell -= onLink;
             Assert.Equal(16, fight.Grids[0].ValidCellsCount);

@@ -24,7 +24,7 @@ namespace Tests
         int Answer(Func<int> send)
         {
             _code = null;
-            Assert.Equal(0, send());
+            Assert.Equal(ErrorCodes.OK, send());
             Assert.True(PlayerApp.Step(() => _code.HasValue));
             return _code.Value;
         }
@@ -90,9 +90,9 @@ namespace Tests
             // Before the new sync id the mail's read state went to the copy held from before the drop; the lobby's red dot follows the new one.
             var unread = UnityEngine.Object.FindObjectOfType<UnreadMailCountWatcher>();
             int count = unread.UnreadMailCount;
-            Assert.Equal(0, MailManager.Instance.ReadMail(mail.MailId));
+            Assert.Equal(ErrorCodes.OK, MailManager.Instance.ReadMail(mail.MailId));
             Assert.True(PlayerApp.Step(() => Me.Mails[mail.MailId].State == MailState.Read && unread.UnreadMailCount == count - 1));
-            Assert.Equal(0, MailManager.Instance.DeleteMail(mail.MailId));
+            Assert.Equal(ErrorCodes.OK, MailManager.Instance.DeleteMail(mail.MailId));
             Assert.True(PlayerApp.Step(() => !Me.Mails.ContainsKey(mail.MailId)));
             Close("UIMailView");
         }

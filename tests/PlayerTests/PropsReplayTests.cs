@@ -101,7 +101,7 @@ namespace Tests
             Assert.Contains("使用了", PlayerApp.Run("views", "SkillFireRecordItem"));
 
             // 不存在的战斗：回答错误码，作为提示显示。
-            Assert.Equal(0, FightReplayController.Instance.GetFightReplayData(-1));
+            Assert.Equal(ErrorCodes.OK, FightReplayController.Instance.GetFightReplayData(-1));
             PlayerApp.Run("views", EC.ToString(EC.FightReplayDataNotFound));
             UIViewManager.HidView(FightReplayView.VIEW_NAME);
             PlayerApp.Run("call SoloModeFightResultView OnClickBackToLobby", "->");

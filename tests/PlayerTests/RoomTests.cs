@@ -33,9 +33,9 @@ namespace Tests
             _client.Connect(server.AgentUrl);
             Assert.True(PlayerApp.Step(() => _client.Connected));
             Send(new RegistReqMsg { Account = name, Password = "123456" });
-            Assert.Equal(0, Get<RegistRspMsg>().ErrorCode);
+            Assert.Equal(EC.Success, Get<RegistRspMsg>().ErrorCode);
             Send(new LoginReqMsg { Account = name, Password = "123456" });
-            Assert.Equal(0, Get<LoginRspMsg>().ErrorCode);
+            Assert.Equal(EC.Success, Get<LoginRspMsg>().ErrorCode);
             Send(new CreateRoleReqMsg { NickName = name });
             UserId = Get<CreateRoleRspMsg>().Player.UserId;
             NickName = name;
@@ -93,7 +93,7 @@ namespace Tests
         void Join(RoomClient other)
         {
             other.Send(new JoinRoomReqMsg { RoomId = MyRoom.Id, Union = -1, Index = -1 });
-            Assert.Equal(0, other.Get<JoinRoomRspMsg>().ErrorCode);
+            Assert.Equal(EC.Success, other.Get<JoinRoomRspMsg>().ErrorCode);
             PlayerApp.Run("views", other.NickName);
         }
 
@@ -104,7 +104,7 @@ namespace Tests
             owner.Send(new AddRoomReqMsg { SchemeName = "Solo", MapName = "RoomSolo", Option = new RoomOption() });
             var room = owner.Get<AddRoomRspMsg>().Room;
             owner.Send(new InviteRoomReqMsg { InvitedUserId = PlayerManager.MyUserId, Union = -1, Index = -1 });
-            Assert.Equal(0, owner.Get<InviteRoomRspMsg>().ErrorCode);
+            Assert.Equal(EC.Success, owner.Get<InviteRoomRspMsg>().ErrorCode);
             PlayerApp.Run("views", string.Format(Language.RecvRoomInviteRequest, owner.NickName));
             PlayerApp.Run("call ConfirmDialogView OnClickComfirm", "->");
             return room.Id;
@@ -140,7 +140,7 @@ namespace Tests
             using var other = new RoomClient(_app.Server);
             CreateRoom();
             // what UIFriendItem.OnClickJoinTeam sends for a friend
-            Assert.Equal(0, RoomManager.Instance.Invite(other.UserId, -1, -1));
+            Assert.Equal(ErrorCodes.OK, RoomManager.Instance.Invite(other.UserId, -1, -1));
             PlayerApp.Run("views", Language.HasInvitedJoinRoom);
             var info = other.Get<NotifyInvitedByRoomMsg>().Info;
             Assert.Equal((PlayerManager.MyUserId, MyNick, MyRoom.Id, "RoomSolo"), (info.UserId, info.NickName, info.RoomId, info.MapName));
@@ -173,7 +173,7 @@ namespace Tests
             PlayerApp.Run("views", EC.ToString(EC.NoEmptyRoomMember));
             other.Send(new MakeRoomMemberReadyReqMsg());
             PlayerApp.Run("views", "Seat1: " + other.NickName + "（已准备）");
-            Assert.Equal(0, other.Get<MakeRoomMemberReadyRspMsg>().ErrorCode);
+            Assert.Equal(EC.Success, other.Get<MakeRoomMemberReadyRspMsg>().ErrorCode);
             other.Send(new MakeRoomMemberReadyReqMsg());
             Assert.Equal(EC.MustBeNotReady, other.Get<MakeRoomMemberReadyRspMsg>().ErrorCode);
             PlayerApp.Run("call UIRoomView OnClickRebuild", "->");
@@ -225,7 +225,7 @@ namespace Tests
             long id = InvitedAndAccepted(owner);
             PlayerApp.Run("views", "Seat2: " + MyNick);
             owner.Send(new LeaveRoomReqMsg());
-            Assert.Equal(0, owner.Get<LeaveRoomRspMsg>().ErrorCode);
+            Assert.Equal(EC.Success, owner.Get<LeaveRoomRspMsg>().ErrorCode);
             PlayerApp.Run("views", "Seat2: " + MyNick + "（房主）（已准备）");
             Assert.DoesNotContain(owner.NickName, PlayerApp.Run("views", "[UIRoomView]"));
             // back to the lobby from a fight's result view
@@ -284,10 +284,10 @@ namespace Tests
             owner.Send(new AddRoomReqMsg { SchemeName = "Solo", MapName = "RoomSolo", Option = new RoomOption() });
             long id = owner.Get<AddRoomRspMsg>().Room.Id;
             owner.Send(new InviteRoomReqMsg { InvitedUserId = PlayerManager.MyUserId, Union = -1, Index = -1 });
-            Assert.Equal(0, owner.Get<InviteRoomRspMsg>().ErrorCode);
+            Assert.Equal(EC.Success, owner.Get<InviteRoomRspMsg>().ErrorCode);
             PlayerApp.Run("views", string.Format(Language.RecvRoomInviteRequest, owner.NickName));
             third.Send(new JoinRoomReqMsg { RoomId = id, Union = -1, Index = -1 });
-            Assert.Equal(0, third.Get<JoinRoomRspMsg>().ErrorCode);
+            Assert.Equal(EC.Success, third.Get<JoinRoomRspMsg>().ErrorCode);
             PlayerApp.Run("call ConfirmDialogView OnClickComfirm", "->");
             PlayerApp.Run("views", EC.ToString(EC.RoomFull));
             owner.Send(new InviteRoomReqMsg { InvitedUserId = PlayerManager.MyUserId, Union = -1, Index = -1 });
@@ -297,9 +297,9 @@ namespace Tests
             Assert.Equal(EC.IsNotRoomOwner, third.Get<KickoutRoomMemberRspMsg>().ErrorCode);
             // vanished: everyone left before the invited player accepts
             third.Send(new LeaveRoomReqMsg());
-            Assert.Equal(0, third.Get<LeaveRoomRspMsg>().ErrorCode);
+            Assert.Equal(EC.Success, third.Get<LeaveRoomRspMsg>().ErrorCode);
             owner.Send(new InviteRoomReqMsg { InvitedUserId = PlayerManager.MyUserId, Union = -1, Index = -1 });
-            Assert.Equal(0, owner.Get<InviteRoomRspMsg>().ErrorCode);
+            Assert.Equal(EC.Success, owner.Get<InviteRoomRspMsg>().ErrorCode);
             PlayerApp.Run("views", string.Format(Language.RecvRoomInviteRequest, owner.NickName));
             owner.Send(new LeaveRoomReqMsg());
             Assert.True(PlayerApp.Step(() => !_app.Server.World.Rooms.ContainsKey(id)));
@@ -315,7 +315,7 @@ namespace Tests
             // a start in a matching room: its scheme cannot fight
             owner.Send(new LeaveRoomReqMsg());
             owner.Send(new AddRoomReqMsg { SchemeName = "Match", MapName = "FunSolo", Option = new RoomOption() });
-            Assert.Equal(0, owner.Get<AddRoomRspMsg>().ErrorCode);
+            Assert.Equal(EC.Success, owner.Get<AddRoomRspMsg>().ErrorCode);
             owner.Send(new StartRoomFightReqMsg());
             Assert.Equal(EC.InvalidOperation, owner.Get<StartRoomFightRspMsg>().ErrorCode);
             owner.Send(new LeaveRoomReqMsg());
@@ -367,7 +367,7 @@ namespace Tests
             var fight = _app.Server.World.FightOf(PlayerManager.MyUserId);
             Assert.Equal(new[] { (PlayerManager.MyUserId, 0), (other.UserId, 1) }, fight.Contexts.Select(c => (c.UserId, c.Union)));
             // 战斗中再开始匹配
-            Assert.Equal(0, FightMatchManager.Instance.StartMatch());
+            Assert.Equal(ErrorCodes.OK, FightMatchManager.Instance.StartMatch());
             PlayerApp.Run("views", EC.ToString(EC.RoomIsFighting));
             fight.Deadline = DateTime.Now;
             Assert.True(PlayerApp.Step(() => Controller.StateId == FightStateId.BattlingState));
@@ -401,7 +401,7 @@ namespace Tests
             Assert.Equal(new[] { 1, 1 }, round.Teams.Select(t => t.TotalMemberCount));
             other.Get<NotifyStartFightMatchMsg>();
             other.Send(new StopFightMatchReqMsg());
-            Assert.Equal(0, other.Get<StopFightMatchRspMsg>().ErrorCode);
+            Assert.Equal(EC.Success, other.Get<StopFightMatchRspMsg>().ErrorCode);
             other.Get<NotifyStopFightMatchMsg>();
             PlayerApp.Run("views", "[UIRoomView]", () => !UIViewManager.ViewIsShow("UIMatchingView"));
             Assert.Equal(0, round.TotalMemberCount);

@@ -30,7 +30,7 @@ namespace Tests
             var failures = new List<string>();
             foreach (var data in table)
             {
-                bool started = false, completed = false, state = needsState.Contains(data.Name);
+                bool started = false, completed = false, needsPlayState = needsState.Contains(data.Name);
                 log.GetStringBuilder().Clear();
                 Console.SetOut(log);
                 try
@@ -39,12 +39,12 @@ namespace Tests
                     PlayerApp.Step(() => !UIViewManager.ViewIsShow(data.Name));
                     UIBaseView view = null;
                     try { view = UIViewManager.ShowView(data.Name, () => started = true, () => completed = true); }
-                    catch (NullReferenceException) when (state) { }
+                    catch (NullReferenceException) when (needsPlayState) { }
                     view = view ?? UIViewManager.GetInstance().GetComponentsInChildren<UIBaseView>(true).First(v => v.name == data.Name);
                     Assert.Empty(Fields(view.GetType()).Where(f => (f.IsPublic || f.IsDefined(typeof(SerializeField), true))
                         && (typeof(Component).IsAssignableFrom(f.FieldType) || f.FieldType == typeof(GameObject)) && (UnityEngine.Object)f.GetValue(view) == null).Select(f => f.Name));
                     Assert.True((bool)inited.GetValue(view), "DoInit");
-                    if (state)
+                    if (needsPlayState)
                     {
                         UnityEngine.Object.DestroyImmediate(view.gameObject);
                         continue;
