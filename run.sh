@@ -8,7 +8,7 @@ fifo=/tmp/gameserver.in
 rm -f "$fifo"
 mkfifo "$fifo"
 # Opened read-write: it does not block, and a writer closing it is no end of input for the server.
-dotnet stubs/GameServer/bin/Debug/net10.0/GameServer.dll --resources 006_UI/Resources "$@" <> "$fifo" &
+dotnet stubs/GameServer/bin/Debug/net10.0/GameServer.dll --resources UI/Resources "$@" <> "$fifo" &
 server=$!
 trap 'kill $server 2>/dev/null; rm -f "$fifo"' EXIT
 until (echo > /dev/tcp/127.0.0.1/18080) 2>/dev/null; do sleep 0.5; done

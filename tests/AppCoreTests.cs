@@ -66,7 +66,7 @@ namespace Tests
 
         private static string ResourcesDir([CallerFilePath] string file = "")
         {
-            return Path.GetFullPath(Path.Combine(Path.GetDirectoryName(file), "..", "006_UI", "Resources"));
+            return Path.GetFullPath(Path.Combine(Path.GetDirectoryName(file), "..", "UI", "Resources"));
         }
     }
 

@@ -46,7 +46,7 @@ namespace Tests
 
         private static string Resources([CallerFilePath] string file = "")
         {
-            return Path.GetFullPath(Path.Combine(Path.GetDirectoryName(file), "..", "006_UI", "Resources"));
+            return Path.GetFullPath(Path.Combine(Path.GetDirectoryName(file), "..", "UI", "Resources"));
         }
     }
 

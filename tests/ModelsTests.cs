@@ -21,7 +21,7 @@ namespace Tests
     }
 
     /// <summary>
-    /// Models rules over the shipped data files (006_UI/Resources/Config).
+    /// Models rules over the shipped data files (UI/Resources/Config).
     /// </summary>
     [Collection("App")]
     public class ModelsTests : IDisposable
@@ -33,7 +33,7 @@ namespace Tests
         }
 
         private static string ConfigDir([CallerFilePath] string path = "") =>
-            Path.Combine(Path.GetDirectoryName(path), "..", "006_UI", "Resources", "Config");
+            Path.Combine(Path.GetDirectoryName(path), "..", "UI", "Resources", "Config");
 
         public ModelsTests()
         {

@@ -250,7 +250,7 @@ namespace GameServer
 
         /// <summary>
         /// The client's own tables (maps, room schemes, names, score and division tables): in-process the client has started them already; run alone, the
-        /// server starts them on 006_UI/Resources/Config.
+        /// server starts them on UI/Resources/Config.
         /// </summary>
         public static void StartTables(Server server)
         {

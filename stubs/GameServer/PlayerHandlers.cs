@@ -56,7 +56,7 @@ namespace GameServer
         private readonly Server _server;
         private World World => _server.World;
 
-        /// <param name="configDir">006_UI/Resources/Config: Mission.json.</param>
+        /// <param name="configDir">UI/Resources/Config: Mission.json.</param>
         public PlayerHandlers(Server server, string configDir)
         {
             _server = server;

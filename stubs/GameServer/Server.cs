@@ -18,7 +18,7 @@ namespace GameServer
 
         /// <summary>0 takes any free loopback port.</summary>
         public int Port { get; set; } = DefaultPort;
-        /// <summary>006_UI/Resources; null finds it above the program's base or the current directory.</summary>
+        /// <summary>UI/Resources; null finds it above the program's base or the current directory.</summary>
         public string ResourcesDir { get; set; }
         /// <summary>The player's Application.version, so the client starts no upgrade.</summary>
         public string Version { get; set; } = "1.0.0";
@@ -43,7 +43,7 @@ namespace GameServer
         /// <summary>The live-config URL, as LiveConfig.json's ServerUrl formats it, on the actual port.</summary>
         public string LiveConfigUrl => HttpUrl + _live.ConfigPathAndQuery;
         public World World { get; private set; }
-        /// <summary>006_UI/Resources/Config, the client's data tables.</summary>
+        /// <summary>UI/Resources/Config, the client's data tables.</summary>
         public string ConfigDir { get; private set; }
         public Agent Agent { get; private set; }
 
@@ -113,14 +113,14 @@ namespace GameServer
             {
                 for (var dir = new DirectoryInfo(start); dir != null; dir = dir.Parent)
                 {
-                    string path = Path.Combine(dir.FullName, "006_UI", "Resources");
+                    string path = Path.Combine(dir.FullName, "UI", "Resources");
                     if (Directory.Exists(path))
                     {
                         return path;
                     }
                 }
             }
-            throw new DirectoryNotFoundException("006_UI/Resources not found; pass --resources DIR");
+            throw new DirectoryNotFoundException("UI/Resources not found; pass --resources DIR");
         }
     }
 }

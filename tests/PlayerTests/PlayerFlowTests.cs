@@ -21,7 +21,7 @@ namespace Tests
         {
             var repo = Source();
             while (!File.Exists(Path.Combine(repo, "Game.sln"))) repo = Path.GetDirectoryName(repo);
-            ResourcesDir = Path.Combine(repo, "006_UI", "Resources");
+            ResourcesDir = Path.Combine(repo, "UI", "Resources");
             Server = Server.Start(new ServerSettings { Port = 0, ResourcesDir = ResourcesDir });
             // The built-in resources, with the live-config URL pointing at this server's port.
             Directory.CreateDirectory(Path.Combine(_temp, "Resources", "Live"));

@@ -79,7 +79,7 @@ namespace Tests
             foreach (var f in fields) f.SetValue(null, null);
             Language.Init();
             Assert.Empty(fields.Where(f => string.IsNullOrEmpty((string)f.GetValue(null))).Select(f => f.Name));
-            // Each format with the number of arguments its string.Format caller in 006_UI/src passes; every one shows.
+            // Each format with the number of arguments its string.Format caller in UI/src passes; every one shows.
             var formats = new[] { (Language.AgoDay, 1), (Language.DeleteFriendHint, 1), (Language.FireSkillOnOthers, 3), (Language.FireSkillOnSelf, 2),
                 (Language.MailExpireTimeFormat, 1), (Language.MailRecvTimeFormat, 1), (Language.RankLevelHint, 1), (Language.RecvRoomInviteRequest, 1), (Language.RejectJoinRoom, 1) };
             foreach (var (format, count) in formats)
