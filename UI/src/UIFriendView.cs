@@ -156,9 +156,8 @@ public class UIFriendView : UIBaseView
 
     void OnAddRoom(RoomManager arg1, int arg2)
     {
-        // Room changes can alter what a friend row shows, so rows are refreshed. The friend state
-        // is passed explicitly, so this also switches rows back to the friend tab.
-        RefreshItems(FriendState.Normal);
+        // Room changes can alter what a friend row shows, so rows are refreshed for the tab shown.
+        RefreshItems(_showFriendState);
     }
 
     void OnNotifyInitFriends(FriendManager friendManager)
@@ -212,7 +211,7 @@ public class UIFriendView : UIBaseView
 
     void OnNotifyAfterRemoveRoom(RoomManager RM)
     {
-        RefreshItems(FriendState.Normal);
+        RefreshItems(_showFriendState);
     }
 
     void OnRemoveBlock(BlockManager arg1, int Code, Block arg3)

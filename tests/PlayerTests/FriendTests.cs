@@ -138,6 +138,13 @@ namespace Tests
             PlayerApp.Run("call UILobbyView OnClickFriend", "->");
             PlayerApp.Run("call UIFriendView OnClickRefreshRequestBeFriendList true", "->");
             PlayerApp.Run("views", "_nickname: friendB");
+            // Adding and leaving a room refresh the rows for the request tab still shown.
+            PlayerApp.Run("call UILobbyView OnClickFight", "->");
+            PlayerApp.Run("call UIChooseFightModeView OnClickRoom", "->");
+            PlayerApp.Run("views", "_nickname: friendB", () => MyRoom != null);
+            LeaveRoom();
+            PlayerApp.Run("views", "_nickname: friendB");
+            PlayerApp.Run("call UIChooseFightModeView OnClickReturn", "->");
             PlayerApp.Run("call UIFriendItem OnClickReject", "->");
             Assert.Equal(MyUserId, other.Wait<NotifyAddFriendRejectedByMsg>().FriendId);
             PlayerApp.Run("views", "friendBtnHint (red dot): off");
